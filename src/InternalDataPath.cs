@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InternalDataPath
+{
+	public static string getInternalDataPath()
+	{
+		return Application.persistentDataPath;
+	}
+}
