@@ -23,7 +23,13 @@ public class CP_DrawStyle : MonoBehaviour
         IN = 0,           // IN.
         OUT,              // OUT.
         MAX,
+        OPEN = IN, DRAW_START = IN, HIDE = OUT,     // 別名.
+        NONE = MAX + 1, ACT_TYPE_NONE, MANUAL,
     }
+
+    // E_ACT_STATE / E_ACT_TYPE の別名.
+    public static class E_State { public const E_ACT_STATE E_OUTED = E_ACT_STATE.WAIT; }
+    public static class E_DRAW_ACT_TYPE { public const E_ACT_TYPE DRAW = E_ACT_TYPE.IN; }
 
     public enum E_ANIM_TYPE
     {

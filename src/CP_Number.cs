@@ -118,7 +118,7 @@ public class CP_Number : MonoBehaviour
 
             if (goNum.Count <= i)
             {
-                goNum.Add(GX_ugUtility.createImage(i.ToString(), gameObject));
+                goNum.Add(GX_ugUtility.createImage(i.ToString(), gameObject, null));
                 goNum[i].GetComponent<Image>().raycastTarget = false;
             }
             if ("-" == sNum)

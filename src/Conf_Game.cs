@@ -68,6 +68,7 @@ public class Conf_Game : ScriptableObject {
         SETTING_MENU_STEAM,
         SETTING_MENU_STEAMDECK,
         CREDIT,
+        NONE,
     };
 
     /// <summary> シーン名 </summary>

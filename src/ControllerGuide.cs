@@ -268,7 +268,7 @@ public class ControllerGuide : MonoBehaviour
 			anim.SetBool("Action_2", false);
 		}
 		// カスタムの場合はいかなる方法でもtrige
-		if (nPreset == (int)Conf_Game.E_CONTROLLER_PRESET.CUSTOM)
+		if (nPreset == (int)Conf_Game.E_KEY_PRISET.ANY)
 		{
 			bPreset = false;
 			return;

@@ -658,10 +658,10 @@ public class Costume : SceneBase {
         }
 
         // 決定ボタン.
-        if(eType == (int)Conf_Window.E_BUTTON_EVENT.BTN_DECIDE) {
+        if(eType == (int)GS_WindowMng.E_BTN_TYPE.L) {
             Singleton<GS_AudioMng>.Instance.playSE("SE_ChangeCostume", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
             _changeAllCharaCostume();
-        } else if(eType == (int)Conf_Window.E_BUTTON_EVENT.BTN_CLOSE) {
+        } else if(eType == (int)GS_WindowMng.E_BTN_TYPE.R) {
             Singleton<GS_AudioMng>.Instance.playSE("SE_Cancel", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
         }
 

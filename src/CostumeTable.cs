@@ -10,6 +10,7 @@ public class CostumeTable : TableBase
         SHEARED = 0,
         SEPARATELY = 1,
         NONE = 2,
+        BOTH = SHEARED,
     }
 
     public const string COS_ID = "CosID";

@@ -16,4 +16,8 @@ public static class ExtensionMethods
 			child.gameObject.SetLayerRecursively(layer);
 		}
 	}
+
+	// GameDef.convertStageLvKey の拡張メソッド版.
+	public static string convertStageLvKey(this GameDef.E_STAGE self) { return GameDef.convertStageLvKey(self); }
+	public static string convertStageLvKey(this GameDef.E_CHARA self) { return GameDef.convertStageLvKey(self); }
 }

@@ -128,7 +128,7 @@ public class FurnitureSaveData : BaseSaveDataDictionary<U_FURNITURE>
         return dicData[id].IS_GET == (byte)C_BOOL.TRUE;
     }
     
-    public void setGetFlag(string id,bool isGet)
+    public void setGetFlag(string id,bool isGet = true)
     {
         if(!dicData.ContainsKey(id))
         {

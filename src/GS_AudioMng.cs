@@ -394,11 +394,11 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 	}
 	/// <summary>
 	/// keyを指定したAudioClipの開放
-	/// bForcing trueを指定すると強制的に破棄する
+	/// immediate trueを指定すると強制的に破棄する
 	/// </summary>
 	/// <param name="sKey"></param>
-	/// <param name="bForcing"></param>
-	public void unloadAudioClip(string sKey, bool bForcing = false)
+	/// <param name="immediate"></param>
+	public void unloadAudioClip(string sKey, bool immediate = false)
 	{
 		if(audioClips.Count <= 0)
 		{
@@ -409,7 +409,7 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 		if(null != info)
 		{
 			// システム関連は破棄しない
-			if( !bForcing && E_LOAD_TYPE.SYS == info.eLoadType )
+			if( !immediate && E_LOAD_TYPE.SYS == info.eLoadType )
 			{
 				return;
 			}
@@ -582,9 +582,9 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 		return audioBGM.isPlaying;
 	}
 
-	public void setBgmLoop( bool bLoop )
+	public void setBgmLoop( bool isLoop )
 	{
-		audioBGM.loop = bLoop;
+		audioBGM.loop = isLoop;
 	}
 
 	public void setVolumeBgm(float fVolume)
@@ -636,13 +636,22 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 	/// </summary>
 	/// <param name="sKey"></param>
 	/// <param name="ePlayType"></param>
-	public void playSE(string sKey, E_SE_PLAY_TYPE ePlayType, bool isOneShot = true )
+	/// <param name="isOverlap">false: 重ねずに差し替えて再生</param>
+	/// <param name="isJudgePlay">true: 同じSEがそのチャンネルで鳴っている間は再生しない</param>
+	/// <param name="startForce">false: チャンネルが鳴っている間は再生しない</param>
+	public void playSE(string sKey, E_SE_PLAY_TYPE ePlayType = E_SE_PLAY_TYPE.LARGE, bool isOneShot = true, bool isOverlap = true, bool isJudgePlay = false, bool startForce = true )
 	{
 		// 読み込まれていないキーを指定
 		if (!audioClips.ContainsKey(sKey) || !audioClips[sKey].clip)
 		{
 			return;
 		}
+		// 再生判定
+		if ((!startForce && isPlaySe(ePlayType)) || (isJudgePlay && isPlaySe(ePlayType) && dicAudioSource[ePlayType].clip == audioClips[sKey].clip))
+		{
+			return;
+		}
+		isOneShot = isOneShot && isOverlap;
 		// The looping channel always replaces its clip and restarts. isOneShot does not apply to
 		// it.
 		if (E_SE_PLAY_TYPE.LOOP == ePlayType)
@@ -665,6 +674,11 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 				dicAudioSource[ePlayType].Play( );
 			}
 		}
+	}
+	// audioType 指定の呼び出し用.
+	public void playSE(string sKey, E_SE_PLAY_TYPE audioType)
+	{
+		playSE(sKey, audioType, true);
 	}
 	/// <summary>
 	/// SEの停止

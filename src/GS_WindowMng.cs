@@ -112,7 +112,7 @@ public class GS_WindowMng : Singleton<GS_WindowMng>
             {
                 go.GetComponent<UnityEngine.UI.Button>().enabled = bEnable;
             }
-        });
+        }, true);
     }
     public void _onNavigationClick(GameObject go, E_BTN_TYPE eBtnType)
     {
@@ -494,7 +494,7 @@ public class GS_WindowMng : Singleton<GS_WindowMng>
     /// <summary>
     /// ウィンドウをクローズ
     /// </summary>
-    public void closeWindow(int nPrevId)
+    public void closeWindow(int nPrevId = 0)
     {
         if ((null == dicWindow) || (0 == dicWindow.Count))
         {

@@ -173,7 +173,8 @@ public class GameDef
         LUKA,//ルカ
         MEIKO,//メイコ
         KAITO,//カイト
-        MAX
+        MAX,
+        OTHER = KAITO, OTHER_2 = MAX,
     }
     /// <summary>
     /// The six characters keep the same numbers as in E_CHARA. SP follows as 7, and MAX stays last
@@ -488,7 +489,7 @@ public class GameInput
         return SingletonMono<SW_Input>.Instance.getKeyPress(eKey, eType);
     }
     //マウス入力
-    public static bool getMousePress(GS_Input.E_MOUSE eKey, GS_Input.E_TYPE eType)
+    public static bool getMousePress(GS_Input.E_MOUSE eKey, GS_Input.E_TYPE eType = GS_Input.E_TYPE.NO1)
     {
         return SingletonMono<SW_Input>.Instance.getMousePress(eKey, eType);
     }
@@ -534,7 +535,7 @@ public class GameInput
     }
 
     // キーリピート
-    public static bool getKeyRepeat(GS_Input.E_KEY eKey, GS_Input.E_TYPE eType, GS_Input.E_REPEAT eRepeatInit, GS_Input.E_REPEAT eRepeatMax)
+    public static bool getKeyRepeat(GS_Input.E_KEY eKey, GS_Input.E_TYPE eType, GS_Input.E_REPEAT eRepeatInit = GS_Input.E_REPEAT.GEAR_1, GS_Input.E_REPEAT eRepeatMax = GS_Input.E_REPEAT.GEAR_2)
     {
         return SingletonMono<SW_Input>.Instance.getKeyRepeat(eKey, eType, eRepeatInit, eRepeatMax);
     }
@@ -626,7 +627,7 @@ public class GameInput
     {
         return GS_Input.E_TYPE.NO1;
     }
-    public static GS_Input.E_TYPE getInputType(GS_Input.E_TYPE eType)
+    public static GS_Input.E_TYPE getInputType(GS_Input.E_TYPE eType = GS_Input.E_TYPE.NO1)
     {
         return GS_Input.E_TYPE.NO1;
     }

@@ -3,6 +3,9 @@
 /// </summary>
 public class HouseSaveData : BaseSaveDataDictionary<U_HOUSE>
 {
+    // プリセット番号 ("0" = 現在の部屋, "1"～"6" = お気に入り).
+    public enum E_DATA_NO { THIS = 0, SET_1, SET_2, SET_3, SET_4, SET_5, SET_6 }
+
     protected override void _initData()
     {
         // Creates presets "0" to "6"; only these keys can be read, replaced or reset.

@@ -38,9 +38,9 @@ public class IllustSaveData : BaseSaveDataDictionary<U_ILLUST>
         return dicData.ToDictionary(x => x.Key, x => x.Value);
     }
     
-    public int getMaxIllustCount(bool isContainsAdditionalIllust)
+    public int getMaxIllustCount(bool isOpenSel = true)
     {
-        if(isContainsAdditionalIllust)
+        if(isOpenSel)
         {
             // When additional illustrations are counted, this is every stored entry.
             return dicData.Count;
@@ -65,9 +65,9 @@ public class IllustSaveData : BaseSaveDataDictionary<U_ILLUST>
         return dicData.Count - additionalIllustCount;
     }
 
-    public int getHasIllustCount(bool isContainsAdditionalIllust)
+    public int getHasIllustCount(bool isOpenSel = true)
     {
-        if(isContainsAdditionalIllust)
+        if(isOpenSel)
         {
             // Counts every owned entry, additional illustrations included.
             return dicData.Where(x => x.Value.IS_GET == (byte)C_BOOL.TRUE).Count();

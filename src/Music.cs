@@ -104,10 +104,10 @@ public class Music : SceneBase
 	private void Start()
 	{
 		// 今回の画面で利用するラベルの読み込み
-		_ = SingletonMono<GS_AddressablesMng>.Instance.loadLabel("Music");
+		SingletonMono<GS_AddressablesMng>.Instance.loadLabel("Music");
 
 		// BGMの読み込み
-		_ = Singleton<GS_AudioMng>.Instance.loadAudioClip(this.bgmKey, GS_AudioMng.E_LOAD_TYPE.GAME);
+		Singleton<GS_AudioMng>.Instance.loadAudioClip(this.bgmKey, GS_AudioMng.E_LOAD_TYPE.GAME);
 
 		this.songList.init();
 		this.songInfo.init(this.playType, this.musicType);
@@ -205,7 +205,7 @@ public class Music : SceneBase
 		// ウィンドウ表示中は処理しない
 		if(Singleton<GS_WindowMng>.Instance.isDrawWindow())
 		{
-			GS_BaseWindow window = Singleton<GS_WindowMng>.Instance.getCurrentWindow();
+			GS_WindowBase window = Singleton<GS_WindowMng>.Instance.getCurrentWindow();
 			window.update();
 			return;
 		}

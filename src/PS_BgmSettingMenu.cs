@@ -1,4 +1,4 @@
-using MusicPlayerModel;
+using static MusicPlayerModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -121,8 +121,8 @@ public class PS_BtnCostume : PS_NavOptimizeButton, UnityEngine.EventSystems.ISel
 		this._checkNew();
 	}
 
-	public void setActiveSettingUp(bool isActive)
+	public void setActiveSettingUp(bool value)
 	{
-		this.imgSettingUp.enabled = isActive;
+		this.imgSettingUp.enabled = value;
 	}
 }

@@ -1,4 +1,4 @@
-using MusicPlayerModel;
+using static MusicPlayerModel;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

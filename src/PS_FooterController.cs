@@ -16,9 +16,9 @@ public class PS_FooterController : MonoBehaviour
     /// <summary>
     /// アニメーターに対して、IsShowパラメーターを管理することで画面内に表示を行う。
     /// </summary>
-    /// <param name="isShow">フッターの表示形態 true:表示 false:非表示</param>
-    public void switchingDisplay(bool isShow) {
-        animator.SetBool(IS_SHOW, isShow);
+    /// <param name="isOpen">フッターの表示形態 true:表示 false:非表示</param>
+    public void switchingDisplay(bool isOpen) {
+        animator.SetBool(IS_SHOW, isOpen);
     }
 
 }

@@ -173,7 +173,7 @@ public class PS_FurnitureTypeMenu : MonoBehaviour
             typeBtns[i].initEmpty();
         }
 
-        U_HOUSE house = Singleton<GameData>.Instance.HouseData.getHouseData((int)GS_HouseData.E_DATA_NO.THIS);
+        U_HOUSE house = Singleton<GameData>.Instance.HouseData.getHouseData((int)HouseSaveData.E_DATA_NO.THIS);
         // 現在設置している種類を選ぶ
         int currentType = house.getType(parts);
         // Stored types are numbered from 1, so type n maps to button index n - 1. A type of 0
@@ -235,7 +235,7 @@ public class PS_FurnitureTypeMenu : MonoBehaviour
 
     public void changeSettingUp(int newSettingUpType)
     {
-        U_HOUSE house = Singleton<GameData>.Instance.HouseData.getHouseData((int)GS_HouseData.E_DATA_NO.THIS);
+        U_HOUSE house = Singleton<GameData>.Instance.HouseData.getHouseData((int)HouseSaveData.E_DATA_NO.THIS);
 
         // 編集中の種類を取得し、アイコンを外す
         int furnitureType = house.getType(currentParts);

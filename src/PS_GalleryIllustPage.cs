@@ -132,7 +132,7 @@ public class PS_GalleryIllustPage : MonoBehaviour
 	{
 		// アイコン
 		var assetKey = "CharaIllustIcon";
-		var iconSprite = SingletonMono<GS_AddressablesMng>.Instance.load(assetKey);
+		SingletonMono<GS_AddressablesMng>.Instance.load(assetKey);
 		var prefBtn = SingletonMono<GS_AddressablesMng>.Instance.getData("Btn_Illust") as GameObject;
 
 		var strIllustKey = new StringBuilder();
@@ -164,7 +164,7 @@ public class PS_GalleryIllustPage : MonoBehaviour
 		var prefBtn = SingletonMono<GS_AddressablesMng>.Instance.getData("Btn_Illust") as GameObject;
 
 		// スペシャルイラストのアイコンをすべてロードする
-		var sprIllustIcon = SingletonMono<GS_AddressablesMng>.Instance.load("SpIllustIcon");
+		SingletonMono<GS_AddressablesMng>.Instance.load("SpIllustIcon");
 
 		var strStageId = new StringBuilder();
 		for (int stageId = 1; (int)stageId <= 33; ++stageId)

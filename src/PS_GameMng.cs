@@ -375,7 +375,7 @@ public class PS_GameMng : SingletonMono<PS_GameMng>
         btnGuideController.IsPlayAnim = true;
         btnGuideController.reset();
         unpause();
-        Singleton<GS_WindowMng>.Instance.closeWindow(GS_WindowMng.E_WINDOW_TYPE.PAUSE);
+        Singleton<GS_WindowMng>.Instance.closeWindow(0);
         goMouceGuide.GetComponent<PS_PuzzleMouseGuide>().setEnable(true);
     }
 

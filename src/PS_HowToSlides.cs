@@ -1,4 +1,4 @@
-using Settings_HowTo;
+using static Settings_HowTo;
 using UnityEngine;
 
 /// <summary>操作方法スライド</summary>

@@ -54,7 +54,7 @@ public class PS_MusicChara : PS_Chara
 
     }
 
-    public void pauseSong(bool isPlayIdleAnim)
+    public void pauseSong(bool isPlaySpeaker)
     {
         // Saves the position and speed so that restartSongAnim can resume from the same point.
         normalizedTime = anim.getNormalizedTime();
@@ -62,7 +62,7 @@ public class PS_MusicChara : PS_Chara
 
         // Either switches to an idle animation or freezes the current frame by setting the speed
         // to 0.
-        if (isPlayIdleAnim)
+        if (isPlaySpeaker)
         {
             anim.changeAnim(E_CHARA_ANIM.IDLE_4);
         }

@@ -59,7 +59,7 @@ public class PS_PageScrollLoop : MonoBehaviour
 		}
 	}
 
-	public void movePage(bool isLeft)
+	public void movePage(bool isLeft = false)
 	{
 		// 移動中の対象があれば実行しない
 		if(items.Where(x => !x.CanMove).Count() != 0)

@@ -26,11 +26,11 @@ public class PS_PuzzleWindowController : MonoBehaviour
         switch (go.name)
         {
             case "Win_UseHint":
-                if (eType == (int)GS_WindowMng.E_BUTTON_TYPE.CLOSE)
+                if (eType == (int)GS_WindowMng.E_BTN_TYPE.CLOSE)
                 {
                     GS_AudioMng.Instance.playSE("SE_Cancel", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
                 }
-                else if((int)GS_WindowMng.E_BUTTON_TYPE.PLACE_1 == eType)
+                else if((int)GS_WindowMng.E_BTN_TYPE.L == eType)
                 {
                     GS_AudioMng.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
                     _hint();
@@ -41,26 +41,26 @@ public class PS_PuzzleWindowController : MonoBehaviour
                 break;
 
             case "Win_Pause":
-                if (eType == (int)GS_WindowMng.E_BUTTON_TYPE.CLOSE)
+                if (eType == (int)GS_WindowMng.E_BTN_TYPE.CLOSE)
                 {
                     _closePause();
                 }
-                else if((int)GS_WindowMng.E_BUTTON_TYPE.PLACE_1 == eType)
+                else if((int)GS_WindowMng.E_BTN_TYPE.L == eType)
                 {
                     _openResetWindow();
                 }                
-                else if ((int)GS_WindowMng.E_BUTTON_TYPE.PLACE_2 == eType)
+                else if ((int)GS_WindowMng.E_BTN_TYPE.R == eType)
                 {
                     _suspend();
                 }                
-                else if ((int)GS_WindowMng.E_BUTTON_TYPE.PLACE_3 == eType)
+                else if ((int)GS_WindowMng.E_BTN_TYPE.C == eType)
                 {
                     _openQuitWindow();
                 }
                 break;
 
             case "Win_Confirm":
-                if ((int)GS_WindowMng.E_BUTTON_TYPE.PLACE_1 == eType)
+                if ((int)GS_WindowMng.E_BTN_TYPE.L == eType)
                 {
                     GS_AudioMng.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
                     // With winMode NONE the confirm button only plays the sound and closes the
@@ -78,7 +78,7 @@ public class PS_PuzzleWindowController : MonoBehaviour
                     }
                     GS_WindowMng.Instance.closeWindow();
                 }
-                else if ((int)GS_WindowMng.E_BUTTON_TYPE.PLACE_2 == eType)
+                else if ((int)GS_WindowMng.E_BTN_TYPE.R == eType)
                 {
                     GS_AudioMng.Instance.playSE("SE_Cancel", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
                     // Cancel closes back to the window that opened the confirm, the pause window,

@@ -33,7 +33,7 @@ public class PS_RewardMenu : MonoBehaviour
     this.txtCurrentClear.SetText(this.currentClear.ToString());
     int clearCount = Singleton<GameData>.Instance.StageData.getTotalStageCount();
     this.txtTotalStage.SetText("/" + clearCount.ToString());
-    byte houseLv = Singleton<GameData>.Instance.CommonData.getHouseLv();
+    byte houseLv = (byte)Singleton<GameData>.Instance.CommonData.getHouseLv();
     this.needClear = this.confHouse.getLvUpCost((int) houseLv);
     // A cost of -1 means no further level exists; the button and cursor are hidden and the
     // complete message shown.
@@ -154,7 +154,7 @@ public class PS_RewardMenu : MonoBehaviour
     ((Behaviour) ((Component) this.btnLvUp).GetComponent<Button>()).enabled = false;
     if (flag)
     {
-      byte houseLv = Singleton<GameData>.Instance.CommonData.getHouseLv();
+      byte houseLv = (byte)Singleton<GameData>.Instance.CommonData.getHouseLv();
       byte num = (byte) Mathf.Clamp((int) houseLv + 1, 0, this.confHouse.MaxLv);
       Singleton<GameData>.Instance.CommonData.setHouseLv(num);
       // The icon for the new level is num - 1, for example going from 2 to 3 stamps icon 2; its
@@ -166,7 +166,7 @@ public class PS_RewardMenu : MonoBehaviour
     {
       // The shortage window reopens input through _onWindowClick, which runs _checkClearStage
       // again.
-      Singleton<GS_WindowMng>.Instance.addLoadPrefab(GS_WindowMng.E_ADD_MODE.ADD, "Win_NotEnoughClear", (GS_WindowMng.OnButtonClick) ((go, eType) => this._onWindowClick(go, eType)));
+      Singleton<GS_WindowMng>.Instance.addLoadPrefab(GS_WindowMng.E_ADD_MODE.ADD, "Win_NotEnoughClear", null, (GS_WindowMng.OnButtonClick) ((go, eType) => this._onWindowClick(go, eType)));
       this.goCursor.SetActive(false);
     }
   }

@@ -16,7 +16,7 @@ public class PS_RewardNotification : MonoBehaviour
   public void checkLvUp(int cost)
   {
     int clearCount = Singleton<GameData>.Instance.StageData.getClearCount();
-    byte houseLv = Singleton<GameData>.Instance.CommonData.getHouseLv();
+    byte houseLv = (byte)Singleton<GameData>.Instance.CommonData.getHouseLv();
     if (cost == -1)
       return;
     if (!(clearCount < cost))

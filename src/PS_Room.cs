@@ -101,7 +101,7 @@ public class PS_Room : MonoBehaviour
         else if (GameInput.getKeyDown(GS_Input.E_KEY.ESC, input) && !GamePlatform.isConsumer())
         {
             Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
-            Singleton<GS_WindowMng>.Instance.addLoadPrefab(GS_WindowMng.E_ADD_MODE.ADD, "Win_AppShutdown");
+            Singleton<GS_WindowMng>.Instance.addLoadPrefab(GS_WindowMng.E_ADD_MODE.ADD, "Win_AppShutdown", null);
         }
         else
         {

@@ -79,9 +79,9 @@ public class PS_SongInfo : MonoBehaviour
         txtTitle.startScroll();
     }
 
-    public void setPlayStatus(bool isPlaying)
+    public void setPlayStatus(bool isPlay)
     {
-        if (isPlaying)
+        if (isPlay)
         {
             txtPlay.GetComponent<CP_LanguageText>().updateLabel("MUSIC_STOP");
         }else

@@ -113,7 +113,7 @@ public class PS_StageTabController : MonoBehaviour
 	/// 初期化
 	/// </summary>
 	//----------
-	public void init( int startTab, bool isSp )
+	public void init( int startTab, bool isSp = false )
 	{
 		// 開始アニメーションを再生
 		_changeTabAnim( startTab );

@@ -60,7 +60,7 @@ public class PS_TextScroll : MonoBehaviour
   /// Must run before startScroll so isOverSize and txtWidth match the new text; it leaves the state
   /// at STOP.
   /// </summary>
-  public void init( string text, bool isNecessarilyScroll )
+  public void init( string text, bool isNecessarilyScroll = false )
   {
     state                         = E_STATE.STOP;
     timer                         = 0f;

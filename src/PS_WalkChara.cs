@@ -213,6 +213,8 @@ public class PS_WalkChara : PS_Chara
         // in sync.
         anim.setPlayTime(UnityEngine.Random.Range(0f, 0.5f));
     }
+    // startType: 選択中のキャラか (メインメニュー以外からの開始).
+    public void playSceneStartAnim(bool startType) => playSceneStartAnim(false, startType);
 
     public void playChangeSceneAnim(Conf_Game.E_SCENE nextScene)
     {

@@ -253,7 +253,7 @@ public class Settings : SceneBase
         btnGuideController.update();
 
         // キー・ボタン入力
-        int nInputNo = GameInput.getInputType(GS_Input.E_TYPE.NO1);
+        int nInputNo = (int)GameInput.getInputType(GS_Input.E_TYPE.NO1);
 
         // nNext is always 0 here, so cancel starts the same fade-out as the Back button.
         int nNext = 0;

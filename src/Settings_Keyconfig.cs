@@ -18,7 +18,8 @@ public class Settings_Keyconfig : GS_PageBase
         E_BASIC = 0,        // BASIC
 		E_PUZZLE,           // PUZZLE
 
-        MAX
+        MAX,
+        E_OTHER
 	};
 
     public enum E_TYPE

@@ -293,7 +293,7 @@ public class Splash : SceneBase
 		// Input skips a logo only when the last input came from the keyboard.
 		if (GameInput.getKeyDown(GS_Input.E_KEY.A) || GameInput.getCancelKey())
 		{
-			if (GameInput.getLastInputIdx() == Def.E_INPUT.KEY)
+			if (GameInput.KEY_TYPE == GS_Input.E_KEY_TYPE.Keyboard)
 			{
 				// 次へ.
 				_checkNext();

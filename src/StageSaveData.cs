@@ -49,7 +49,7 @@ public class StageSaveData : BaseSaveDataDictionary<U_STAGE>
 	}
 
 	// 引数がTrueなら追加ステージを含めた総数、Falseなら追加ステージを含めない通常ステージの数
-	public int getTotalStageCount(bool isIncludeAdditionalStage)
+	public int getTotalStageCount(bool isIncludeAdditionalStage = false)
 	{
 		if (isIncludeAdditionalStage)
 		{
@@ -134,7 +134,7 @@ public class StageSaveData : BaseSaveDataDictionary<U_STAGE>
 	}
 
 	// プレイしたステージ数を取得する
-	public int getClearCount(bool isIncludeAdditionalStage)
+	public int getClearCount(bool isIncludeAdditionalStage = false)
 	{
 		if (isIncludeAdditionalStage)
 		{

@@ -113,7 +113,7 @@ public class U_KEYCODE
     /// <summary>
     /// 初期化
     /// </summary>
-    public void initializeBasic(int nIdx)
+    public void initializeBasic(int nIdx = 0)
     {
         // Sets only the basic buttons. An index other than 0 or 1 changes nothing.
         switch (nIdx)
@@ -164,7 +164,7 @@ public class U_KEYCODE
     /// <summary>
     /// 初期化
     /// </summary>
-    public void initializePazzle(int nIdx)
+    public void initializePazzle(int nIdx = 0)
     {
         // Only layout 0 is handled here. Any other index, including 1, leaves the puzzle keys
         // unchanged.

@@ -134,7 +134,7 @@ public class Win_SelectMusicType : GS_WindowBase
 		// Escape is ignored while the window is drawing in or hiding. Only a non-Normal act type
 		// blocks it when the state is not PLAY.
 		if (CP_DrawStyle.E_ACT_STATE.PLAY != GetComponent<CP_DrawStyle>().getState()
-			&& DRAW_ACT_TYPE.Normal != GetComponent<CP_DrawStyle>().getActType())
+			&& CP_DrawStyle.E_ACT_TYPE.IN != GetComponent<CP_DrawStyle>().getActType())
 			return;
 
 		Singleton<GS_WindowMng>.Instance.closeWindow(nPrevId);

@@ -1,0 +1,67 @@
+// Stand-in for UnityEngine's coroutine types (Unity engine): Coroutine, the yield instructions and AsyncOperation.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour m_owner;
+		internal IEnumerator m_root;
+		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+		internal object m_wait;
+		internal float m_waitStart;
+		internal int m_waitFrame;
+		internal bool m_stopped, m_done;
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float m_seconds;
+		public WaitForSeconds(float seconds) { m_seconds = seconds; }
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current { get { return null; } }
+		public bool MoveNext() { return keepWaiting; }
+		public void Reset() { }
+	}
+
+	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		readonly float m_until;
+		public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
+		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_until; } }
+	}
+
+	public sealed class WaitUntil : CustomYieldInstruction
+	{
+		readonly Func<bool> m_predicate;
+		public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
+		public override bool keepWaiting { get { return !m_predicate(); } }
+	}
+
+	public sealed class WaitWhile : CustomYieldInstruction
+	{
+		readonly Func<bool> m_predicate;
+		public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
+		public override bool keepWaiting { get { return m_predicate(); } }
+	}
+
+	/// <summary>Operations complete at once in the stand-in.</summary>
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get { return true; } }
+		public float progress { get { return 1f; } }
+		public bool allowSceneActivation { get; set; } = true;
+		public int priority { get; set; }
+		public event Action<AsyncOperation> completed { add { value(this); } remove { } }
+	}
+}

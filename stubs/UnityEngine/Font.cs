@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Font: a blank font asset (a name only).
+namespace UnityEngine
+{
+	public class Font : Object
+	{
+		public Font()
+		{
+		}
+
+		public Font(string name)
+		{
+			this.name = name;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.KeyCode (legacy input key codes): the members src/ uses, Unity's values.
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		None = 0,
+		Backspace = 8
+	}
+}

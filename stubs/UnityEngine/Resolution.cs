@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Resolution: one display mode (Screen.resolutions lists them).
+namespace UnityEngine
+{
+	public struct Resolution
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+		public int refreshRate { get; set; }
+
+		public override string ToString()
+		{
+			return string.Format("{0} x {1} @ {2}Hz", width, height, refreshRate);
+		}
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.TextAsset: a text file's contents.
+using System.Text;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		[SerializeField] private string m_Text = "";
+
+		public TextAsset()
+		{
+		}
+
+		public TextAsset(string text)
+		{
+			m_Text = text ?? "";
+		}
+
+		public string text { get { return m_Text; } }
+		public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
+
+		public override string ToString()
+		{
+			return m_Text;
+		}
+	}
+}
