@@ -28,6 +28,7 @@ public class GameHost
 	readonly List<Key> releaseNext = new List<Key>();
 
 	public GameObject BootObject { get; private set; }
+	public string InstallFolder { get; private set; }
 
 	GameHost(TextWriter output) { this.output = output; }
 
@@ -35,6 +36,11 @@ public class GameHost
 	public static GameHost Start(HostOptions options, TextWriter output = null)
 	{
 		EngineLoop.Reset();
+		// a fresh start: the game's singletons are made anew, as in a new process
+		foreach (Type t in typeof(Boot).Assembly.GetTypes())
+			for (Type b = t; b != null; b = b.BaseType)
+				if (b.IsGenericType && !b.ContainsGenericParameters && (b.GetGenericTypeDefinition() == typeof(Singleton<>) || b.GetGenericTypeDefinition() == typeof(SingletonMono<>)))
+					b.GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		EngineAssets.DataFolder = options.DataFolder;
 		SteamStandIn.Reset();
 		SteamStandIn.InstallDir = options.InstallFolder;
@@ -49,6 +55,7 @@ public class GameHost
 		GameHost host = new GameHost(output ?? Console.Out);
 		GameObject boot = new GameObject("Boot");
 		host.BootObject = boot;
+		host.InstallFolder = options.InstallFolder;
 		foreach (Type t in new[] { typeof(Config), typeof(GS_Input), typeof(SW_Input), typeof(SW_Mng), typeof(GS_AddressablesMng),
 			typeof(GS_FadeMng), typeof(GS_ObjectPool), typeof(GX_ScreenShot), typeof(EventSystem), typeof(Boot) })
 			boot.AddComponent(t);

@@ -33,6 +33,8 @@ public class Boot : MonoBehaviour
         // Keeps this object, and the log canvas under it, alive across every scene change made by
         // the main loop.
         DontDestroyOnLoad(this);
+        // An error or exception logged anywhere shows on the log object (HandleLog).
+        Application.logMessageReceived += HandleLog;
     }
 
     /// <summary>

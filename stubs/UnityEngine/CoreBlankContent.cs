@@ -23,7 +23,7 @@ namespace UnityEngine
 				if (named != null) { from = named.transform; index = 1; }
 				else
 				{
-					GameObject sceneRoot = EngineLoop.GetRoots(EngineLoop.ActiveSceneHandle).Find(r => r.activeSelf);
+					GameObject sceneRoot = roots.Find(r => r.activeSelf);
 					if (sceneRoot == null) { sceneRoot = new GameObject(parts[0]); index = 1; }
 					from = sceneRoot.transform;
 				}
@@ -110,8 +110,9 @@ namespace UnityEngine
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (owner == null) return null;
+				// a game script is reused from the same root tree; an engine component gets its own object
 				foreach (Component found in owner.transform.root.gameObject.GetComponentsInChildren<Component>(true))
-					if (found != owner && type.IsInstanceOfType(found)) return found;
+					if (found != owner && type.IsInstanceOfType(found) && (found.GetType().Assembly != typeof(Object).Assembly || found.name == name)) return found;
 				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
 				if (typeof(Transform).IsAssignableFrom(type)) return CreatePath(owner.transform, name);
 				return CreatePath(owner.transform, name).gameObject.AddComponent(type);

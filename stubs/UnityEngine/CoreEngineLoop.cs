@@ -44,6 +44,7 @@ namespace UnityEngine
 			Time.deltaTime = Time.unscaledDeltaTime = 0f;
 			Time.frameCount = 0; Time.timeScale = 1f; LevelLoadTime = 0f;
 			ActiveSceneHandle = 1;
+			Application.ResetState();
 		}
 
 		internal static Object LoadAsset(string key, Type type) { return EngineAssets.Load(key, type); }
@@ -90,7 +91,7 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects)
 			{
 				if (go.m_destroyed || !go.activeInHierarchy || go.name != parts[0]) continue;
-				if (parts.Length > 1 && go.transform.parent != null) continue;
+				if (path.StartsWith("/") && go.transform.parent != null) continue;
 				if (parts.Length == 1) return go;
 				Transform t = FindChildPath(go.transform, parts, 1);
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;

@@ -21,6 +21,7 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		public static event LogCallback logMessageReceived;
+		internal static void ResetState() { logMessageReceived = null; isQuitRequested = false; }
 		internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
 
 		/// <summary>Set by Quit(); the host ends its loop when it is true.</summary>

@@ -45,7 +45,8 @@ namespace UnityEngine.Video
 		public bool skipOnDrop { get; set; } = true;
 		public float playbackSpeed { get; set; } = 1f;
 		public VideoRenderMode renderMode { get; set; } = VideoRenderMode.RenderTexture;
-		public RenderTexture targetTexture { get; set; }
+		/// <summary>A scene's player renders into a texture: a blank one by default.</summary>
+		public RenderTexture targetTexture { get; set; } = new RenderTexture(1920, 1080, 0);
 		public double time { get; set; }
 		public long frame { get; set; }
 		public bool isPrepared { get; private set; }

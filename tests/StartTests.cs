@@ -1,0 +1,87 @@
+// The start: Boot -> Splash -> Title -> main menu, the quit window, texts and the error overlay.
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	static bool SceneIs(string name) { return EngineLoop.GetRoots(EngineLoop.ActiveSceneHandle).Any(r => r.name == name); }
+
+	static GameHost ToTitleLoop(out StringWriter log, string language = "english")
+	{
+		GameHost host = TestHost.Start(out log, language);
+		host.Frames(400);
+		host.Call("Title.execute", "Logo");
+		return host;
+	}
+
+	[Fact]
+	public void FirstRunWritesTheSaveAndASecondRunLoadsIt()
+	{
+		GameHost host = TestHost.Start(out StringWriter log);
+		host.Frames(400);
+		Assert.Contains("[scene] Splash", log.ToString());
+		Assert.True(SceneIs("Title"));
+		Assert.True(Singleton<GameData>.Instance.IS_PLAY);
+		string save = Directory.GetFiles(Path.Combine(host.InstallFolder, "save"), "*.bin").Single();
+		System.DateTime written = File.GetLastWriteTimeUtc(save);
+
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.True(Singleton<GameData>.Instance.IS_PLAY);
+		Assert.Equal(written, File.GetLastWriteTimeUtc(save));
+	}
+
+	[Fact]
+	public void ConfirmOnTheTitleFadesToTheMainMenu()
+	{
+		GameHost host = ToTitleLoop(out StringWriter log);
+		host.Press("L");
+		host.Frames(200);
+		Assert.True(SceneIs("MainMenu"));
+	}
+
+	[Fact]
+	public void EscapeOpensTheQuitWindowCancelClosesItConfirmEnds()
+	{
+		GameHost host = ToTitleLoop(out StringWriter log);
+		host.Press("Escape");
+		host.Frames(30);
+		Assert.Contains("[window] Win_AppShutdown opened", log.ToString());
+		host.Press("K");
+		host.Frames(30);
+		Assert.Contains("[window] Win_AppShutdown closed", log.ToString());
+		host.Press("Escape");
+		host.Frames(30);
+		host.Call("Win_AppShutdown.onClickShutdown");
+		Assert.True(Application.isQuitRequested);
+	}
+
+	[Theory]
+	[InlineData("english", "Miku")]
+	[InlineData("japanese", "ミク")]
+	public void LabelsComeFromTheLanguageTable(string language, string expected)
+	{
+		GameHost host = TestHost.Start(out StringWriter log, language);
+		host.Frames(120);
+		GameObject label = new GameObject("Label");
+		label.AddComponent<CP_LanguageText>().Label = "NAME_MIKU";
+		host.Frame();
+		Assert.Equal(expected, label.GetComponent<TextMeshProUGUI>().text);
+		Assert.Contains("Label: \"" + expected + "\"", host.Show());
+	}
+
+	[Fact]
+	public void AnErrorShowsOnTheLogAndStopsTime()
+	{
+		GameHost host = TestHost.Start(out StringWriter log);
+		host.Frames(30);
+		UnityEngine.Debug.LogError("boom");
+		Transform overlay = host.BootObject.transform.Find("Common_Canvas/Log");
+		Assert.True(overlay.gameObject.activeSelf);
+		Assert.Contains("boom", overlay.Find("Text").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal(0f, Time.timeScale);
+	}
+}
