@@ -481,6 +481,7 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 			return;
 		}
 
+		this.eLoopMode = eLoopMode;
 		// Holds the clip's sample rate in Hz, such as 44100.
 		nBgmSaples = audioClips[sKey].clip.frequency;
 		audioBGM.clip = audioClips[sKey].clip;
@@ -502,7 +503,7 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 		{
 			// Without a fade, the state is left as it is, so a running fade state keeps writing
 			// BGMVolume.
-			mixer.SetFloat("BGMVolume", Mathf.Lerp(-80f, 0f, fVolumeBGM));
+			if (setVolume) mixer.SetFloat("BGMVolume", Mathf.Lerp(-80f, 0f, fVolumeBGM));
 		}
 	}
 

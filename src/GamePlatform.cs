@@ -65,9 +65,8 @@ public class GamePlatform
     /// </summary>
     public static Conf_Platform.E_LANGUAGE updateLanguage()
     {
-        // MAX marks "not chosen yet". In editor mode it stays MAX, and setLanguage then maps it to
-        // english unless LanguageSupport lists it.
-        Conf_Platform.E_LANGUAGE eSupportLang = Conf_Platform.E_LANGUAGE.MAX;
+        // MAX marks "not chosen yet". In editor mode the language chosen on Boot applies.
+        Conf_Platform.E_LANGUAGE eSupportLang = SingletonMono<SW_Mng>.Instance.bEditorMode ? GameMaster.editerLanguage : Conf_Platform.E_LANGUAGE.MAX;
 
         // エディタじゃなかったら
         if (eSupportLang == Conf_Platform.E_LANGUAGE.MAX && !SingletonMono<SW_Mng>.Instance.bEditorMode)

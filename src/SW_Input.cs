@@ -632,11 +632,11 @@ public class SW_Input : SingletonMono<SW_Input> {
 
 		nControllerIdx	= int.Parse(Regex.Replace(context.action.actionMap.name, "[^0-9]", ""))-1;
 
+		if (nControllerIdx < 0)			return;
+
 		kKey = listInput[nControllerIdx].listMouse [(int)eKey];
 
 		_setType(nControllerIdx, GS_Input.E_KEY_TYPE.Keyboard);
-
-		if (nControllerIdx < 0)			return;
 
 		if (context.phase != InputActionPhase.Performed)
 		{

@@ -220,9 +220,7 @@ public class Win_AppShutdown : GS_WindowBase
         }
         else if (GameInput.getCancelKey())
         {
-            // The cancel sound is played here and again in onClose, so the cancel key triggers it
-            // twice.
-            Singleton<GS_AudioMng>.Instance.playSE("SE_Cancel", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, true);
+            // onClose plays the cancel sound.
             onClose();
         }
         else
