@@ -589,6 +589,9 @@ public class GameData : Singleton<GameData>
             sb.AppendFormat("{0}_onVo", resourceKey);
             Singleton<GS_AudioMng>.Instance.unloadAudioClip(sb.ToString(), false);
             sb.Clear();
+            sb.AppendFormat("{0}_offVo", resourceKey);
+            Singleton<GS_AudioMng>.Instance.unloadAudioClip(sb.ToString(), false);
+            sb.Clear();
             sb.AppendFormat("{0}_loop", resourceKey);
             Singleton<GS_AudioMng>.Instance.unloadAudioClip(sb.ToString(), false);
             sb.Clear();

@@ -666,6 +666,7 @@ public class MainMenu : SceneBase, IGetChildEvent
             case Conf_Game.E_SCENE.TITLE:
             case Conf_Game.E_SCENE.SETTING_MENU:
             case Conf_Game.E_SCENE.SETTING_MENU_STEAM:
+            case Conf_Game.E_SCENE.SETTING_MENU_STEAMDECK:
                 //	遷移開始
                 ePhase = E_PHASE.FADE_OUT;
                 SingletonMono<GS_FadeMng>.Instance.startFadeOut();

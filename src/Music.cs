@@ -626,6 +626,11 @@ public class Music : SceneBase
 			// 曲が"未解放"の場合はテキストを"解放"にして処理を行う
 			this.txtGuideBtnA.SetText(Singleton<GameData>.Instance.getLabel("MUSIC_OPEN"));
 		}
+		else
+		{
+			// 解放済みの曲は"再生"/"一時停止"に戻す
+			this.txtGuideBtnA.SetText(Singleton<GameData>.Instance.getLabel(this.musicPlayer.IsPlaying && selectId == playId ? "MUSIC_STOP" : "MUSIC_PLAY"));
+		}
 	}
 
 	/// <summary>曲中でボーカル変更するイベントを設定</summary>

@@ -320,11 +320,12 @@ public class MusicPlayerModel : IFormattable
     }
 
     /// <summary>
-    /// Reads playList by the order position itself rather than through the order list.
+    /// Starts the shuffled order from its top, read through the order list like the rest.
     /// </summary>
     public void playRadom()
     {
-        var data = playList[currentOrderIdx];
+        currentOrderIdx = 0;
+        var data = playList[orderIdx[currentOrderIdx]];
         var key = data.getKey(MusicType);
 
         if (string.IsNullOrEmpty(key))

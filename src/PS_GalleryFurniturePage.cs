@@ -403,6 +403,7 @@ public class PS_GalleryFurniturePage : MonoBehaviour {
                     SingletonMono<PS_GalleryMng>.Instance.setFooterIconActive(true);
                     btnSelect.GetComponent<PS_BtnGalleryFurniture>().checkNew();
                     btnSelect.Select();
+                    _changeSelectBtnPage();
                 }
                 break;
             case "Btn_Left":

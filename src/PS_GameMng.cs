@@ -815,6 +815,9 @@ public class PS_GameMng : SingletonMono<PS_GameMng>
             GameData.E_DATA.U_STAGE
         };
 
+        // クリア前の挿絵取得状態
+        var prevCharaIllust = Singleton<GameData>.Instance.StageData.hasCharaIllust(Singleton<GameData>.Instance.LastSelectedStageCharaType);
+
         // 基本の勝利処理
         _commonClearProcess(ref saveType);
 
@@ -829,7 +832,7 @@ public class PS_GameMng : SingletonMono<PS_GameMng>
         _ = int.Parse(stageId.Split('_')[1]);
 
         // 初回のクリア報酬獲得
-        var prev = Singleton<GameData>.Instance.StageData.hasCharaIllust(charaType);
+        var prev = prevCharaIllust;
         var current = Singleton<GameData>.Instance.StageData.hasCharaIllust(charaType);
         if (!prev && current)
         {
@@ -919,13 +922,13 @@ public class PS_GameMng : SingletonMono<PS_GameMng>
 
         int currentStar = Singleton<GameData>.Instance.StageData.getSumStar();
         int currentMusicLv = Singleton<GameData>.Instance.MusicSaveData.MusicLv;
-        int costMusicLv = Config.music.getCost(currentMusicLv);
         int maxMusicLv = Singleton<GameData>.Instance.MusicSaveData.MaxMusicLv;
         if (currentMusicLv != maxMusicLv)
         {
-            // Music needs strictly more stars than the level cost, and only while below the max
-            // level.
-            CanOpenMusic = currentStar > costMusicLv;
+            // Music opens once the stars reach the level cost (as in Music), and only while below
+            // the max level; the cost is read only then.
+            int costMusicLv = Config.music.getCost(currentMusicLv);
+            CanOpenMusic = currentStar >= costMusicLv;
         }
 
         var next = Singleton<GameData>.Instance.StageData.getClearCount(true);

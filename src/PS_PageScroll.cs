@@ -109,11 +109,11 @@ public class PS_PageScroll : MonoBehaviour
         {
             IsScrolling = false;
             scrollTarget.localPosition = scrollGoal;
-            // This assumes the last move went right; the previous page is taken as CurrentPage-1,
-            // wrapping to MaxPage.
+            // The page it came from is the neighbour on either side (CurrentPage-1 after a right move,
+            // CurrentPage+1 after a left one), both wrapping.
             int startPage = CurrentPage == 0 ? MaxPage : CurrentPage - 1;
             scrollTarget.GetChild(startPage).gameObject.SetActive(false);
-            scrollTarget.GetChild(startPage).gameObject.SetActive(false);
+            scrollTarget.GetChild(CurrentPage == MaxPage ? 0 : CurrentPage + 1).gameObject.SetActive(false);
             _checkArrow();
             return;
         }

@@ -571,6 +571,7 @@ public class PS_Room : MonoBehaviour
     //---------------------------------------------
     public void pauseCharaAnim()
     {
+        if (mode != E_MODE.MAIN_MENU) return;
         charaArrangement.pauseChara();
     }
 
@@ -579,6 +580,7 @@ public class PS_Room : MonoBehaviour
     //---------------------------------------------
     public void restartCharaAnim()
     {
+        if (mode != E_MODE.MAIN_MENU) return;
         charaArrangement.restartChara();
     }
 

@@ -35,9 +35,8 @@ public class PS_RoomCharaArrangement : MonoBehaviour
     List<GameDef.E_CHARA> charaTypeList = this._generateCharaTypeList();
     GameDef.E_CHARA selectCharacter = Singleton<GameData>.Instance.CommonData.getSelectCharacter();
     charaTypeList.Remove(selectCharacter);
-    // Slot 0 always gets the selected character; later slots read charaTypeList at the same index,
-    // so positions must hold no more than the list length after the selected id is removed
-    // (normally five), or indexing throws.
+    // Slot 0 always gets the selected character; later slots take the shuffled others in order,
+    // so positions must hold no more than six.
     for (int index1 = 0; index1 < this.positions.Length; ++index1)
     {
       // Characters go to positions in the order given by getNotConflictRandom, so which transform
@@ -48,7 +47,7 @@ public class PS_RoomCharaArrangement : MonoBehaviour
       if (index1 == 0)
         key2 = selectCharacter;
       else
-        key2 = charaTypeList[index1];
+        key2 = charaTypeList[index1 - 1];
       string charaPrefabKey = GameDef.getCharaPrefabKey(key2);
       GameObject dataT = SingletonMono<GS_AddressablesMng>.Instance.getData(charaPrefabKey) as GameObject;
       GameObject gameObject = SingletonMono<GS_ObjectPool>.Instance.getGameObject(dataT);

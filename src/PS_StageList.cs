@@ -201,7 +201,7 @@ public class PS_StageList : MonoBehaviour
 			child.GetComponent<GridLayoutGroup>().enabled = false;
 
 		// 描画状態になるまで待つ
-		yield return( drawStyle.getState() == CP_DrawStyle.E_ACT_STATE.PLAY );
+		yield return new WaitUntil( () => drawStyle.getState() == CP_DrawStyle.E_ACT_STATE.PLAY );
 
 		// 再計算
 		stageId = getSelectStageId();

@@ -152,11 +152,7 @@ public class PS_StageSkin
     /// カーソル色(開始)
     /// </summary>
     [Header("カーソル色(開始)"), SerializeField]						 private Color	cursorColorStart;
-	/// <summary>
-	/// This returns the normal row colours, not horCompHintBgColors, so completed rows keep their
-	/// normal background in _generateNumArea.
-	/// </summary>
-	public IReadOnlyList<Color> HorCompHintBgColor { get { return horHintBgColors; } }
+	public IReadOnlyList<Color> HorCompHintBgColor { get { return horCompHintBgColors; } }
 
     /// <summary>
     /// カーソル色(終了)

@@ -283,7 +283,7 @@ public class Settings : SceneBase
         {
             //設定ファイルの保存などのタイミング
             //終了時にサウンドシステムのアンロードをすると読み込んだaddressableが解除できない為ここでアンロード
-            SingletonMono<GS_AddressablesMng>.Instance.releaseLabel("Settings");
+            SingletonMono<GS_AddressablesMng>.Instance.releaseLabel("Setting");
             // Audio and label data are released before changeScene, because unloading at scene end
             // would leave the addressables loaded by this scene unreleased.
             Singleton<GameData>.Instance.unloadAllBGM();

@@ -74,7 +74,7 @@ public class Win_CheckTreasure : GS_WindowBase {
 
         if ( dicParam.ContainsKey( GS_WindowMng.KEY_ENABLE_ESCAPE ) ) {
             // Escape is allowed while the window is in PLAY state or still acting in.
-            if ( GS_WindowMng.KEY_ENABLE_ESCAPE == "1" ) {
+            if ( dicParam[ GS_WindowMng.KEY_ENABLE_ESCAPE ] == "1" ) {
                 bEnableEscape = true;
             }
             else {

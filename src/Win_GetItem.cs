@@ -94,7 +94,7 @@ public class Win_GetItem : GS_WindowBase {
 		if( null == dicParam ) { return; }
 		
 		if( dicParam.ContainsKey( GS_WindowMng.KEY_ENABLE_ESCAPE ) ) {
-			if( GS_WindowMng.KEY_ENABLE_ESCAPE == "1" ) {
+			if( dicParam[ GS_WindowMng.KEY_ENABLE_ESCAPE ] == "1" ) {
 				bEnableEscape = true;
 			}
 			else {

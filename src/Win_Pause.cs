@@ -74,7 +74,7 @@ public class Win_Pause : GS_WindowBase {
 		if( null == dicParam ) { return; }
 
 		if( dicParam.ContainsKey( GS_WindowMng.KEY_ENABLE_ESCAPE ) ) {
-			if( GS_WindowMng.KEY_ENABLE_ESCAPE == "1" ) {
+			if( dicParam[ GS_WindowMng.KEY_ENABLE_ESCAPE ] == "1" ) {
 				bEnableEscape = true;
 			}
 			else {

@@ -15,6 +15,7 @@ namespace UnityEngine
 		static List<KeyValuePair<string, string>> s_types;
 		static Dictionary<string, string> s_prefabRoots;
 		static Dictionary<string, List<string>> s_labels;
+		static List<KeyValuePair<string, string>> s_lacks;
 		static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 		static readonly Dictionary<Type, ScriptableObject> s_scriptables = new Dictionary<Type, ScriptableObject>();
 
@@ -30,6 +31,7 @@ namespace UnityEngine
 			s_types = new List<KeyValuePair<string, string>>();
 			s_prefabRoots = new Dictionary<string, string>();
 			s_labels = new Dictionary<string, List<string>>();
+			s_lacks = new List<KeyValuePair<string, string>>();
 			string path = Path.Combine(s_dataFolder, "catalog.txt");
 			if (!File.Exists(path)) return;
 			foreach (string raw in File.ReadAllLines(path))
@@ -38,6 +40,7 @@ namespace UnityEngine
 				if (w.Length < 2 || w[0].StartsWith("#")) continue;
 				if (w[0] == "prefab" && w.Length >= 3) s_prefabRoots[w[1]] = w[2];
 				else if (w[0] == "label") s_labels[w[1]] = w.Skip(2).ToList();
+				else if (w[0] == "lacks" && w.Length >= 3) s_lacks.Add(new KeyValuePair<string, string>(w[1], w[2]));
 				else s_types.Add(new KeyValuePair<string, string>(w[0], w[1]));
 			}
 		}
@@ -73,6 +76,14 @@ namespace UnityEngine
 			if (!Directory.Exists(dir)) return null;
 			string name = Path.GetFileName(key);
 			return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name);
+		}
+
+		/// <summary>Whether the root of the prefab of a key goes without a component type (data/catalog.txt).</summary>
+		public static bool Lacks(string prefabKey, Type type)
+		{
+			if (prefabKey == null) return false;
+			ReadCatalog();
+			return s_lacks.Exists(l => l.Value == type.Name && Matches(l.Key, prefabKey));
 		}
 
 		/// <summary>The keys a label names (data/catalog.txt).</summary>
@@ -125,6 +136,7 @@ namespace UnityEngine
 		static GameObject BuildPrefab(string key, string name)
 		{
 			GameObject prefab = EngineLoop.CreatePrefab(name);
+			prefab.m_prefabKey = key;
 			Type root = s_prefabRoots.TryGetValue(key, out string className) ? FindType(className, typeof(MonoBehaviour)) : FindType(name, typeof(MonoBehaviour));
 			if (root != null && root.Assembly != typeof(Object).Assembly) prefab.AddComponent(root);
 			return prefab;

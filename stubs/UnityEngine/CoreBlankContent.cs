@@ -43,10 +43,12 @@ namespace UnityEngine
 			return from;
 		}
 
-		/// <summary>Rule 2: a concrete component type the object lacks is added to it.</summary>
+		/// <summary>Rule 2: a concrete component type the object lacks is added to it, unless data/catalog.txt
+		/// says the prefab's root goes without it ("lacks" lines).</summary>
 		internal static Component AddMissing(GameObject go, Type type)
 		{
 			if (type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
+			if (EngineAssets.Lacks(go.m_prefabKey, type)) return null;
 			return go.AddComponent(type);
 		}
 
@@ -59,18 +61,22 @@ namespace UnityEngine
 
 		internal static void FillObject(object target, Component owner, int depth)
 		{
+			// what this object's fields already hold is not reused for another of its fields
+			HashSet<object> taken = new HashSet<object>();
+			foreach (FieldInfo f in EngineLoop.SerializedFields(target.GetType()))
+				if (f.GetValue(target) is Object held) taken.Add(held);
 			foreach (FieldInfo f in EngineLoop.SerializedFields(target.GetType()))
 			{
 				if (f.DeclaringType.Assembly == typeof(Object).Assembly || f.GetValue(target) != null) continue;
-				object value = BlankValue(f.FieldType, f.Name, f, owner, depth);
-				if (value != null) f.SetValue(target, value);
+				object value = BlankValue(f.FieldType, f.Name, f, owner, depth, taken);
+				if (value != null) { f.SetValue(target, value); taken.Add(value); }
 			}
 		}
 
-		static object BlankValue(Type type, string name, FieldInfo field, Component owner, int depth)
+		static object BlankValue(Type type, string name, FieldInfo field, Component owner, int depth, HashSet<object> taken)
 		{
 			if (type == typeof(string)) return "";
-			if (typeof(Object).IsAssignableFrom(type)) return BlankObject(type, name, owner);
+			if (typeof(Object).IsAssignableFrom(type)) return BlankObject(type, name, owner, taken);
 			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
@@ -87,7 +93,11 @@ namespace UnityEngine
 				IList list;
 				if (type.IsArray) list = Array.CreateInstance(element, count);
 				else { list = (IList)Activator.CreateInstance(type); for (int i = 0; i < count; i++) list.Add(null); }
-				for (int i = 0; i < count; i++) list[i] = BlankObject(element, count == 1 ? name : name + "_" + i, owner);
+				for (int i = 0; i < count; i++)
+				{
+					list[i] = BlankObject(element, count == 1 ? name : name + "_" + i, owner, taken);
+					if (list[i] != null) taken.Add(list[i]);
+				}
 				return list;
 			}
 			if (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
@@ -99,7 +109,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		static object BlankObject(Type type, string name, Component owner)
+		static object BlankObject(Type type, string name, Component owner, HashSet<object> taken)
 		{
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : EngineAssets.LoadScriptable(type);
 			if (type == typeof(GameObject))
@@ -112,7 +122,7 @@ namespace UnityEngine
 				if (owner == null) return null;
 				// a game script is reused from the same root tree; an engine component gets its own object
 				foreach (Component found in owner.transform.root.gameObject.GetComponentsInChildren<Component>(true))
-					if (found != owner && type.IsInstanceOfType(found) && (found.GetType().Assembly != typeof(Object).Assembly || found.name == name)) return found;
+					if (found != owner && type.IsInstanceOfType(found) && !taken.Contains(found) && (found.GetType().Assembly != typeof(Object).Assembly || found.name == name)) return found;
 				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
 				if (typeof(Transform).IsAssignableFrom(type)) return CreatePath(owner.transform, name);
 				return CreatePath(owner.transform, name).gameObject.AddComponent(type);

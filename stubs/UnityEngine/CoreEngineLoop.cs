@@ -42,7 +42,7 @@ namespace UnityEngine
 			s_destroyQueue.Clear(); s_invokes.Clear();
 			Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0f;
 			Time.deltaTime = Time.unscaledDeltaTime = 0f;
-			Time.frameCount = 0; Time.timeScale = 1f; LevelLoadTime = 0f;
+			Time.frameCount = 0; Time.timeScale = 1f; LevelLoadTime = 0f; s_fixedTime = 0f;
 			ActiveSceneHandle = 1;
 			Application.ResetState();
 		}
@@ -355,7 +355,11 @@ namespace UnityEngine
 
 		// ---------------------------------------------------------------- frames
 
-		/// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, end of frame, Destroy.</summary>
+		/// <summary>Unity's default fixed timestep; game time not yet covered by FixedUpdate steps.</summary>
+		const float FixedStep = 0.02f;
+		static float s_fixedTime;
+
+		/// <summary>Runs one frame: Start, FixedUpdate steps, Update, Invoke, coroutines, LateUpdate, end of frame, Destroy.</summary>
 		public static void RunFrame()
 		{
 			Time.frameCount++;
@@ -372,6 +376,18 @@ namespace UnityEngine
 				if (mb.m_destroyed || !mb.isActiveAndEnabled || !s_awoken.Contains(mb) || !s_started.Add(mb)) continue;
 				SendMessage(mb, "Start");
 			}
+			// FixedUpdate once per fixed step of game time, before Update; Time.deltaTime reads the step meanwhile
+			float frameDelta = Time.deltaTime;
+			for (s_fixedTime += frameDelta; s_fixedTime >= FixedStep - 1e-6f; s_fixedTime -= FixedStep)
+			{
+				Time.deltaTime = FixedStep;
+				foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				{
+					if (mb.m_destroyed || !mb.isActiveAndEnabled || !s_started.Contains(mb)) continue;
+					SendMessage(mb, "FixedUpdate");
+				}
+			}
+			Time.deltaTime = frameDelta;
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 			{
 				if (mb.m_destroyed || !mb.isActiveAndEnabled || !s_started.Contains(mb)) continue;
@@ -426,6 +442,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name);
 			copy.m_activeSelf = isRoot ? false : source.m_activeSelf;
+			copy.m_prefabKey = source.m_prefabKey;
 			copy.layer = source.layer;
 			copy.tag = source.tag;
 			map[source] = copy;

@@ -9,6 +9,8 @@ namespace UnityEngine
 		internal readonly List<Component> m_components = new List<Component>();
 		internal bool m_activeSelf = true;
 		internal int m_sceneHandle;
+		/// <summary>The key of the prefab this root was made from (blank content consults the catalog by it).</summary>
+		internal string m_prefabKey;
 		readonly RectTransform m_transform;
 
 		public GameObject() : this("New Game Object") { }
@@ -80,6 +82,9 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
+			// the object itself is checked whether it is active or not; its children only when active
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && c is T own) return own;
 			foreach (T c in GetComponentsInChildren<T>(includeInactive)) return c;
 			if (!activeInHierarchy && !includeInactive) return default(T);
 			return (T)(object)EngineLoop.OnMissingComponent(this, typeof(T));

@@ -1,0 +1,650 @@
+// Menus: main menu room, characters, costumes, gallery, house, poster and play data.
+// Where a scene or prefab value stops a run from the start, the test sets only what the inspector would hold.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests
+{
+	static bool SceneIs(string name) { return EngineLoop.GetRoots(EngineLoop.ActiveSceneHandle).Any(r => r.name == name); }
+
+	static void Set(object o, string field, object value)
+	{
+		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(o, value); return; }
+		}
+		throw new System.MissingFieldException(o.GetType().Name, field);
+	}
+
+	static T Add<T>(Transform parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		return go.GetComponent<T>();
+	}
+
+	static void FramesUntil(GameHost host, System.Func<bool> done, int max = 900)
+	{
+		for (int i = 0; i < max && !done(); i++) host.Frame();
+	}
+
+	/// <summary>What the Room_Base prefab holds: six menu buttons over their furniture, a part per house level, the masks.</summary>
+	static void FillRoomPrefab()
+	{
+		GameObject prefab = (GameObject)SingletonMono<GS_AddressablesMng>.Instance.getData("Room_Base");
+		PS_Room room = prefab.GetComponent<PS_Room>();
+		Transform btns = prefab.transform.Find("Canvas/MenuBtns/Room_Back");
+		string[] names = { "Btn_StageSelect", "Btn_StageSelectSp", "Btn_Music", "Btn_CharaMenu", "Btn_DataMenu", "Btn_HouseSetting" };
+		Conf_Game.E_SCENE[] scenes = { Conf_Game.E_SCENE.STAGE_SELECT, Conf_Game.E_SCENE.STAGE_SELECT_SP, Conf_Game.E_SCENE.MUSIC,
+			Conf_Game.E_SCENE.CHARA_MENU, Conf_Game.E_SCENE.DATA_MENU, Conf_Game.E_SCENE.ITEM_MENU };
+		PS_MainMenuBtn[] menuBtns = new PS_MainMenuBtn[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			menuBtns[i] = Add<PS_MainMenuBtn>(btns, names[i]);
+			Set(menuBtns[i], "transitionScene", scenes[i]);
+			menuBtns[i].GetComponent<Button>();
+			menuBtns[i].GetComponent<Animator>();
+		}
+		Set(room, "menuBtns", menuBtns);
+		int parts = (int)PS_RoomParts.E_PARTS.MAX - 1;
+		PS_RoomParts[] furniture = new PS_RoomParts[parts];
+		PS_MaskOpenFurniture.MaskParam[] masks = new PS_MaskOpenFurniture.MaskParam[parts];
+		for (int i = 0; i < parts; i++)
+		{
+			furniture[i] = Add<PS_RoomParts>(prefab.transform, "Furniture_" + (i + 1));
+			Set(furniture[i], "parts", (PS_RoomParts.E_PARTS)(i + 1));
+			masks[i] = new PS_MaskOpenFurniture.MaskParam { targetParts = (PS_RoomParts.E_PARTS)(i + 1), maskScale = Vector3.one };
+		}
+		// level n shows the first 12+n parts; the part it opens comes last
+		PS_Room.HouseLevel[] steps = new PS_Room.HouseLevel[13];
+		for (int lv = 0; lv < steps.Length; lv++) steps[lv] = new PS_Room.HouseLevel { parts = furniture.Take(12 + lv).ToArray() };
+		Set(room, "upgradeSteps", steps);
+		Set(prefab.GetComponentInChildren<PS_MaskOpenFurniture>(), "maskData", masks);
+		PS_RoomCharaArrangement arrangement = prefab.GetComponentInChildren<PS_RoomCharaArrangement>();
+		Set(arrangement, "positions", Enumerable.Range(0, 6).Select(i => new GameObject("Pos_" + i).transform).ToArray());
+		foreach (Transform t in (Transform[])Get(arrangement, "positions")) t.SetParent(arrangement.transform, false);
+	}
+
+	static PS_PartsController.HiddenPattern HiddenPattern()
+	{
+		PS_PartsController.HiddenPattern p = new PS_PartsController.HiddenPattern();
+		Set(p, "pattern", new PS_PartsController.HiddenParts[0]);
+		return p;
+	}
+
+	/// <summary>What each character prefab holds: its body first, its three hidden-part patterns (head pattern 0..2 of CostumeTable);
+	/// also on the copies the title put in the pool before the test could reach the prefab.</summary>
+	static void FillCharaPrefabs()
+	{
+		foreach (GameDef.E_CHARA c in Charas)
+		{
+			GameObject prefab = (GameObject)SingletonMono<GS_AddressablesMng>.Instance.getData(GameDef.getCharaPrefabKey(c));
+			foreach (GameObject go in new[] { prefab }.Concat(SingletonMono<GS_ObjectPool>.Instance.transform.Cast<Transform>().Where(t => t.name == prefab.name + "(Clone)").Select(t => t.gameObject)))
+			{
+				Set(go.GetComponent<PS_PartsController>(), "pattern", new[] { HiddenPattern(), HiddenPattern(), HiddenPattern() });
+				// the character's body is the first child (it is mirrored to turn)
+				new GameObject("Body").transform.SetParent(go.transform, false);
+				go.transform.Find("Body").SetAsFirstSibling();
+			}
+		}
+	}
+
+	/// <summary>What the MainMenu scene holds: a reward icon per house level with its stamp poses.</summary>
+	static void FillMainMenuScene(MainMenu menu)
+	{
+		PS_RewardIcon[] icons = new PS_RewardIcon[12];
+		for (int i = 0; i < icons.Length; i++)
+		{
+			icons[i] = Add<PS_RewardIcon>(menu.rewardMenu.transform, "RewardIcon_" + i);
+			PS_ClearStamp stamp = (PS_ClearStamp)Get(icons[i], "stamp");
+			Set(stamp, "posPattern", new[] { Vector3.zero });
+			Set(stamp, "rotPattern", new[] { 0f });
+		}
+		Set(menu.rewardMenu, "rewardIcons", icons);
+		Set(Object.FindObjectOfType<PS_SceneBgmController>(), "eScene", Conf_Game.E_SCENE.MAIN_MENU);
+	}
+
+	static readonly GameDef.E_CHARA[] Charas = { GameDef.E_CHARA.MIKU, GameDef.E_CHARA.RIN, GameDef.E_CHARA.LEN, GameDef.E_CHARA.LUKA, GameDef.E_CHARA.MEIKO, GameDef.E_CHARA.KAITO };
+
+	/// <summary>What the CharaMenu scene holds: a button and a stand per character.</summary>
+	static void FillCharaMenuScene(CharaMenu menu)
+	{
+		PS_BtnChangeChara[] btns = new PS_BtnChangeChara[Charas.Length];
+		CharaMenu.LayerAndPos[] stands = new CharaMenu.LayerAndPos[Charas.Length];
+		for (int i = 0; i < Charas.Length; i++)
+		{
+			btns[i] = Add<PS_BtnChangeChara>(menu.transform.Find("UI_Canvas/CharaBtns"), "Btn_" + Charas[i].ToString().Substring(0, 1) + Charas[i].ToString().Substring(1).ToLower());
+			Set(btns[i], "charaType", Charas[i]);
+			btns[i].GetComponent<Button>();
+			stands[i] = new CharaMenu.LayerAndPos();
+			Set(stands[i], "charaPos", menu.transform.Find("BG_Canvas/CharaPos_" + i));
+		}
+		Set(menu, "charaBtns", btns);
+		Set(menu, "charaPos", stands);
+		Set(Object.FindObjectOfType<PS_SpotLight>(), "lightColors", Enumerable.Repeat(Color.white, (int)GameDef.E_CHARA.MAX + 1).ToArray());
+	}
+
+	/// <summary>What the Costume scene holds: a head and a body menu of three rows; the page prefab lays out four columns.</summary>
+	static void FillCostumeScene(Costume scene)
+	{
+		// two menus of their own (a blank scene would share one object for both fields)
+		Own(scene, "menuHead");
+		PS_CostumeMenu[] menus = { (PS_CostumeMenu)Get(scene, "menuHead"), (PS_CostumeMenu)Get(scene, "menuBody") };
+		Set(menus[1], "menuType", PS_CostumeMenu.E_COS_MENU_TYPE.BODY);
+		foreach (PS_CostumeMenu m in menus) Set(m, "rowCount", 3);
+		((GameObject)SingletonMono<GS_AddressablesMng>.Instance.getData("Costume_Page")).GetComponent<GridLayoutGroup>().constraintCount = 4;
+		// the favourite menu's set 1 button and its own open/close animation
+		PS_FavoriteMenu favorite = (PS_FavoriteMenu)Get(scene, "menuFavorite");
+		Own(favorite, "drawStyle");
+		Set(((PS_BtnFavorite[])Get(favorite, "favoriteBtns"))[0], "setId", FavoriteCosData.E_COSTUME_SET.SET_1);
+		PS_ChangeCharaIcon icon = (PS_ChangeCharaIcon)Get(scene, "changeCharaIcon");
+		Set(icon, "goChangeCharaIcons", Charas.Select(c => icon.transform.Find("Icon_" + c).gameObject).ToArray());
+	}
+
+	/// <summary>What the ItemMenu scene holds: a house and a poster button, each with a look per character.</summary>
+	static void FillItemMenuScene(ItemMenu scene)
+	{
+		Own(scene, "posterBtn");
+		foreach (string f in new[] { "houseBtn", "posterBtn" }) SetBtnSettings((PS_SelectMenuButton)Get(scene, f));
+	}
+
+	/// <summary>What the DataMenu scene holds: a gallery and a play-data button, each with a look per character.</summary>
+	static void FillDataMenuScene(DataMenu scene)
+	{
+		Own(scene, "playDataBtn");
+		foreach (string f in new[] { "galleryBtn", "playDataBtn" }) SetBtnSettings((PS_SelectMenuButton)Get(scene, f));
+	}
+
+	static void SetBtnSettings(PS_SelectMenuButton btn)
+	{
+		System.Type setting = typeof(PS_SelectMenuButton).GetNestedType("SelectMenuBtnSetting", BindingFlags.NonPublic);
+		System.Array settings = System.Array.CreateInstance(setting, (int)GameDef.E_CHARA.MAX + 1);
+		for (int i = 0; i < settings.Length; i++) settings.SetValue(System.Activator.CreateInstance(setting, true), i);
+		Set(btn, "btnSettings", settings);
+	}
+
+	/// <summary>What the Gallery scene holds: its gallery manager with its four pages.</summary>
+	static void FillGalleryScene(Gallery scene)
+	{
+		PS_GalleryMng mng = Add<PS_GalleryMng>(scene.transform, "GalleryMng");
+		PS_GalleryTabController tabs = (PS_GalleryTabController)Get(mng, "tabController");
+		Set(tabs, "tabIcons", Enumerable.Range(1, 4).Select(i => Add<PS_GalleryTabIcon>(tabs.transform, "Tab_" + i)).ToArray());
+		Own((Component)Get(Get(mng, "illustPage"), "detail"), "drawStyle");
+		Component furniture = (Component)Get(mng, "furniturePage");
+		Own(furniture, "scroll");
+		Own(furniture, "drawStyle");
+		Component detail = (Component)Get(furniture, "detail");
+		Own(detail, "drawStyle");
+		Set(detail, "settingDetail", Enumerable.Range(0, (int)PS_RoomParts.E_PARTS.MAX + 1).Select(i => new PS_DetailFurniture.SettingFurnitureDetail()).ToArray());
+		Set(detail, "colorIcons", Enumerable.Range(1, 8).Select(i => Add<PS_FurnitureColorIcon>(detail.transform, "IconPaint_" + i)).ToArray());
+	}
+
+	/// <summary>What the PreviewHouse scene holds: 24 slot buttons (12 a page) and 48 type buttons.</summary>
+	static void FillPreviewHouseScene(PreviewHouse scene)
+	{
+		Transform posPage = scene.posMenu.transform.Find("Pages/Page");
+		List<PS_BtnFurniturePos> pos = new List<PS_BtnFurniturePos>();
+		for (int i = 0; i < 24; i++)
+		{
+			pos.Add(Add<PS_BtnFurniturePos>(posPage, "Btn_Pos_" + (i + 1)));
+			Set(pos[i], "parts", (PS_RoomParts.E_PARTS)(i + 1));
+		}
+		Set(scene.posMenu, "furnitureBtns", pos);
+		Set(scene.posMenu, "btnSelect", pos[0].GetComponent<Button>());
+		Set(scene.posMenu, "maxInPageButton", 12);
+		foreach (string f in new[] { "drawStyle", "scroll", "arrow" }) { Own(scene.posMenu, f); Own(scene.typeMenu, f); }
+		Transform typePage = scene.typeMenu.transform.Find("Pages/Page");
+		Set(scene.typeMenu, "typeBtns", Enumerable.Range(1, 48).Select(i => Add<PS_BtnFurnitureType>(typePage, "Btn_Type_" + i)).ToList());
+		Own((Component)Get(scene, "menuFavorite"), "drawStyle");
+	}
+
+	/// <summary>A part of its own for a field that a blank scene would fill with one shared object of its type.</summary>
+	static void Own(Component owner, string field)
+	{
+		System.Type type = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType;
+		GameObject go = new GameObject(field);
+		Set(owner, field, go.AddComponent(type));
+		go.transform.SetParent(owner.transform, false);
+	}
+
+	static object Get(object o, string field)
+	{
+		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(o);
+		}
+		throw new System.MissingFieldException(o.GetType().Name, field);
+	}
+
+	static T WaitFor<T>(GameHost host) where T : Object
+	{
+		FramesUntil(host, () => Object.FindObjectOfType<T>() != null);
+		return Object.FindObjectOfType<T>();
+	}
+
+	/// <summary>What the main menu's tutorial prefab holds: a character pose per step.</summary>
+	static void FillTutorialPrefab(MainMenu menu)
+	{
+		GameObject prefab = EngineLoop.CreatePrefab("MainMenuTutorial");
+		PS_MainMenuTutorial tutorial = prefab.AddComponent<PS_MainMenuTutorial>();
+		Set(tutorial, "charaPoses", Enumerable.Range(0, 12).Select(i => new PS_TutorialCharaArrangement()).ToArray());
+		Set(menu, "prefTutorial", prefab);
+	}
+
+	/// <summary>Boot -> Title -> main menu, with the scene values set as the scene is made. The save state is a player's
+	/// who has seen the tutorial (unless endTutorial is false), with the given stages cleared.</summary>
+	static GameHost ToMainMenu(out StringWriter log, bool endTutorial = true, string[] clears = null, string install = null, bool allClear = false)
+	{
+		GameHost host = install == null ? TestHost.Start(out log) : GameHost.Start(new HostOptions { InstallFolder = install }, log = new StringWriter());
+		host.Frames(400);
+		host.Call("Title.execute", "Logo");
+		if (endTutorial) Singleton<GameData>.Instance.CommonData.setEndTutorial(true);
+		if (allClear) Singleton<GameData>.Instance.CommonData.setAllClearState(CommonSaveData.E_ALL_CLEAR_STATE.READY_MSG);
+		foreach (string id in clears ?? new string[0]) Singleton<GameData>.Instance.StageData.getStageData(id).IS_CLEAR = 1;
+		host.Press("L");
+		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null);
+		FillMainMenuScene(Object.FindObjectOfType<MainMenu>());
+		if (!endTutorial) FillTutorialPrefab(Object.FindObjectOfType<MainMenu>());
+		FillRoomPrefab();
+		FillCharaPrefabs();
+		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>().IS_PLAY);
+		return host;
+	}
+
+	/// <summary>The room's buttons' onClick, as the Room_Base prefab wires it.</summary>
+	static void WireRoomButtons()
+	{
+		PS_Room room = Object.FindObjectOfType<PS_Room>();
+		foreach (PS_MainMenuBtn b in room.GetComponentsInChildren<PS_MainMenuBtn>())
+		{
+			GameObject go = b.gameObject;
+			b.GetComponent<Button>().onClick.AddListener(() => room.onClick(go));
+		}
+	}
+
+	[Theory]
+	[InlineData("Btn_StageSelectSp", "StageSelectSp")]
+	[InlineData("Btn_Music", "Music")]
+	[InlineData("Btn_CharaMenu", "CharaMenu")]
+	[InlineData("Btn_DataMenu", "DataMenu")]
+	[InlineData("Btn_HouseSetting", "ItemMenu")]
+	public void EachRoomButtonOpensItsScene(string button, string scene)
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", button);
+		FramesUntil(host, () => SceneIs(scene), 600);
+		Assert.True(SceneIs(scene));
+	}
+
+	[Fact]
+	public void TheRoomShowsTheCompanionFirstAndEachOtherCharacterOnce()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		List<PS_WalkChara> walkers = (List<PS_WalkChara>)Get(Object.FindObjectOfType<PS_RoomCharaArrangement>(), "charaList");
+		GameDef.E_CHARA[] shown = walkers.Select(w => (GameDef.E_CHARA)Get(w, "charaType")).ToArray();
+		Assert.Equal(Singleton<GameData>.Instance.CommonData.getSelectCharacter(), shown[0]);
+		Assert.Equal(Charas.OrderBy(c => c), shown.OrderBy(c => c));
+	}
+
+	[Fact]
+	public void ConfirmOpensTheSelectedRoomAndOptionOpensTheSettings()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		WireRoomButtons();
+		host.Press("L");
+		FramesUntil(host, () => SceneIs("StageSelect"), 600);
+		Assert.True(SceneIs("StageSelect"));
+		Assert.Equal(Conf_Game.E_SCENE.STAGE_SELECT, Singleton<GameData>.Instance.LastSelectedMainMenuBtn);
+
+		host = ToMainMenu(out log);
+		host.Call("MainMenu.onClick", "Option");
+		FramesUntil(host, () => Singleton<GS_SceneMng>.Instance.getActiveSceneName() == "Scene/SettingMenuSteam", 600);
+		host.Frames(5);
+		Assert.Equal("Scene/SettingMenuSteam", Singleton<GS_SceneMng>.Instance.getActiveSceneName());
+		Assert.True(SceneIs("SettingMenu"));
+	}
+
+	[Fact]
+	public void TabHidesTheInterfaceAndAnyKeyBringsItBack()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		MainMenu menu = Object.FindObjectOfType<MainMenu>();
+		host.Press("Tab");
+		Assert.Equal("HIDE_UI", Get(menu, "ePhase").ToString());
+		Assert.False(menu.CanInputHideUi);
+		// the hide animation's event
+		host.Call("MainMenu.execute", "Hide");
+		host.Press("L");
+		Assert.True(menu.IS_PLAY);
+	}
+
+	[Fact]
+	public void EscapeOpensTheQuitWindow()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Press("Escape");
+		host.Frames(5);
+		Assert.Contains("[window] Win_AppShutdown opened", log.ToString());
+	}
+
+	[Fact]
+	public void TheRewardMenuShowsTheShortageWindowWithTooFewClears()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		MainMenu menu = Object.FindObjectOfType<MainMenu>();
+		host.Press("I");
+		host.Frames(5);
+		Assert.True(menu.rewardMenu.IsOpen);
+		// the level-up button's onClick (wired in the scene)
+		host.Call("PS_RewardMenu.onButtonLvUp");
+		host.Frames(5);
+		Assert.Contains("[window] Win_NotEnoughClear opened", log.ToString());
+		Assert.Equal(0, Singleton<GameData>.Instance.CommonData.getHouseLv());
+	}
+
+	[Fact]
+	public void TheRewardMenuRaisesTheHouseLevelWhenEnoughStagesAreCleared()
+	{
+		// three stages cleared (the first level costs three)
+		GameHost host = ToMainMenu(out StringWriter log, clears: new[] { "Q1_001", "Q1_002", "Q1_003" });
+		MainMenu menu = Object.FindObjectOfType<MainMenu>();
+		host.Press("I");
+		host.Frames(5);
+		host.Call("PS_RewardMenu.onButtonLvUp");
+		Assert.Equal(1, Singleton<GameData>.Instance.CommonData.getHouseLv());
+		// the stamp animation's "Finish" event, then the opening furniture's end
+		((PS_RewardIcon[])Get(menu.rewardMenu, "rewardIcons"))[0].execute("Finish");
+		host.Frames(2);
+		Assert.Equal("LEVEL_UP", Get(menu, "ePhase").ToString());
+		foreach (PS_RoomParts part in Object.FindObjectOfType<PS_Room>().GetComponentsInChildren<PS_RoomParts>().Where(p => p.IsDuringOpen)) part.onEndOpenAnim();
+		host.Frames(2);
+		Assert.True(menu.IS_PLAY);
+		Assert.True(menu.rewardMenu.IsOpen);
+
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.Equal(1, Singleton<GameData>.Instance.CommonData.getHouseLv());
+	}
+
+	[Fact]
+	public void TheFirstRunTutorialCanBeSkippedAndEndsAfterTheClosingTexts()
+	{
+		GameHost host = ToMainMenu(out StringWriter log, endTutorial: false);
+		PS_MainMenuTutorial tutorial = Object.FindObjectOfType<PS_MainMenuTutorial>();
+		Assert.NotNull(tutorial);
+		host.Frames(10);
+		host.Press("Tab");
+		host.Frames(5);
+		Assert.Contains("[window] Win_TutorialSkip opened", log.ToString());
+		// the skip window's "yes" button
+		host.Call("Win_TutorialSkip.onClick", "1");
+		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() == null, 600);
+		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null, 600);
+		Assert.True(Singleton<GameData>.Instance.IsFinishMainMenuTutorial);
+		Assert.False(Singleton<GameData>.Instance.CommonData.isEndTutorial());
+		FillMainMenuScene(Object.FindObjectOfType<MainMenu>());
+		FillTutorialPrefab(Object.FindObjectOfType<MainMenu>());
+		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>().IS_PLAY);
+		host.Frames(2);
+		Assert.Equal(PS_MainMenuTutorial.E_STEP.CLOSING_TEXT_1, Get(Object.FindObjectOfType<PS_MainMenuTutorial>(), "step"));
+		// the closing texts, clicked through (the guide's background button)
+		for (int i = 0; i < 40 && Object.FindObjectOfType<MainMenu>().IS_PLAY; i++)
+		{
+			host.Call("PS_MainMenuTutorial.onClick", "Bg");
+			host.Frames(60);
+		}
+		Assert.True(Singleton<GameData>.Instance.CommonData.isEndTutorial());
+
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.True(Singleton<GameData>.Instance.CommonData.isEndTutorial());
+	}
+
+	[Fact]
+	public void TheDataMenuShowsTheAcquisitionRateAndOpensThePlayData()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", "Btn_DataMenu");
+		DataMenu menu = WaitFor<DataMenu>(host);
+		FillDataMenuScene(menu);
+		host.Frames(60);
+		Assert.EndsWith("%", ((TMPro.TextMeshProUGUI)Get(menu, "txtAcquisitionRate")).text);
+		host.Call("DataMenu.onButtonPlayData");
+		FramesUntil(host, () => SceneIs("PlayData"), 600);
+		Assert.True(SceneIs("PlayData"));
+	}
+
+	[Fact]
+	public void TheGalleryOpensAnIllustrationAndReturnsToTheDataMenu()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", "Btn_DataMenu");
+		FillDataMenuScene(WaitFor<DataMenu>(host));
+		host.Frames(60);
+		Singleton<GameData>.Instance.IllustSaveData.setIsGet("Illust_Title_2");
+		host.Call("DataMenu.onButtonGallery");
+		FillGalleryScene(WaitFor<Gallery>(host));
+		host.Frames(60);
+		Assert.True(SceneIs("Gallery"));
+		PS_GalleryMng mng = Object.FindObjectOfType<PS_GalleryMng>();
+		// the illustration's button onClick (wired in the Btn_Illust prefab): its detail view
+		PS_BtnIllust btn = mng.GetComponentsInChildren<PS_BtnIllust>().First(b => b.IsGet);
+		btn.onButton();
+		host.Frames(30);
+		Assert.True(mng.IsDisplayDetail);
+		host.Press("K");
+		host.Frames(30);
+		Assert.False(mng.IsDisplayDetail);
+		// R2 / L2 change the tab
+		host.Press("O");
+		Assert.Equal(PS_GalleryMng.E_TAB.BODY_COSTUME, Get(mng, "currentTab"));
+		host.Frames(30);
+		host.Press("Q");
+		Assert.Equal(PS_GalleryMng.E_TAB.ILLUST, Get(mng, "currentTab"));
+		host.Frames(30);
+		host.Press("K");
+		FramesUntil(host, () => SceneIs("DataMenu"), 600);
+		Assert.True(SceneIs("DataMenu"));
+	}
+
+	[Fact]
+	public void TheAllClearAwardShowsDuringTheFirstRunTutorial()
+	{
+		GameHost host = ToMainMenu(out StringWriter log, endTutorial: false, allClear: true);
+		Assert.True(Object.FindObjectOfType<MainMenu>().IS_PLAY);
+		Assert.Contains("[window] Win_AllClearMsg opened", log.ToString());
+	}
+
+	[Fact]
+	public void TheSteamDeckSettingsFadeOutAtOnceLikeTheOtherSettings()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("MainMenu.changeScene", "SETTING_MENU_STEAMDECK", "false");
+		Assert.Equal("FADE_OUT", Get(Object.FindObjectOfType<MainMenu>(), "ePhase").ToString());
+		FramesUntil(host, () => Singleton<GS_SceneMng>.Instance.getActiveSceneName() == "Scene/SettingMenuSteamDeck", 600);
+		host.Frames(5);
+		Assert.Equal("Scene/SettingMenuSteamDeck", Singleton<GS_SceneMng>.Instance.getActiveSceneName());
+		Assert.True(SceneIs("SettingMenu"));
+	}
+
+	[Fact]
+	public void BackFromAFurnitureDetailShowsThePageOfTheFurnitureLastViewed()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", "Btn_DataMenu");
+		FillDataMenuScene(WaitFor<DataMenu>(host));
+		host.Frames(60);
+		host.Call("DataMenu.onButtonGallery");
+		FillGalleryScene(WaitFor<Gallery>(host));
+		host.Frames(60);
+		PS_GalleryMng mng = Object.FindObjectOfType<PS_GalleryMng>();
+		PS_GalleryFurniturePage page = (PS_GalleryFurniturePage)Get(mng, "furniturePage");
+		// L2 from the first tab wraps to the furniture tab
+		host.Press("Q");
+		host.Frames(30);
+		Assert.Equal(PS_GalleryMng.E_TAB.FURNITURE, Get(mng, "currentTab"));
+		// the first cell's onClick (wired in the Btn_Furniture prefab), then R1 through twelve owned designs
+		((Button)Get(page, "btnSelect")).GetComponent<PS_BtnGalleryFurniture>().onButton();
+		host.Frames(30);
+		Assert.True(mng.IsDisplayDetail);
+		for (int i = 0; i < 12; i++) { host.Press("U"); host.Frames(5); }
+		host.Call("PS_GalleryFurniturePage.onClick", "Back");
+		host.Frames(10);
+		Assert.False(mng.IsDisplayDetail);
+		PS_PageScrollLoop scroll = (PS_PageScrollLoop)Get(page, "scroll");
+		Assert.Equal(1, scroll.CurrentPage);
+	}
+
+	[Fact]
+	public void TheCompanionChosenInTheCharacterMenuIsSavedAndReadAfterARestart()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", "Btn_CharaMenu");
+		CharaMenu menu = WaitFor<CharaMenu>(host);
+		FillCharaMenuScene(menu);
+		// the character buttons' onClick, as the scene wires it
+		foreach (PS_BtnChangeChara b in (PS_BtnChangeChara[])Get(menu, "charaBtns"))
+		{
+			GameObject go = b.gameObject;
+			b.GetComponent<Button>().onClick.AddListener(() => menu.onClick(go));
+		}
+		host.Frames(60);
+		host.Press("D");
+		Assert.Equal("Rin", ((TMPro.TextMeshProUGUI)Get(menu, "txtName")).text);
+		host.Press("L");
+		Assert.Equal(GameDef.E_CHARA.RIN, Singleton<GameData>.Instance.CommonData.getSelectCharacter());
+		// the spotlight animation's end event
+		host.Call("PS_SpotLight.onEndAnim");
+		host.Press("K");
+		FramesUntil(host, () => SceneIs("MainMenu"), 600);
+		Assert.True(SceneIs("MainMenu"));
+
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.Equal(GameDef.E_CHARA.RIN, Singleton<GameData>.Instance.CommonData.getSelectCharacter());
+	}
+
+	[Fact]
+	public void ACostumeChangeAndAFavouriteSetAreSavedOnLeaving()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", "Btn_CharaMenu");
+		FillCharaMenuScene(WaitFor<CharaMenu>(host));
+		host.Frames(60);
+		// a costume won in a puzzle
+		Singleton<GameData>.Instance.CostumeData.setCostumeData("Body_001", true);
+		host.Call("CharaMenu.onClick", "CharaCursor");
+		Costume scene = WaitFor<Costume>(host);
+		FillCostumeScene(scene);
+		host.Frames(60);
+		// the costume button's onClick (wired in the Btn_Costume prefab)
+		PS_BtnCostume[] btns = scene.GetComponentsInChildren<PS_BtnCostume>();
+		btns.Single(b => b.name == "Body_001").onButton();
+		host.Frames(10);
+		Assert.Equal("Body_001", Singleton<GameData>.Instance.CharaData.getCharaData(GameDef.E_CHARA.MIKU).BODY_ID);
+		// favourites: X saves the worn costume in set 1
+		host.Call("Costume.onClick", "Favorite");
+		host.Frames(30);
+		host.Press("I");
+		Assert.Equal("Body_001", Singleton<GameData>.Instance.FavoriteCosData.getFavoriteData(FavoriteCosData.E_COSTUME_SET.SET_1).BODY_ID);
+		host.Press("K");
+		host.Frames(30);
+		// back to the default body, then A on set 1 puts the saved set on again
+		btns.Single(b => b.name == GameDef.getDefaultBodyId(GameDef.E_CHARA.MIKU)).onButton();
+		host.Frames(10);
+		host.Call("Costume.onClick", "Favorite");
+		host.Frames(30);
+		host.Press("L");
+		host.Frames(30);
+		Assert.Equal("Body_001", Singleton<GameData>.Instance.CharaData.getCharaData(GameDef.E_CHARA.MIKU).BODY_ID);
+		host.Press("K");
+		FramesUntil(host, () => SceneIs("CharaMenu"), 600);
+		Assert.True(SceneIs("CharaMenu"));
+
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.Equal("Body_001", Singleton<GameData>.Instance.CharaData.getCharaData(GameDef.E_CHARA.MIKU).BODY_ID);
+		Assert.Equal("Body_001", Singleton<GameData>.Instance.FavoriteCosData.getFavoriteData(FavoriteCosData.E_COSTUME_SET.SET_1).BODY_ID);
+	}
+
+	[Fact]
+	public void AFurnitureTypePlacedAndAFavouriteLayoutAreSavedInTheHouseData()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", "Btn_HouseSetting");
+		FillItemMenuScene(WaitFor<ItemMenu>(host));
+		host.Frames(60);
+		// a desk design won in a puzzle
+		Singleton<GameData>.Instance.FurnitureData.setGetFlag("Furniture_01_02");
+		host.Call("ItemMenu.onButtonHouse");
+		PreviewHouse scene = WaitFor<PreviewHouse>(host);
+		FillPreviewHouseScene(scene);
+		host.Frames(60);
+		List<PS_BtnFurniturePos> slots = (List<PS_BtnFurniturePos>)Get(scene.posMenu, "furnitureBtns");
+		List<PS_BtnFurnitureType> types = (List<PS_BtnFurnitureType>)Get(scene.typeMenu, "typeBtns");
+		// the slot button's and then the type button's onClick (wired in the scene)
+		slots[0].onButton();
+		host.Frames(30);
+		types[1].onButton();
+		host.Frames(30);
+		Assert.Equal(2, Singleton<GameData>.Instance.HouseData.getHouseData(0).getType(PS_RoomParts.E_PARTS.DESK));
+		// favourites: X saves the layout in set 1
+		host.Call("PreviewHouse.onClick", "Favorite");
+		host.Frames(30);
+		host.Press("I");
+		Assert.Equal(2, Singleton<GameData>.Instance.HouseData.getHouseData((int)HouseSaveData.E_DATA_NO.SET_1).getType(PS_RoomParts.E_PARTS.DESK));
+		host.Press("K");
+		host.Frames(30);
+		// the first desk again, then A on set 1 brings the saved layout back
+		slots[0].onButton();
+		host.Frames(30);
+		types[0].onButton();
+		host.Frames(30);
+		Assert.Equal(1, Singleton<GameData>.Instance.HouseData.getHouseData(0).getType(PS_RoomParts.E_PARTS.DESK));
+		host.Call("PreviewHouse.onClick", "Favorite");
+		host.Frames(30);
+		host.Press("L");
+		host.Frames(30);
+		Assert.Equal(2, Singleton<GameData>.Instance.HouseData.getHouseData(0).getType(PS_RoomParts.E_PARTS.DESK));
+		host.Press("K");
+		FramesUntil(host, () => SceneIs("ItemMenu"), 600);
+		Assert.True(SceneIs("ItemMenu"));
+
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.Equal(2, Singleton<GameData>.Instance.HouseData.getHouseData(0).getType(PS_RoomParts.E_PARTS.DESK));
+		Assert.Equal(2, Singleton<GameData>.Instance.HouseData.getHouseData((int)HouseSaveData.E_DATA_NO.SET_1).getType(PS_RoomParts.E_PARTS.DESK));
+	}
+
+	[Fact]
+	public void AChosenPosterIsSavedAndHangsInTheMainMenu()
+	{
+		GameHost host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", "Btn_HouseSetting");
+		FillItemMenuScene(WaitFor<ItemMenu>(host));
+		host.Frames(60);
+		// an illustration won in a puzzle
+		Singleton<GameData>.Instance.IllustSaveData.setIsGet("Illust_Title_2");
+		host.Call("ItemMenu.onButtonPoster");
+		WaitFor<Poster>(host);
+		host.Frames(60);
+		// the poster button's onClick (wired in the Btn_ChangePoster prefab)
+		Object.FindObjectOfType<Poster>().GetComponentsInChildren<PS_BtnChangePoster>().Single(b => b.IllustId == "Illust_Title_2").onButton();
+		host.Frames(30);
+		host.Press("K");
+		FramesUntil(host, () => SceneIs("ItemMenu"), 600);
+		Assert.True(SceneIs("ItemMenu"));
+
+		ToMainMenu(out log, install: host.InstallFolder);
+		Assert.Equal("Illust_Title_2", Singleton<GameData>.Instance.HouseData.getHouseData(0).getPosterType());
+		PS_MainMenuPoster poster = Object.FindObjectOfType<PS_Room>().GetComponentInChildren<PS_MainMenuPoster>();
+		Assert.EndsWith("Illust_Title_2", ((Image)Get(poster, "imgPoster")).sprite.name);
+	}
+}
