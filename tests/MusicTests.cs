@@ -42,7 +42,7 @@ public class MusicTests
 	static GameData Data { get { return Singleton<GameData>.Instance; } }
 
 	/// <summary>What a song row prefab holds: an open and a lock icon per singer, in character order.</summary>
-	static void FillSingerIcons(PS_SingerIcon singer)
+	internal static void FillSingerIcons(PS_SingerIcon singer)
 	{
 		PS_SingerIcon.Icon[] icons = new PS_SingerIcon.Icon[6];
 		for (int i = 0; i < icons.Length; i++)
@@ -202,7 +202,7 @@ public class MusicTests
 
 	/// <summary>What the sound page holds: its two tabs, the volume rows (BGM, SE); on the BGM tab a button per
 	/// slot, the two reset rows and the list's row prefabs.</summary>
-	static void FillSoundPage()
+	internal static void FillSoundPage()
 	{
 		GameObject page = (GameObject)EngineAssets.Load("Settings_Sound", typeof(Object));
 		PS_TabController tab = (PS_TabController)Get(page.GetComponent<Settings_Sound>(), "tab");

@@ -91,9 +91,6 @@ public class SettingsTests : IDisposable
 		Singleton<GameData>.Instance.TransitionPage = page;
 		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTINGS);
 		host.Frames(30);
-		// GS_PageBase.Start tests for CP_DrawStyle with GetComponent, which the stand-in answers by adding
-		// one to the page root: the page hides itself, its Start throws, and the error overlay stops time.
-		Time.timeScale = 1f;
 		host.Frames(60);
 	}
 
@@ -128,8 +125,6 @@ public class SettingsTests : IDisposable
 		Assert.True(SceneIs("Settings"));
 		Assert.Equal(Settings.E_PAGE.WINDOW, Singleton<GameData>.Instance.TransitionPage);
 		Assert.NotNull(Live<Settings_Window>());
-		// the page's Start threw (see OpenPage) and the error overlay stopped time
-		Time.timeScale = 1f;
 		host.Frames(30);
 		host.Press("K");
 		host.Frames(60);
@@ -169,16 +164,10 @@ public class SettingsTests : IDisposable
 		string install = NewInstall();
 		GameHost host = Boot(install, out StringWriter log);
 		// the sound page holds a BGM row and an SE row
-		GameObject page = Prefab("Settings_Sound", typeof(UnityEngine.Object));
-		PS_VolumeMenu menu = page.GetComponentInChildren<PS_VolumeMenu>(true);
-		PS_VolumeSetting bgm = menu.GetComponentInChildren<PS_VolumeSetting>(true);
-		PS_VolumeSetting se = UnityEngine.Object.Instantiate(bgm.gameObject, bgm.transform.parent).GetComponent<PS_VolumeSetting>();
-		Set(se, "itemType", SettingSaveData.E_VOLUME.SE_VOL);
-		Set(menu, "items", new PS_BaseSettingMenuItem[] { bgm, se });
-		Set(menu, "volume", new[] { bgm, se });
+		MusicTests.FillSoundPage();
 		OpenPage(host, Settings.E_PAGE.SOUND);
 		float before = Mixer("BGMVolume");
-		PS_VolumeSetting[] rows = Live<Settings_Sound>().GetComponentsInChildren<PS_VolumeSetting>(true);
+		PS_VolumeSetting[] rows = (PS_VolumeSetting[])Get(Get(Live<Settings_Sound>(), "volMenu"), "volume");
 		rows[0].onClock(Child(rows[0].transform, "Volume_Icon_Max"));
 		rows[1].onClock(Child(rows[1].transform, "Volume_Icon_Min"));
 		Assert.Equal(5, Singleton<GameData>.Instance.SettingData.getVolume(SettingSaveData.E_VOLUME.BGM_VOL));
@@ -290,9 +279,6 @@ public class SettingsTests : IDisposable
 		live.onClick(live.transform.Find("ItemResetKeySetting").gameObject);
 		host.Frames(30);
 		Assert.Contains("[window] Win_Confirm opened", log.ToString());
-		// GS_WindowMng._setButtonEnable tests each object for a Button with GetComponent, as GS_PageBase does
-		// for CP_DrawStyle: it throws the same way and the error overlay stops time
-		Time.timeScale = 1f;
 		host.Frames(30);
 		host.Call("Win_Confirm.onClick", "1");
 		host.Frames(30);
@@ -304,6 +290,13 @@ public class SettingsTests : IDisposable
 	public void TheHowToTutorialButtonReplaysTheTutorialAndComesBackToHowTo()
 	{
 		GameHost host = Boot(NewInstall(), out StringWriter log);
+		// the page holds a slide set per tab, each scroller with its slides
+		GameObject howTo = Prefab("Settings_HowTo", typeof(UnityEngine.Object));
+		PS_HowToSlides[] sets = new PS_HowToSlides[(int)Settings_HowTo.E_SLIDE_TYPE.MAX];
+		for (int i = 0; i < sets.Length; i++) sets[i] = Child(howTo.transform, "Slides_" + i).AddComponent<PS_HowToSlides>();
+		Set(howTo.GetComponent<Settings_HowTo>(), "items", sets);
+		foreach (PS_PageScroll scroll in howTo.GetComponentsInChildren<PS_PageScroll>(true))
+			Child((Transform)Get(scroll, "scrollTarget"), "Slide_1");
 		OpenPage(host, Settings.E_PAGE.HOW_TO);
 		Settings settings = Live<Settings>();
 		Assert.True(settings.transform.Find("goTutorial").gameObject.activeSelf);

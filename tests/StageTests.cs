@@ -77,14 +77,10 @@ public class StageTests
 		return host;
 	}
 
-	/// <summary>GS_PageBase.Start tests for CP_DrawStyle with GetComponent, which the stand-in answers by adding
-	/// one to the page root: the page hides itself, its Start throws and the error overlay stops time
-	/// (reported). Time is let run again so the start cut-in ends.</summary>
+	/// <summary>The puzzle page draws and the start cut-in ends.</summary>
 	static void AfterPuzzleDefaultPage(GameHost host)
 	{
-		host.Frames(30);
-		Time.timeScale = 1f;
-		host.Frames(300);
+		host.Frames(330);
 	}
 
 	static int[][] Board(string stageId)
@@ -228,9 +224,7 @@ public class StageTests
 		host.Press("Enter"); host.Frames(30);
 		SingletonMono<PS_GameMng>.Instance.quitPuzzle();
 		Singleton<GS_WindowMng>.Instance.closeWindow();
-		host.Frames(30);
-		Time.timeScale = 1f;
-		host.Frames(120);
+		host.Frames(150);
 		Assert.Contains("[scene] StageSelect", log.ToString());
 	}
 
