@@ -101,7 +101,7 @@ public class FurnitureSaveData : BaseSaveDataDictionary<U_FURNITURE>
         var idArray = checkId.Split('_');
         var partsId = idArray[1];
         var designId = int.Parse(idArray[2]);
-        var defaultDesignId = E_DESIGN.MIKU;
+        var defaultDesignId = ArrayDesign[ArrayDesign.Length - 1];
         // Example: "Furniture_03_12" gives 12; the first larger start is LEN at 17, so the result
         // is RIN, "Furniture_03_09".
         for (int i = 0; i < ArrayDesign.Length; ++i)

@@ -196,8 +196,8 @@ public class PS_GameMng : SingletonMono<PS_GameMng>
     /// </summary>
     private void _setBestTime(U_STAGE stageData)
     {
-        // A null record means nothing to show, so the best-time label keeps its current text.
-        if (stageData == null) { return; }
+        // A missing or never-cleared record has no best time, so the label keeps its current text.
+        if (stageData == null || stageData.IS_CLEAR == 0) { return; }
 
         timerView.setBestTime(GS_Utility.formatTime((stageData.BEST_TIME)));
     }

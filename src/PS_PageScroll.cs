@@ -43,8 +43,8 @@ public class PS_PageScroll : MonoBehaviour
     public Transform Content => scrollTarget;
 
     /// <summary>
-    /// Arrows are only hidden at the ends; the else shows both again. With one page, CurrentPage is
-    /// both 0 and MaxPage, so only the left arrow is hidden.
+    /// The arrow of an end is hidden there and the other one shown, also after wrapping. With one
+    /// page, CurrentPage is both 0 and MaxPage, so only the left arrow is hidden.
     /// </summary>
     void _checkArrow()
 	{
@@ -56,10 +56,12 @@ public class PS_PageScroll : MonoBehaviour
         if (CurrentPage == 0)
         {
             arrowL.SetActive(false);
+            arrowR.SetActive(true);
         }
         else if(CurrentPage == MaxPage)
 		{
             arrowR.SetActive(false);
+            arrowL.SetActive(true);
         }
 		else
 		{

@@ -417,8 +417,8 @@ public class Puzzle_Result : GS_PageBase, IGetChildEvent
 
     private IEnumerator waitWindowClose(string name)
     {
-        // The coroutine keeps yielding until the window manager's isDrawWindow returns true.
-        yield return new WaitUntil(() => { return Singleton<GS_WindowMng>.Instance.isDrawWindow(); });
+        // The coroutine keeps yielding until the closed window has left the window manager.
+        yield return new WaitUntil(() => { return !Singleton<GS_WindowMng>.Instance.isDrawWindow(); });
         switch (name)
         {
             case "Win_CheckTreasure":
@@ -473,6 +473,8 @@ public class Puzzle_Result : GS_PageBase, IGetChildEvent
             default:
                 break;
         }
+        // Leaving after the pop-ups saves what they granted, as the direct exit in onClick does.
+        Singleton<GameData>.Instance.saveData();
     }
 
     public void onClick(GameObject go)

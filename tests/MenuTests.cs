@@ -421,6 +421,56 @@ public class MenuTests
 		Assert.True(SceneIs("PlayData"));
 	}
 
+	/// <summary>What the PlayData_Miku page prefab holds: a counter row per stage group.</summary>
+	static void FillPlayDataPage()
+	{
+		GameObject page = (GameObject)EngineAssets.Load("PlayData_Miku", typeof(Object));
+		GameDef.E_STAGE[] groups = { GameDef.E_STAGE.MIKU, GameDef.E_STAGE.RIN, GameDef.E_STAGE.LEN, GameDef.E_STAGE.LUKA, GameDef.E_STAGE.MEIKO, GameDef.E_STAGE.KAITO, GameDef.E_STAGE.SP };
+		PS_PuzzlePlayData[] rows = groups.Select(g => Add<PS_PuzzlePlayData>(page.transform, "StageData_" + g)).ToArray();
+		for (int i = 0; i < rows.Length; i++)
+		{
+			Set(rows[i], "stageType", groups[i]);
+			Own(rows[i], "txtQuestion");
+			Own(rows[i], "txtMission");
+		}
+		Set(page.GetComponent<PlayData_Data>(), "stageData", rows);
+	}
+
+	static string Text(object o, string field) { return ((TMPro.TextMeshProUGUI)Get(o, field)).text; }
+
+	[Fact]
+	public void ThePlayDataShowsTheSavedCountsAndGoesBackToTheDataMenu()
+	{
+		GameHost host = ToMainMenu(out StringWriter log, clears: new[] { "Q1_001", "Q1_002" });
+		GameData data = Singleton<GameData>.Instance;
+		data.StageData.getStageData("Q1_001").NO_HINT = 1;
+		data.MusicSaveData.setIsOpen("2", true);
+		data.IllustSaveData.setIsGet("Illust_Title_2");
+		data.CostumeData.setCostumeData("Body_001", true);
+		data.FurnitureData.setGetFlag("Furniture_01_02");
+		data.CommonData.getData().PLAY_TIME = 2 * 3600;
+		host.Call("PS_Room.onClick", "Btn_DataMenu");
+		FillDataMenuScene(WaitFor<DataMenu>(host));
+		host.Frames(60);
+		FillPlayDataPage();
+		host.Call("DataMenu.onButtonPlayData");
+		PlayData_Data page = WaitFor<PlayData_Data>(host);
+		host.Frames(30);
+		PS_PuzzlePlayData[] rows = (PS_PuzzlePlayData[])Get(page, "stageData");
+		Assert.Equal("2/60", Text(rows[0], "txtQuestion"));
+		Assert.Equal("3/180", Text(rows[0], "txtMission"));
+		Assert.Equal("0/15", Text(rows[1], "txtQuestion"));
+		Assert.Equal("2/" + data.MusicSaveData.MaxMusicLv, Text(page, "txtMusic"));
+		// the title illustration and the two default outfits (+12 unlisted) come with every save; a default design per furniture slot
+		Assert.Equal("2/42", Text(page, "txtIllust"));
+		Assert.Equal("15/38", Text(page, "txtCostume"));
+		Assert.Equal("25/1152", Text(page, "txtFurniture"));
+		Assert.StartsWith("02:00:", Text(page, "txtPlayTime"));
+		host.Press("K");
+		FramesUntil(host, () => SceneIs("DataMenu"), 600);
+		Assert.True(SceneIs("DataMenu"));
+	}
+
 	[Fact]
 	public void TheGalleryOpensAnIllustrationAndReturnsToTheDataMenu()
 	{

@@ -207,11 +207,14 @@ public class SettingsTests : IDisposable
 	}
 
 	/// <summary>The keyboard page's BASIC list: a keyboard PS_Keyconfig whose first row is the confirm (A) row, and the reset row.</summary>
-	static void KeyboardPage()
+	static void KeyboardPage() { KeyPage("Settings_ConfigKeyboard", Settings_Keyconfig.E_TYPE.E_KEYBOARD); }
+
+	/// <summary>A key page's BASIC list of the given type: its first row is the confirm (A) row, and the reset row.</summary>
+	static void KeyPage(string key, Settings_Keyconfig.E_TYPE type)
 	{
-		GameObject page = Prefab("Settings_ConfigKeyboard", typeof(UnityEngine.Object));
+		GameObject page = Prefab(key, typeof(UnityEngine.Object));
 		PS_Keyconfig basic = (PS_Keyconfig)Get(page.GetComponent<Settings_Keyconfig>(), "basic");
-		Set(basic, "eType", Settings_Keyconfig.E_TYPE.E_KEYBOARD);
+		Set(basic, "eType", type);
 		// one page of rows under the page scroller
 		RectTransform pages = (RectTransform)Get(Get(basic, "page"), "scrollTarget");
 		GameObject row = Child(Child(Child(pages, "Page_0").transform, "Row_A").transform, "Key_A");
@@ -287,32 +290,239 @@ public class SettingsTests : IDisposable
 	}
 
 	[Fact]
-	public void TheHowToTutorialButtonReplaysTheTutorialAndComesBackToHowTo()
+	public void WithNoPadTheControllerPageTakesNoKeyboardKeyAndCancelsOnEscape()
 	{
 		GameHost host = Boot(NewInstall(), out StringWriter log);
-		// the page holds a slide set per tab, each scroller with its slides
+		KeyPage("Settings_ConfigController", Settings_Keyconfig.E_TYPE.E_CONTROLLER);
+		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTING_MENU_STEAM);
+		host.Frames(60);
+		host.Call("SettingMenu.onClock", "Btn_MenuKeyconfigController");
+		host.Frames(90);
+		Assert.Equal(Settings.E_PAGE.CONTROLLER, Singleton<GameData>.Instance.TransitionPage);
+		PS_Keyconfig live = LiveKeyboardList();
+		Assert.Null(Gamepad.current);
+		Assert.Equal(GS_Input.E_KEY_TYPE.Keyboard, GameInput.KEY_TYPE);
+		U_CONTROLLER pad = Singleton<GameData>.Instance.userController[0];
+		int padA = pad.A;
+		// A opens the confirm row for a pad button; a keyboard key is no pad button
+		host.Press("L");
+		host.Frames(2);
+		Assert.False(live.IS_SELECT);
+		host.Press("P");
+		host.Frames(3);
+		Assert.False(live.IS_SELECT);
+		Assert.Equal(padA, pad.A);
+		Assert.Equal((int)Key.L, Singleton<GameData>.Instance.userKeycode[0].A);
+		// Escape gives up the wait, and the page stays open
+		host.Press("Escape");
+		host.Frames(3);
+		Assert.True(live.IS_SELECT);
+		Assert.Equal(padA, pad.A);
+		Assert.NotNull(Live<Settings_Keyconfig>());
+		Assert.True(SceneIs("Settings"));
+	}
+
+	/// <summary>The puzzle keys page: a button per action (the last, MAX, is the reset row) under one list, each with its own
+	/// key icon; the cursor starts on the paint button; a tab and a menu per E_MENU.</summary>
+	static void PuzzleKeysPage()
+	{
+		GameObject page = Prefab("Settings_Puzzle", typeof(UnityEngine.Object));
+		Settings_Controller controller = page.GetComponent<Settings_Controller>();
+		Transform list = Child(page.transform, "Keys").transform;
+		PS_BtnChangeKey[] btns = new PS_BtnChangeKey[(int)SettingSaveData.E_KEY_ACTION.MAX + 1];
+		for (int i = 0; i < btns.Length; i++)
+		{
+			// made apart from the page, so that its icon is its own
+			btns[i] = new GameObject("Key_" + (SettingSaveData.E_KEY_ACTION)i).AddComponent<PS_BtnChangeKey>();
+			Set(btns[i], "actionType", (SettingSaveData.E_KEY_ACTION)i);
+			btns[i].gameObject.AddComponent<Button>();
+			btns[i].transform.SetParent(list, false);
+		}
+		Set(controller, "btnKeySetting", btns);
+		Set(controller, "btnSelect", btns[0].GetComponent<Button>());
+		Set(controller, "goTab", new[] { Child(page.transform, "Tab_Controller"), Child(page.transform, "Tab_Keyboard") });
+		Set(controller, "goMenu", new[] { Child(page.transform, "Menu_Controller"), Child(page.transform, "Menu_Keyboard") });
+		// the keyboard tab's key list scrolls one page
+		Child((Transform)Get(Get(Get(controller, "keyboard"), "page"), "scrollTarget"), "Page_0");
+	}
+
+	static string KeyIcon(Settings_Controller page, SettingSaveData.E_KEY_ACTION action)
+	{
+		PS_BtnChangeKey btn = ((PS_BtnChangeKey[])Get(page, "btnKeySetting"))[(int)action];
+		return ((Image)Get(Get(btn, "iconKey"), "imgKey")).sprite.name;
+	}
+
+	[Fact]
+	public void PuzzleKeysSwapOnCollisionAreSavedAndResetThroughTheConfirm()
+	{
+		string install = NewInstall();
+		GameHost host = Boot(install, out StringWriter log);
+		PuzzleKeysPage();
+		// no menu entry sets this page: it opens as its own TransitionPage would show it
+		OpenPage(host, Settings.E_PAGE.PUZZLE);
+		Settings_Controller page = Live<Settings_Controller>();
+		SettingSaveData setting = Singleton<GameData>.Instance.SettingData;
+		Assert.Equal("keyA", KeyIcon(page, SettingSaveData.E_KEY_ACTION.PAINT));
+		// A opens the paint button, B takes it: check (which had B) takes A
+		host.Press("L");
+		host.Frames(2);
+		host.Press("K");
+		host.Frames(2);
+		Assert.Equal(GS_Input.E_KEY.B, setting.KEY_PAINT);
+		Assert.Equal(GS_Input.E_KEY.A, setting.KEY_CHECK);
+		Assert.Equal("keyB", KeyIcon(page, SettingSaveData.E_KEY_ACTION.PAINT));
+		Assert.Equal("keyA", KeyIcon(page, SettingSaveData.E_KEY_ACTION.CHECK));
+		Assert.True(SceneIs("Settings"));
+		// down to the hint button, which takes X from the mark button
+		foreach (string key in new[] { "S", "S", "S" }) { host.Press(key); host.Frames(2); }
+		host.Press("L");
+		host.Frames(2);
+		host.Press("I");
+		host.Frames(2);
+		Assert.Equal(GS_Input.E_KEY.X, setting.KEY_HINT);
+		Assert.Equal(GS_Input.E_KEY.Y, setting.KEY_MARK);
+		Back(host);
+
+		host = Boot(install, out log);
+		setting = Singleton<GameData>.Instance.SettingData;
+		Assert.Equal(GS_Input.E_KEY.B, setting.KEY_PAINT);
+		Assert.Equal(GS_Input.E_KEY.A, setting.KEY_CHECK);
+		Assert.Equal(GS_Input.E_KEY.Y, setting.KEY_MARK);
+		Assert.Equal(GS_Input.E_KEY.X, setting.KEY_HINT);
+
+		// the reset row (the last button) asks through Win_Confirm, then puts back A, B, X, Y
+		PuzzleKeysPage();
+		OpenPage(host, Settings.E_PAGE.PUZZLE);
+		page = Live<Settings_Controller>();
+		foreach (string key in new[] { "S", "S", "S", "S" }) { host.Press(key); host.Frames(2); }
+		host.Press("L");
+		host.Frames(30);
+		Assert.Contains("[window] Win_Confirm opened", log.ToString());
+		host.Call("Win_Confirm.onClick", "1");
+		host.Frames(30);
+		Assert.Equal(GS_Input.E_KEY.A, setting.KEY_PAINT);
+		Assert.Equal(GS_Input.E_KEY.B, setting.KEY_CHECK);
+		Assert.Equal(GS_Input.E_KEY.X, setting.KEY_MARK);
+		Assert.Equal(GS_Input.E_KEY.Y, setting.KEY_HINT);
+		Assert.Equal("keyA", KeyIcon(page, SettingSaveData.E_KEY_ACTION.PAINT));
+	}
+
+	/// <summary>The how-to page holds a slide set per tab, each with its own scroller of three slides, page number and arrows.</summary>
+	static void HowToPage()
+	{
 		GameObject howTo = Prefab("Settings_HowTo", typeof(UnityEngine.Object));
 		PS_HowToSlides[] sets = new PS_HowToSlides[(int)Settings_HowTo.E_SLIDE_TYPE.MAX];
-		for (int i = 0; i < sets.Length; i++) sets[i] = Child(howTo.transform, "Slides_" + i).AddComponent<PS_HowToSlides>();
+		for (int i = 0; i < sets.Length; i++)
+		{
+			// made apart from the page, so that its blank parts are its own
+			sets[i] = new GameObject("Slides_" + i).AddComponent<PS_HowToSlides>();
+			sets[i].transform.SetParent(howTo.transform, false);
+			Set(sets[i], "slideType", (Settings_HowTo.E_SLIDE_TYPE)i);
+			Transform slides = (Transform)Get(Get(sets[i], "pageScroll"), "scrollTarget");
+			for (int n = 1; n <= 3; n++) Child(slides, "Slide_" + n);
+		}
 		Set(howTo.GetComponent<Settings_HowTo>(), "items", sets);
-		foreach (PS_PageScroll scroll in howTo.GetComponentsInChildren<PS_PageScroll>(true))
-			Child((Transform)Get(scroll, "scrollTarget"), "Slide_1");
+	}
+
+	/// <summary>The puzzle scene holds its game manager (whose tutorial prefab holds a step), its cut-ins and its BGM
+	/// slot; the companion's prefab holds its three hidden-part patterns.</summary>
+	static void TutorialPuzzleScene()
+	{
+		PS_PartsController.HiddenPattern[] patterns = Enumerable.Range(0, 3).Select(i => new PS_PartsController.HiddenPattern()).ToArray();
+		foreach (PS_PartsController.HiddenPattern p in patterns) Set(p, "pattern", new PS_PartsController.HiddenParts[0]);
+		Set(Prefab("Chara_Miku", typeof(UnityEngine.Object)).GetComponent<PS_PartsController>(), "pattern", patterns);
+		Transform puzzle = Prefab("Scene/Puzzle", typeof(GameObject)).transform;
+		PS_GameMng mng = new GameObject("GameMng").AddComponent<PS_GameMng>();
+		mng.transform.SetParent(puzzle);
+		Child(puzzle, "Cutin").AddComponent<PS_CutinController>();
+		Set(mng.GetComponentInChildren<PS_SceneBgmController>(true), "eScene", Conf_Game.E_SCENE.PUZZLE);
+		GameObject tutorial = EngineLoop.CreatePrefab("PuzzleTutorial");
+		Child(tutorial.transform, "Step_Paint").AddComponent<PS_PuzzleTutorialStep>();
+		Set(tutorial.AddComponent<PS_PuzzleTutorial>(), "steps", tutorial.GetComponentsInChildren<PS_PuzzleTutorialStep>());
+		Set(mng, "prefTutorial", tutorial);
+	}
+
+	static string ShownPage(PS_HowToSlides set) { return ((TextMeshProUGUI)Get(Get(set, "pageNum"), "txtCurrentPage")).text; }
+
+	[Fact]
+	public void HowToChangesTabAndPageByKeysAndItsTutorialReplaysAndComesBack()
+	{
+		GameHost host = Boot(NewInstall(), out StringWriter log);
+		TutorialPuzzleScene();
+		HowToPage();
 		OpenPage(host, Settings.E_PAGE.HOW_TO);
 		Settings settings = Live<Settings>();
-		Assert.True(settings.transform.Find("goTutorial").gameObject.activeSelf);
-		settings.onClick(Child(settings.transform, "Tutorial"));
+		Settings_HowTo page = Live<Settings_HowTo>();
+		PS_HowToSlides[] sets = (PS_HowToSlides[])Get(page, "items");
+		GameObject tutorial = settings.transform.Find("goTutorial").gameObject;
+		Assert.True(sets[0].IsOpen);
+		Assert.True(tutorial.activeSelf);
+		// R1 turns to slide 2, the wheel (up) back to slide 1, L1 wraps to the last slide
+		host.Press("U");
+		host.Frames(70);
+		Assert.Equal("2", ShownPage(sets[0]));
+		host.Press("WheelUp");
+		host.Frames(70);
+		Assert.Equal("1", ShownPage(sets[0]));
+		host.Press("E");
+		host.Frames(70);
+		Assert.Equal("3", ShownPage(sets[0]));
+		// R1 from the last slide wraps to the first: its left arrow hides, the right one shows again
+		host.Press("U");
+		host.Frames(70);
+		Assert.Equal("1", ShownPage(sets[0]));
+		PS_PageScroll scroll = (PS_PageScroll)Get(sets[0], "pageScroll");
+		Assert.True(((GameObject)Get(scroll, "arrowR")).activeSelf);
+		Assert.False(((GameObject)Get(scroll, "arrowL")).activeSelf);
+		// R2 opens the second set; only the first shows the tutorial, and X does nothing here
+		host.Press("O");
+		host.Frames(5);
+		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_2, Get(page, "currentTab"));
+		Assert.True(sets[1].IsOpen);
+		Assert.False(sets[0].IsOpen);
+		Assert.False(tutorial.activeSelf);
+		host.Press("I");
+		host.Frames(30);
+		Assert.True(SceneIs("Settings"));
+		// L2 twice wraps through the first set to the third
+		host.Press("Q");
+		host.Frames(5);
+		Assert.True(tutorial.activeSelf);
+		host.Press("Q");
+		host.Frames(5);
+		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_3, Get(page, "currentTab"));
+		host.Press("O");
+		host.Frames(5);
+		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_1, Get(page, "currentTab"));
+		// X on the first set replays the tutorial puzzle
+		host.Press("I");
 		host.Frames(60);
 		Assert.True(SceneIs("Puzzle"));
 		Assert.True(Singleton<GameData>.Instance.IsRePlayTutorial);
 		Assert.Equal("Q0_001", Singleton<GameData>.Instance.CommonData.getLastPlay());
-		// the replayed tutorial ends in the settings scene (PS_PuzzleTutorial, Puzzle_Result)
-		Singleton<GameData>.Instance.TransitionPage = Settings.E_PAGE.SOUND;
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTINGS);
-		Time.timeScale = 1f;
-		host.Frames(60);
+		// SELECT asks to skip the tutorial; "yes" goes back to the settings, which open the how-to page again
+		host.Frames(120);
+		host.Press("Tab");
+		host.Frames(30);
+		host.Call("Win_TutorialSkip.onClick", "1");
+		host.Frames(120);
 		Assert.True(SceneIs("Settings"));
 		Assert.NotNull(Live<Settings_HowTo>());
 		Assert.False(Singleton<GameData>.Instance.IsRePlayTutorial);
+	}
+
+	[Fact]
+	public void TheHowToTutorialButtonReplaysTheTutorial()
+	{
+		GameHost host = Boot(NewInstall(), out StringWriter log);
+		TutorialPuzzleScene();
+		HowToPage();
+		OpenPage(host, Settings.E_PAGE.HOW_TO);
+		Settings settings = Live<Settings>();
+		settings.onClick(Child(settings.transform, "Tutorial"));
+		host.Frames(60);
+		Assert.True(SceneIs("Puzzle"));
+		Assert.True(Singleton<GameData>.Instance.IsRePlayTutorial);
 	}
 
 	[Fact]

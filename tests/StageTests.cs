@@ -61,6 +61,24 @@ public class StageTests
 		new GameObject("Cutin").AddComponent<PS_CutinController>().transform.SetParent(puzzle.transform);
 	}
 
+	/// <summary>The result page holds its three new-mission marks and, on its root, the reward drawer the reward
+	/// windows find; the reward window holds one panel per reward kind.</summary>
+	static void ResultPage()
+	{
+		GameObject page = (GameObject)EngineAssets.Load("Puzzle_Result", typeof(UnityEngine.Object));
+		Set(page.GetComponent<Puzzle_Result>(), "missionNewIcons", Enumerable.Range(1, 3).Select(n => Child(page, "NewIcon_" + n).AddComponent<Image>()).ToArray());
+		Set(page.GetComponent<Puzzle_Result>(), "reward", page.GetComponent<PS_ResultReward>());
+		GameObject win = (GameObject)EngineAssets.Load("Win_GetItem", typeof(UnityEngine.Object));
+		Set(win.GetComponent<Win_GetItem>(), "menuUis", new[] { "Costume", "Furniture", "Music", "Illust" }.Select(n => Child(win, n)).ToArray());
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform);
+		return go;
+	}
+
 	static GameHost ToPuzzle(string stageId, out StringWriter log, string install = null, GameDef.E_STAGE chara = GameDef.E_STAGE.MIKU)
 	{
 		log = new StringWriter();
@@ -152,6 +170,57 @@ public class StageTests
 	}
 
 	[Fact]
+	public void TheClearLeadsThroughTheResultAndItsRewardWindowsBackToTheStageSelectAndIsSaved()
+	{
+		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
+		StageSelectScene();
+		ResultPage();
+		int[][] board = Board("Q1_001");
+		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
+		host.Frames(240);
+		// the clear clip's events, then Btn_Next's onClick (A invokes the selected button)
+		host.Call("PS_ClearAnim.playResultSe");
+		host.Call("PS_ClearAnim.onAnimFinish");
+		host.Frames(60);
+		host.Call("Puzzle_Result.onClick", "Btn_Next");
+		host.Frames(60);
+		string[] furniture = UnityEngine.Object.FindObjectOfType<PS_ResultReward>().HitFurnitures.ToArray();
+		Assert.NotEmpty(furniture);
+		// each pop-up's button calls its onClick; the page opens the next reward when the window has gone
+		Assert.Contains("[window] Win_CheckTreasure opened", log.ToString());
+		host.Call("Win_CheckTreasure.onClick", "1");
+		foreach (Win_GetItem.E_REWARD_TYPE reward in new[] { Win_GetItem.E_REWARD_TYPE.COSTUME, Win_GetItem.E_REWARD_TYPE.MUSIC })
+		{
+			host.Frames(60);
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<Win_GetItem>());
+			Assert.Equal(reward, UnityEngine.Object.FindObjectOfType<Puzzle_Result>().RewardType);
+			host.Call("Win_GetItem.onClick", "1");
+		}
+		host.Frames(200);
+		Assert.Contains("[scene] StageSelect", log.ToString());
+		Assert.Equal(PS_BtnStage.E_STATE.CLEAR, Singleton<GS_SceneMng>.Instance.getCurrentScene<StageSelect>().GetComponentsInChildren<PS_BtnStage>(true).Single(b => b.StageId == "Q1_001").State);
+
+		// the furniture the treasures drew was saved on the way out
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.All(furniture, id => Assert.True(Singleton<GameData>.Instance.FurnitureData.hasObject(id)));
+		// a drawn colour variant comes only with its character block's first design (Kaito's block is the last)
+		Assert.Equal("Furniture_03_41", Singleton<GameData>.Instance.FurnitureData.getDefaultDesignId("Furniture_03_45"));
+		Assert.Equal("Furniture_03_09", Singleton<GameData>.Instance.FurnitureData.getDefaultDesignId("Furniture_03_12"));
+	}
+
+	[Fact]
+	public void TheBestTimeShowsOnlyForAClearedStage()
+	{
+		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
+		Assert.DoesNotContain("txtBestTime: \"", host.Show());
+		Singleton<GameData>.Instance.StageData.updateStageData(new U_STAGE { STAGE_ID = "Q1_002", IS_CLEAR = 1, BEST_TIME = 75 });
+		Singleton<GameData>.Instance.saveData();
+		host = ToPuzzle("Q1_002", out log, host.InstallFolder);
+		Assert.Contains("txtBestTime: \"00:01:15\"", host.Show());
+	}
+
+	[Fact]
 	public void AWrongPaintCountsAMissAndLocksTheCell()
 	{
 		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
@@ -193,9 +262,10 @@ public class StageTests
 		host.Press("K"); host.Frame();
 		host.Press("Enter"); host.Frames(30);
 		Assert.Contains("[window] Win_Pause opened", log.ToString());
-		// Win_Pause hides its uncleared mission marks, and GS_WindowMng's button walk stops on them in the
-		// stand-in (reported), so the window never takes clicks: do what its PLACE_2 button leads to.
-		SingletonMono<PS_GameMng>.Instance.suspend();
+		// the pause window's third button (PLACE_2) suspends
+		host.Call("Win_Pause.onClick", "2");
+		host.Frames(150);
+		Assert.Contains("[scene] StageSelect", log.ToString());
 
 		GameHost again = ToPuzzle("Q1_001", out StringWriter log2, host.InstallFolder);
 		U_SUSPEND saved = Singleton<GameData>.Instance.SuspendData.getSuspendData("Q1_001");
@@ -207,23 +277,41 @@ public class StageTests
 	}
 
 	[Fact]
-	public void RetryFromThePauseReloadsAFreshBoardAndQuitReturnsToTheStageSelect()
+	public void PauseResumesRetriesThroughTheConfirmAndQuitsToTheStageSelect()
 	{
 		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
 		StageSelectScene();
 		host.Press("D"); host.Frame(); host.Press("D"); host.Frame();
-		host.Press("L"); host.Frame();
+		// CLOSE resumes: the window closes and the board takes input again
 		host.Press("Enter"); host.Frames(30);
-		// what the pause window's PLACE_1 and the confirm's first button lead to (see the suspend test)
-		SingletonMono<PS_GameMng>.Instance.resetPuzzle();
-		Singleton<GS_WindowMng>.Instance.closeWindow();
+		host.Call("Win_Pause.onClick", "0");
+		host.Frames(30);
+		Assert.False(Singleton<GS_WindowMng>.Instance.isDrawWindow());
+		host.Press("L"); host.Frame();
+		Assert.Equal(PS_BlockData.E_STATE.PAINT, Cell(0, 2).State);
+
+		// PLACE_1 asks first: the confirm's second button goes back to the pause, its first reloads a fresh board
+		host.Press("Enter"); host.Frames(30);
+		host.Call("Win_Pause.onClick", "1");
+		host.Frames(30);
+		Assert.Contains("[window] Win_Confirm opened", log.ToString());
+		host.Call("Win_Confirm.onClick", "2");
+		host.Frames(30);
+		Assert.Contains("[window] Win_Confirm closed", log.ToString());
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Win_Pause>());
+		host.Call("Win_Pause.onClick", "1");
+		host.Frames(30);
+		host.Call("Win_Confirm.onClick", "1");
 		AfterPuzzleDefaultPage(host);
 		Assert.Equal(2, log.ToString().Split("[scene] Puzzle").Length - 1);
 		Assert.Equal(PS_BlockData.E_STATE.NONE, Cell(0, 2).State);
+		Assert.False(Singleton<GS_WindowMng>.Instance.isDrawWindow());
 
+		// PLACE_3 quits after its confirm
 		host.Press("Enter"); host.Frames(30);
-		SingletonMono<PS_GameMng>.Instance.quitPuzzle();
-		Singleton<GS_WindowMng>.Instance.closeWindow();
+		host.Call("Win_Pause.onClick", "3");
+		host.Frames(30);
+		host.Call("Win_Confirm.onClick", "1");
 		host.Frames(150);
 		Assert.Contains("[scene] StageSelect", log.ToString());
 	}

@@ -120,6 +120,7 @@ namespace Steamworks
 					UserAchievementStored_t data = new UserAchievementStored_t();
 					data.m_nGameID = GameId;
 					data.m_rgchAchievementName = name;
+					UnityEngine.Debug.Log("Steam: achievement stored " + name);
 					data.m_nCurProgress = 0;
 					data.m_nMaxProgress = 0;
 					SteamAPI.QueueCallback(data);

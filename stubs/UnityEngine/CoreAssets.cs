@@ -18,11 +18,12 @@ namespace UnityEngine
 		static List<KeyValuePair<string, string>> s_lacks;
 		static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 		static readonly Dictionary<Type, ScriptableObject> s_scriptables = new Dictionary<Type, ScriptableObject>();
+		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
 		public static string DataFolder
 		{
 			get { return s_dataFolder; }
-			set { s_dataFolder = value; s_types = null; s_cache.Clear(); s_scriptables.Clear(); }
+			set { s_dataFolder = value; s_types = null; s_cache.Clear(); s_scriptables.Clear(); s_prefabs.Clear(); }
 		}
 
 		static void ReadCatalog()
@@ -135,7 +136,9 @@ namespace UnityEngine
 		/// (or the catalog) names.</summary>
 		static GameObject BuildPrefab(string key, string name)
 		{
+			if (s_prefabs.TryGetValue(key, out GameObject built) && built) return built;
 			GameObject prefab = EngineLoop.CreatePrefab(name);
+			s_prefabs[key] = prefab;
 			prefab.m_prefabKey = key;
 			Type root = s_prefabRoots.TryGetValue(key, out string className) ? FindType(className, typeof(MonoBehaviour)) : FindType(name, typeof(MonoBehaviour));
 			if (root != null && root.Assembly != typeof(Object).Assembly) prefab.AddComponent(root);
