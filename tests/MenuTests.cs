@@ -176,6 +176,11 @@ public class MenuTests
 		PS_GalleryTabController tabs = (PS_GalleryTabController)Get(mng, "tabController");
 		Set(tabs, "tabIcons", Enumerable.Range(1, 4).Select(i => Add<PS_GalleryTabIcon>(tabs.transform, "Tab_" + i)).ToArray());
 		Own((Component)Get(Get(mng, "illustPage"), "detail"), "drawStyle");
+		// the costume detail (one for both costume pages): its own open/close animation and a tab per character
+		Component cosDetail = (Component)Get(Get(mng, "bodyPage"), "detail");
+		Own(cosDetail, "drawStyle");
+		Component cosTabs = (Component)Get(cosDetail, "tabController");
+		Set(cosTabs, "tabIcons", Charas.Select(c => Add<PS_TabIcon>(cosTabs.transform, "TabIcon_" + c)).ToArray());
 		Component furniture = (Component)Get(mng, "furniturePage");
 		Own(furniture, "scroll");
 		Own(furniture, "drawStyle");
@@ -502,6 +507,95 @@ public class MenuTests
 		host.Press("K");
 		FramesUntil(host, () => SceneIs("DataMenu"), 600);
 		Assert.True(SceneIs("DataMenu"));
+	}
+
+	/// <summary>Main menu -> data menu -> gallery, with the scene values set as the scenes are made.</summary>
+	static PS_GalleryMng ToGallery(out GameHost host)
+	{
+		host = ToMainMenu(out StringWriter log);
+		host.Call("PS_Room.onClick", "Btn_DataMenu");
+		FillDataMenuScene(WaitFor<DataMenu>(host));
+		host.Frames(60);
+		host.Call("DataMenu.onButtonGallery");
+		FillGalleryScene(WaitFor<Gallery>(host));
+		host.Frames(60);
+		return Object.FindObjectOfType<PS_GalleryMng>();
+	}
+
+	static string LastSe() { return Singleton<GS_AudioMng>.Instance.dicAudioSource[GS_AudioMng.E_SE_PLAY_TYPE.LARGE].lastOneShot.name; }
+
+	[Fact]
+	public void AnOwnedCostumeOpensItsDetailWhichTurnsBetweenCharactersAndANotOwnedOneOnlyPlaysCancel()
+	{
+		PS_GalleryMng mng = ToGallery(out GameHost host);
+		// each costume cell's onClick, as the Btn_GalleyCostume prefab wires it
+		PS_BtnGalleryCostume[] btns = mng.GetComponentsInChildren<PS_BtnGalleryCostume>(true);
+		foreach (PS_BtnGalleryCostume b in btns) b.Btn.onClick.AddListener(b.onButton);
+		host.Press("O");
+		host.Frames(30);
+		Assert.Equal(PS_GalleryMng.E_TAB.BODY_COSTUME, Get(mng, "currentTab"));
+		PS_DetailCostume detail = (PS_DetailCostume)Get(Get(mng, "bodyPage"), "detail");
+		PS_BtnGalleryCostume notOwned = btns.First(b => !b.IsGet && !b.IsEmpty);
+		Assert.True(((Image)Get(notOwned, "imgNotHave")).enabled);
+		notOwned.Btn.onClick.Invoke();
+		host.Frames(30);
+		Assert.Equal("SE_Cancel", LastSe());
+		Assert.False(mng.IsDisplayDetail);
+		Assert.False(detail.IsOpen);
+		// A on the first cell (the first default outfit, owned)
+		host.Press("L");
+		host.Frames(30);
+		Assert.True(detail.IsOpen);
+		Assert.Equal(GameDef.E_CHARA.MIKU, Get(detail, "currentChara"));
+		host.Press("D");
+		host.Frames(5);
+		Assert.Equal(GameDef.E_CHARA.RIN, Get(detail, "currentChara"));
+		host.Press("A"); host.Frames(5);
+		host.Press("A"); host.Frames(5);
+		Assert.Equal(GameDef.E_CHARA.KAITO, Get(detail, "currentChara"));
+		host.Press("K");
+		host.Frames(30);
+		Assert.False(detail.IsOpen);
+		Assert.False(mng.IsDisplayDetail);
+	}
+
+	[Fact]
+	public void AnOwnedFurnitureOpensItsDetailWhichShowsEachColourAsOwnedOrNotAndANotOwnedOneOnlyPlaysCancel()
+	{
+		PS_GalleryMng mng = ToGallery(out GameHost host);
+		host.Press("Q");
+		host.Frames(30);
+		Assert.Equal(PS_GalleryMng.E_TAB.FURNITURE, Get(mng, "currentTab"));
+		// each cell's onClick, as the Btn_Furniture prefab wires it
+		PS_BtnGalleryFurniture[] btns = mng.GetComponentsInChildren<PS_BtnGalleryFurniture>(true);
+		foreach (PS_BtnGalleryFurniture b in btns) b.Btn.onClick.AddListener(b.onButton);
+		PS_DetailFurniture detail = (PS_DetailFurniture)Get(Get(mng, "furniturePage"), "detail");
+		PS_BtnGalleryFurniture notOwned = btns.First(b => !b.IsGet && !b.IsEmpty);
+		Assert.True(((Image)Get(notOwned, "imgNotHave")).enabled);
+		notOwned.Btn.onClick.Invoke();
+		host.Frames(30);
+		Assert.Equal("SE_Cancel", LastSe());
+		Assert.False(mng.IsDisplayDetail);
+		Assert.False(detail.IsOpen);
+		// A on the first cell: the desk's first design, whose first colour comes with every save
+		host.Press("L");
+		host.Frames(30);
+		Assert.True(detail.IsOpen);
+		Image shown = (Image)Get(detail, "imgDetail"), notHas = (Image)Get(detail, "imgNotHas");
+		Assert.True(shown.gameObject.activeSelf);
+		Assert.False(notHas.gameObject.activeSelf);
+		// right: the second colour, not owned; left twice wraps to the last colour
+		host.Press("D");
+		host.Frames(5);
+		Assert.Equal(FurnitureSaveData.E_COLOR.RIN, Get(detail, "currentColor"));
+		Assert.True(notHas.gameObject.activeSelf);
+		host.Press("A"); host.Frames(5);
+		host.Press("A"); host.Frames(5);
+		Assert.Equal(FurnitureSaveData.E_COLOR.BLACK, Get(detail, "currentColor"));
+		host.Press("K");
+		host.Frames(30);
+		Assert.False(detail.IsOpen);
+		Assert.False(mng.IsDisplayDetail);
 	}
 
 	[Fact]

@@ -353,7 +353,8 @@ public class StageTests
 		Set(scene, "prefTutorial", tutorial);
 	}
 
-	/// <summary>The SP stage select holds seven lists (Miku..Kaito, Other), each paging a prefab of 25 stage buttons.</summary>
+	/// <summary>The SP stage select holds seven lists (Miku..Kaito, Other), each paging a prefab of 25 stage buttons,
+	/// a completion icon per tab and the stamp drawn over an owned poster.</summary>
 	static void StageSelectSpScene()
 	{
 		StageSelectSp scene = Prefab("Scene/StageSelectSp").GetComponent<StageSelectSp>();
@@ -376,6 +377,13 @@ public class StageTests
 			Set(tabs[i], "prefPage", page);
 		}
 		Set(scene, "stageTabs", tabs);
+		PS_StageTabController tabIcons = scene.GetComponentInChildren<PS_StageTabController>(true);
+		Set(tabIcons, "icons", Enumerable.Range(1, 7).Select(n => Child(tabIcons.gameObject, "TabIcon_" + n).AddComponent<PS_StageTabIcon>()).ToArray());
+		foreach (PS_ClearStamp stamp in scene.GetComponentsInChildren<PS_ClearStamp>(true))
+		{
+			Set(stamp, "posPattern", new[] { Vector3.zero, new Vector3(4, -4, 0) });
+			Set(stamp, "rotPattern", new[] { -15f, 0f, 15f });
+		}
 	}
 
 	static GameHost ToStageSelect(string lastPlay, out StringWriter log, bool tutorialDone = true)
@@ -467,6 +475,39 @@ public class StageTests
 		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
 		again.Frames(120);
 		Assert.Equal(1, Singleton<GameData>.Instance.StageData.getStageData("SP1_001").IS_CLEAR);
+	}
+
+	[Fact]
+	public void ClearingTheLastSpStageGivesItsIllustrationAndTheSpSelectShowsTheAllClearMessage()
+	{
+		GameHost host = TestHost.Start(out StringWriter log);
+		host.Frames(120);
+		// a save in which every SP stage (all seven pages of 25) is cleared but SP1_025
+		foreach (int page in Enumerable.Range(1, 7))
+			foreach (int n in Enumerable.Range(1, 25).Where(n => page != 1 || n != 25))
+				Singleton<GameData>.Instance.StageData.updateStageData(new U_STAGE { STAGE_ID = "SP" + page + "_" + n.ToString("000"), IS_CLEAR = 1, BEST_TIME = 60 });
+		Singleton<GameData>.Instance.saveData();
+		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.NONE, Singleton<GameData>.Instance.CommonData.getSpAllClearState());
+		host = ToPuzzle("SP1_025", out log, host.InstallFolder, GameDef.E_STAGE.SP);
+		int[][] board = Board("SP1_025");
+		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
+		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
+		Assert.True(Singleton<GameData>.Instance.IllustSaveData.isGet("Illust_SP1"));
+		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.READY_MSG, Singleton<GameData>.Instance.CommonData.getSpAllClearState());
+
+		StageSelectSpScene();
+		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.STAGE_SELECT_SP);
+		host.Frames(200);
+		Assert.Contains("[window] Win_SpAllClearMsg opened", log.ToString());
+		// the window's button calls onClick(3), which the scene's handler takes
+		host.Call("Win_SpAllClearMsg.onClick", "3");
+		host.Frames(30);
+		Assert.False(Singleton<GS_WindowMng>.Instance.isDrawWindow());
+
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.ALL_CLEAR, Singleton<GameData>.Instance.CommonData.getSpAllClearState());
+		Assert.True(Singleton<GameData>.Instance.IllustSaveData.isGet("Illust_SP1"));
 	}
 
 	[Fact]
