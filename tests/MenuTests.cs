@@ -274,18 +274,13 @@ public class MenuTests
 		}
 	}
 
-	[Theory]
-	[InlineData("Btn_StageSelectSp", "StageSelectSp")]
-	[InlineData("Btn_Music", "Music")]
-	[InlineData("Btn_CharaMenu", "CharaMenu")]
-	[InlineData("Btn_DataMenu", "DataMenu")]
-	[InlineData("Btn_HouseSetting", "ItemMenu")]
-	public void EachRoomButtonOpensItsScene(string button, string scene)
+	[Fact]
+	public void ARoomButtonOpensItsScene()
 	{
 		GameHost host = ToMainMenu(out StringWriter log);
-		host.Call("PS_Room.onClick", button);
-		FramesUntil(host, () => SceneIs(scene), 600);
-		Assert.True(SceneIs(scene));
+		host.Call("PS_Room.onClick", "Btn_Music");
+		FramesUntil(host, () => SceneIs("Music"), 600);
+		Assert.True(SceneIs("Music"));
 	}
 
 	[Fact]

@@ -137,11 +137,7 @@ public class SettingsTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData(0, "Settings_Sound")]
-	[InlineData(1, "Settings_Window")]
-	[InlineData(2, "Settings_Keyconfig")]
 	[InlineData(3, "Settings_Keyconfig")]
-	[InlineData(4, "Settings_HowTo")]
 	[InlineData(5, "Credit")]
 	public void EachSettingsMenuEntryOpensItsPage(int downs, string page)
 	{

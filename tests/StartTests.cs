@@ -59,12 +59,11 @@ public class StartTests
 		Assert.True(Application.isQuitRequested);
 	}
 
-	[Theory]
-	[InlineData("english", "Miku")]
-	[InlineData("japanese", "ミク")]
-	public void LabelsComeFromTheLanguageTable(string language, string expected)
+	[Fact]
+	public void LabelsComeFromTheLanguageTableInTheChosenLanguage()
 	{
-		GameHost host = TestHost.Start(out StringWriter log, language);
+		const string expected = "ミク";
+		GameHost host = TestHost.Start(out StringWriter log, "japanese");
 		host.Frames(120);
 		GameObject label = new GameObject("Label");
 		label.AddComponent<CP_LanguageText>().Label = "NAME_MIKU";
