@@ -14,18 +14,12 @@ namespace UnityEngine.AddressableAssets
 	{
 		public enum MergeMode
 		{
-			None = 0,
 			UseFirst = 0,
 			Union = 1,
 			Intersection = 2,
 		}
 
 		private static readonly IResourceLocator s_Locator = new StandInResourceLocator();
-
-		public static IEnumerable<IResourceLocator> ResourceLocators
-		{
-			get { return new IResourceLocator[] { s_Locator }; }
-		}
 
 		private static string KeyName(object key)
 		{
@@ -37,35 +31,9 @@ namespace UnityEngine.AddressableAssets
 			return new AsyncOperationHandle<IResourceLocator>(AsyncOpState.Done(s_Locator, "InitializeAsync"));
 		}
 
-		public static AsyncOperationHandle<IResourceLocator> InitializeAsync(bool autoReleaseHandle)
-		{
-			return InitializeAsync();
-		}
-
 		public static AsyncOperationHandle<IList<IResourceLocation>> LoadResourceLocationsAsync(object key, Type type = null)
 		{
 			return new AsyncOperationHandle<IList<IResourceLocation>>(AsyncOpState.Done(AssetResolver.LocationsOf(key, type), "LoadResourceLocationsAsync " + KeyName(key)));
-		}
-
-		public static AsyncOperationHandle<IList<IResourceLocation>> LoadResourceLocationsAsync(IEnumerable keys, MergeMode mode, Type type = null)
-		{
-			List<IResourceLocation> list = new List<IResourceLocation>();
-			foreach (object key in keys)
-			{
-				IList<IResourceLocation> found = AssetResolver.LocationsOf(key, type);
-				if (mode == MergeMode.UseFirst && found.Count > 0)
-				{
-					list.AddRange(found);
-					break;
-				}
-				if (mode == MergeMode.Intersection && found.Count == 0)
-				{
-					list.Clear();
-					break;
-				}
-				list.AddRange(found);
-			}
-			return new AsyncOperationHandle<IList<IResourceLocation>>(AsyncOpState.Done(list, "LoadResourceLocationsAsync"));
 		}
 
 		public static AsyncOperationHandle<TObject> LoadAssetAsync<TObject>(object key)
@@ -83,39 +51,9 @@ namespace UnityEngine.AddressableAssets
 			return new AsyncOperationHandle<TObject>(AsyncOpState.Done(asset, debugName));
 		}
 
-		public static AsyncOperationHandle<TObject> LoadAssetAsync<TObject>(IResourceLocation location)
-		{
-			return LoadAssetAsync<TObject>((object)location.PrimaryKey);
-		}
-
 		public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(object key, Action<TObject> callback)
 		{
 			return LoadAll(new object[] { key }, callback, MergeMode.UseFirst);
-		}
-
-		public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(object key, Action<TObject> callback, bool releaseDependenciesOnFailure)
-		{
-			return LoadAll(new object[] { key }, callback, MergeMode.UseFirst);
-		}
-
-		public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(IEnumerable keys, Action<TObject> callback, MergeMode mode)
-		{
-			return LoadAll(keys, callback, mode);
-		}
-
-		public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(IEnumerable keys, Action<TObject> callback, MergeMode mode, bool releaseDependenciesOnFailure)
-		{
-			return LoadAll(keys, callback, mode);
-		}
-
-		public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(IList<IResourceLocation> locations, Action<TObject> callback)
-		{
-			List<object> keys = new List<object>();
-			foreach (IResourceLocation location in locations)
-			{
-				keys.Add(location.PrimaryKey);
-			}
-			return LoadAll(keys, callback, MergeMode.Union);
 		}
 
 		private static AsyncOperationHandle<IList<TObject>> LoadAll<TObject>(IEnumerable keys, Action<TObject> callback, MergeMode mode)
@@ -214,34 +152,9 @@ namespace UnityEngine.AddressableAssets
 			return new AsyncOperationHandle<SceneInstance>(AsyncOpState.Done(new SceneInstance(scene), debugName));
 		}
 
-		public static AsyncOperationHandle<SceneInstance> UnloadSceneAsync(SceneInstance scene, bool autoReleaseHandle = true)
-		{
-			SceneManager.UnloadSceneAsync(scene.Scene);
-			return new AsyncOperationHandle<SceneInstance>(AsyncOpState.Done(scene, "UnloadSceneAsync"));
-		}
-
-		public static void Release<TObject>(TObject obj)
-		{
-		}
-
-		public static void Release<TObject>(AsyncOperationHandle<TObject> handle)
-		{
-			handle.Release();
-		}
-
 		public static void Release(AsyncOperationHandle handle)
 		{
 			handle.Release();
-		}
-
-		public static bool ReleaseInstance(GameObject instance)
-		{
-			if (instance == null)
-			{
-				return false;
-			}
-			Object.Destroy(instance);
-			return true;
 		}
 	}
 }

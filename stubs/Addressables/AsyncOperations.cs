@@ -18,7 +18,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 		public AsyncOperationStatus Status;
 		public Exception OperationException;
 		public bool Valid = true;
-		public string DebugName = "";
 		public Action OnRelease;
 
 		public static AsyncOpState Done(object result, string debugName)
@@ -26,7 +25,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 			AsyncOpState op = new AsyncOpState();
 			op.Result = result;
 			op.Status = AsyncOperationStatus.Succeeded;
-			op.DebugName = debugName ?? "";
 			return op;
 		}
 
@@ -35,7 +33,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 			AsyncOpState op = new AsyncOpState();
 			op.Status = AsyncOperationStatus.Failed;
 			op.OperationException = new Exception(message);
-			op.DebugName = debugName ?? "";
 			return op;
 		}
 
@@ -74,58 +71,9 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 			get { return m_Op != null ? m_Op.Result : null; }
 		}
 
-		public AsyncOperationStatus Status
-		{
-			get { return m_Op != null ? m_Op.Status : AsyncOperationStatus.None; }
-		}
-
-		public Exception OperationException
-		{
-			get { return m_Op != null ? m_Op.OperationException : null; }
-		}
-
-		public float PercentComplete
-		{
-			get { return m_Op != null ? 1f : 0f; }
-		}
-
-		public string DebugName
-		{
-			get { return m_Op != null ? m_Op.DebugName : "InvalidHandle"; }
-		}
-
-		public System.Threading.Tasks.Task<object> Task
-		{
-			get { return System.Threading.Tasks.Task.FromResult(Result); }
-		}
-
-		public event Action<AsyncOperationHandle> Completed
-		{
-			add
-			{
-				if (value != null && m_Op != null)
-				{
-					value(this);
-				}
-			}
-			remove
-			{
-			}
-		}
-
 		public bool IsValid()
 		{
 			return m_Op != null && m_Op.Valid;
-		}
-
-		public object WaitForCompletion()
-		{
-			return Result;
-		}
-
-		public AsyncOperationHandle<T> Convert<T>()
-		{
-			return new AsyncOperationHandle<T>(m_Op);
 		}
 
 		public void Release()
@@ -190,56 +138,9 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 			get { return m_Op != null ? m_Op.Status : AsyncOperationStatus.None; }
 		}
 
-		public Exception OperationException
-		{
-			get { return m_Op != null ? m_Op.OperationException : null; }
-		}
-
-		public float PercentComplete
-		{
-			get { return m_Op != null ? 1f : 0f; }
-		}
-
-		public string DebugName
-		{
-			get { return m_Op != null ? m_Op.DebugName : "InvalidHandle"; }
-		}
-
-		public System.Threading.Tasks.Task<TObject> Task
-		{
-			get { return System.Threading.Tasks.Task.FromResult(Result); }
-		}
-
-		public event Action<AsyncOperationHandle<TObject>> Completed
-		{
-			add
-			{
-				if (value != null && m_Op != null)
-				{
-					value(this);
-				}
-			}
-			remove
-			{
-			}
-		}
-
-		public bool IsValid()
-		{
-			return m_Op != null && m_Op.Valid;
-		}
-
 		public TObject WaitForCompletion()
 		{
 			return Result;
-		}
-
-		public void Release()
-		{
-			if (m_Op != null)
-			{
-				m_Op.Release();
-			}
 		}
 
 		public static implicit operator AsyncOperationHandle(AsyncOperationHandle<TObject> obj)

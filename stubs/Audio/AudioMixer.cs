@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Audio (AudioMixer, AudioMixerGroup, AudioMixerSnapshot): a mixer keeps its groups by path, its snapshots and its exposed float parameters; nothing is mixed.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Audio
@@ -10,14 +9,7 @@ namespace UnityEngine.Audio
 		private readonly List<AudioMixerSnapshot> m_Snapshots = new List<AudioMixerSnapshot>();
 		private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
-		public AudioMixerGroup outputAudioMixerGroup { get; set; }
-
 		public AudioMixerSnapshot currentSnapshot { get; internal set; }
-
-		public IReadOnlyList<AudioMixerGroup> groups
-		{
-			get { return m_Groups; }
-		}
 
 		/// <summary>Adds a group at a path such as "SE/Large" (its name is the last segment).</summary>
 		public AudioMixerGroup AddGroup(string path)
@@ -26,7 +18,6 @@ namespace UnityEngine.Audio
 			group.path = path ?? "";
 			int slash = group.path.LastIndexOf('/');
 			group.name = slash >= 0 ? group.path.Substring(slash + 1) : group.path;
-			group.audioMixer = this;
 			m_Groups.Add(group);
 			return group;
 		}
@@ -35,7 +26,6 @@ namespace UnityEngine.Audio
 		{
 			AudioMixerSnapshot snapshot = new AudioMixerSnapshot();
 			snapshot.name = name ?? "";
-			snapshot.audioMixer = this;
 			m_Snapshots.Add(snapshot);
 			if (currentSnapshot == null)
 			{
@@ -89,48 +79,15 @@ namespace UnityEngine.Audio
 		{
 			return m_Floats.TryGetValue(name, out value);
 		}
-
-		public bool ClearFloat(string name)
-		{
-			return m_Floats.Remove(name);
-		}
-
-		public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
-		{
-			if (snapshots == null || snapshots.Length == 0)
-			{
-				return;
-			}
-			int best = 0;
-			for (int i = 1; i < snapshots.Length && weights != null && i < weights.Length; i++)
-			{
-				if (weights[i] > weights[best])
-				{
-					best = i;
-				}
-			}
-			currentSnapshot = snapshots[best];
-		}
 	}
 
 	public class AudioMixerGroup : Object
 	{
 		/// <summary>Path below the master group, e.g. "SE/Large".</summary>
 		public string path { get; internal set; } = "";
-
-		public AudioMixer audioMixer { get; internal set; }
 	}
 
 	public class AudioMixerSnapshot : Object
 	{
-		public AudioMixer audioMixer { get; internal set; }
-
-		public void TransitionTo(float timeToReach)
-		{
-			if (audioMixer != null)
-			{
-				audioMixer.currentSnapshot = this;
-			}
-		}
 	}
 }

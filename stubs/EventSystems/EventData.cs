@@ -13,22 +13,6 @@ namespace UnityEngine.EventSystems
 
 	public abstract class AbstractEventData
 	{
-		protected bool m_Used;
-
-		public virtual bool used
-		{
-			get { return m_Used; }
-		}
-
-		public virtual void Reset()
-		{
-			m_Used = false;
-		}
-
-		public virtual void Use()
-		{
-			m_Used = true;
-		}
 	}
 
 	public class BaseEventData : AbstractEventData
@@ -57,11 +41,9 @@ namespace UnityEngine.EventSystems
 	{
 		public AxisEventData(EventSystem eventSystem) : base(eventSystem)
 		{
-			moveVector = Vector2.zero;
 			moveDir = MoveDirection.None;
 		}
 
-		public Vector2 moveVector { get; set; }
 		public MoveDirection moveDir { get; set; }
 	}
 
@@ -77,32 +59,19 @@ namespace UnityEngine.EventSystems
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
 		{
 			eligibleForClick = false;
-			pointerId = -1;
 			position = Vector2.zero;
 			delta = Vector2.zero;
-			pressPosition = Vector2.zero;
-			clickTime = 0f;
-			clickCount = 0;
 			scrollDelta = Vector2.zero;
-			useDragThreshold = true;
 			dragging = false;
 			button = InputButton.Left;
 		}
 
-		public GameObject pointerEnter { get; set; }
-		public GameObject pointerPress { get; set; }
-		public GameObject pointerDrag { get; set; }
 		public GameObject pointerClick { get; set; }
 
 		public bool eligibleForClick { get; set; }
-		public int pointerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public float clickTime { get; set; }
-		public int clickCount { get; set; }
 		public Vector2 scrollDelta { get; set; }
-		public bool useDragThreshold { get; set; }
 		public bool dragging { get; set; }
 		public InputButton button { get; set; }
 	}

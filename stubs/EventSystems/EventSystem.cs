@@ -10,7 +10,7 @@ namespace UnityEngine.EventSystems
 		private static readonly List<EventSystem> m_EventSystems = new List<EventSystem>();
 
 		[SerializeField]
-		private GameObject m_FirstSelected;
+		private GameObject m_FirstSelected = null;
 
 		private GameObject m_CurrentSelected;
 		private bool m_SelectionGuard;
@@ -35,12 +35,6 @@ namespace UnityEngine.EventSystems
 					m_EventSystems.Insert(0, value);
 				}
 			}
-		}
-
-		public GameObject firstSelectedGameObject
-		{
-			get { return m_FirstSelected; }
-			set { m_FirstSelected = value; }
 		}
 
 		public GameObject currentSelectedGameObject

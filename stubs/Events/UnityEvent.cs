@@ -15,11 +15,6 @@ namespace UnityEngine.Events
 	{
 		public abstract void RemoveAllListeners();
 
-		public int GetPersistentEventCount()
-		{
-			return 0;
-		}
-
 		internal static void Raise<TDelegate>(List<TDelegate> listeners, Action<TDelegate> call) where TDelegate : class
 		{
 			// Listeners added or removed while invoking take effect from the next Invoke.
@@ -45,11 +40,6 @@ namespace UnityEngine.Events
 			{
 				m_Listeners.Add(call);
 			}
-		}
-
-		public void RemoveListener(UnityAction call)
-		{
-			m_Listeners.Remove(call);
 		}
 
 		public override void RemoveAllListeners()
@@ -80,11 +70,6 @@ namespace UnityEngine.Events
 			}
 		}
 
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			m_Listeners.Remove(call);
-		}
-
 		public override void RemoveAllListeners()
 		{
 			m_Listeners.Clear();
@@ -111,11 +96,6 @@ namespace UnityEngine.Events
 			{
 				m_Listeners.Add(call);
 			}
-		}
-
-		public void RemoveListener(UnityAction<T0, T1> call)
-		{
-			m_Listeners.Remove(call);
 		}
 
 		public override void RemoveAllListeners()

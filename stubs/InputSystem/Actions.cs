@@ -7,9 +7,6 @@ namespace UnityEngine.InputSystem
 {
 	public enum InputActionPhase
 	{
-		Disabled = 0,
-		Waiting = 1,
-		Started = 2,
 		Performed = 3,
 		Canceled = 4,
 	}
@@ -17,27 +14,15 @@ namespace UnityEngine.InputSystem
 	public enum InputActionType
 	{
 		Value = 0,
-		Button = 1,
-		PassThrough = 2,
 	}
 
 	public struct InputBinding
 	{
-		public string name { get; set; }
 		public string path { get; set; }
-		public string interactions { get; set; }
-		public string processors { get; set; }
-		public string groups { get; set; }
-		public string action { get; set; }
 
 		public InputBinding(string path, string action = null, string groups = null, string processors = null, string interactions = null, string name = null)
 		{
 			this.path = path;
-			this.action = action;
-			this.groups = groups;
-			this.processors = processors;
-			this.interactions = interactions;
-			this.name = name;
 		}
 
 		public override string ToString()
@@ -49,13 +34,8 @@ namespace UnityEngine.InputSystem
 	public sealed class InputAction : IDisposable
 	{
 		private readonly string m_Name;
-		private readonly InputActionType m_Type;
-		private readonly string m_ExpectedControlType;
 		private readonly List<InputBinding> m_Bindings = new List<InputBinding>();
 		private bool m_Enabled;
-		private InputActionPhase m_Phase = InputActionPhase.Disabled;
-		private object m_Value;
-		private InputControl m_ActiveControl;
 
 		public struct CallbackContext
 		{
@@ -63,7 +43,6 @@ namespace UnityEngine.InputSystem
 			private readonly InputControl m_Control;
 			private readonly InputActionPhase m_Phase;
 			private readonly object m_Value;
-			private readonly double m_Time;
 
 			internal CallbackContext(InputAction action, InputControl control, InputActionPhase phase, object value, double time)
 			{
@@ -71,7 +50,6 @@ namespace UnityEngine.InputSystem
 				m_Control = control;
 				m_Phase = phase;
 				m_Value = value;
-				m_Time = time;
 			}
 
 			public InputAction action
@@ -89,49 +67,9 @@ namespace UnityEngine.InputSystem
 				get { return m_Phase; }
 			}
 
-			public bool started
-			{
-				get { return m_Phase == InputActionPhase.Started; }
-			}
-
-			public bool performed
-			{
-				get { return m_Phase == InputActionPhase.Performed; }
-			}
-
-			public bool canceled
-			{
-				get { return m_Phase == InputActionPhase.Canceled; }
-			}
-
-			public double time
-			{
-				get { return m_Time; }
-			}
-
-			public double startTime
-			{
-				get { return m_Time; }
-			}
-
-			public double duration
-			{
-				get { return 0.0; }
-			}
-
 			public TValue ReadValue<TValue>() where TValue : struct
 			{
 				return InputAction.ConvertValue<TValue>(m_Value);
-			}
-
-			public object ReadValueAsObject()
-			{
-				return m_Value;
-			}
-
-			public bool ReadValueAsButton()
-			{
-				return InputAction.ConvertValue<float>(m_Value) >= 0.5f;
 			}
 
 			public override string ToString()
@@ -140,15 +78,12 @@ namespace UnityEngine.InputSystem
 			}
 		}
 
-		public event Action<CallbackContext> started;
 		public event Action<CallbackContext> performed;
 		public event Action<CallbackContext> canceled;
 
 		public InputAction(string name = null, InputActionType type = default(InputActionType), string binding = null, string interactions = null, string processors = null, string expectedControlType = null)
 		{
 			m_Name = name ?? "";
-			m_Type = type;
-			m_ExpectedControlType = expectedControlType;
 			if (!string.IsNullOrEmpty(binding))
 			{
 				AddBindingPath(binding, interactions, processors, null);
@@ -160,36 +95,11 @@ namespace UnityEngine.InputSystem
 			get { return m_Name; }
 		}
 
-		public InputActionType type
-		{
-			get { return m_Type; }
-		}
-
-		public string expectedControlType
-		{
-			get { return m_ExpectedControlType; }
-		}
-
 		public InputActionMap actionMap { get; internal set; }
 
 		public IReadOnlyList<InputBinding> bindings
 		{
 			get { return m_Bindings; }
-		}
-
-		public bool enabled
-		{
-			get { return m_Enabled; }
-		}
-
-		public InputActionPhase phase
-		{
-			get { return m_Phase; }
-		}
-
-		public InputControl activeControl
-		{
-			get { return m_ActiveControl; }
 		}
 
 		/// <summary>Adds a binding path such as "&lt;Keyboard&gt;/upArrow".</summary>
@@ -205,7 +115,6 @@ namespace UnityEngine.InputSystem
 				return;
 			}
 			m_Enabled = true;
-			m_Phase = InputActionPhase.Waiting;
 			InputSystem.RegisterEnabled(this);
 		}
 
@@ -216,25 +125,12 @@ namespace UnityEngine.InputSystem
 				return;
 			}
 			m_Enabled = false;
-			m_Phase = InputActionPhase.Disabled;
-			m_ActiveControl = null;
-			m_Value = null;
 			InputSystem.UnregisterEnabled(this);
 		}
 
 		public void Dispose()
 		{
 			Disable();
-		}
-
-		public TValue ReadValue<TValue>() where TValue : struct
-		{
-			return ConvertValue<TValue>(m_Value);
-		}
-
-		public object ReadValueAsObject()
-		{
-			return m_Value;
 		}
 
 		/// <summary>Raises performed with this control and value (the action's phase becomes Performed). Ignored while disabled.</summary>
@@ -244,9 +140,6 @@ namespace UnityEngine.InputSystem
 			{
 				return;
 			}
-			m_ActiveControl = control;
-			m_Value = value;
-			m_Phase = InputActionPhase.Performed;
 			CallbackContext context = new CallbackContext(this, control, InputActionPhase.Performed, value, Time.realtimeSinceStartup);
 			if (performed != null)
 			{
@@ -265,35 +158,10 @@ namespace UnityEngine.InputSystem
 			{
 				return;
 			}
-			m_ActiveControl = control;
-			m_Value = value;
 			CallbackContext context = new CallbackContext(this, control, InputActionPhase.Canceled, value, Time.realtimeSinceStartup);
-			m_Phase = InputActionPhase.Waiting;
 			if (canceled != null)
 			{
 				canceled(context);
-			}
-			if (actionMap != null)
-			{
-				actionMap.OnActionTriggered(context);
-			}
-			m_ActiveControl = null;
-		}
-
-		/// <summary>Raises started with this control and value. Ignored while disabled.</summary>
-		public void RaiseStarted(InputControl control, object value)
-		{
-			if (!m_Enabled)
-			{
-				return;
-			}
-			m_ActiveControl = control;
-			m_Value = value;
-			m_Phase = InputActionPhase.Started;
-			CallbackContext context = new CallbackContext(this, control, InputActionPhase.Started, value, Time.realtimeSinceStartup);
-			if (started != null)
-			{
-				started(context);
 			}
 			if (actionMap != null)
 			{
@@ -354,39 +222,6 @@ namespace UnityEngine.InputSystem
 		public string name
 		{
 			get { return m_Name; }
-		}
-
-		public IReadOnlyList<InputAction> actions
-		{
-			get { return m_Actions; }
-		}
-
-		public bool enabled
-		{
-			get
-			{
-				foreach (InputAction action in m_Actions)
-				{
-					if (action.enabled)
-					{
-						return true;
-					}
-				}
-				return false;
-			}
-		}
-
-		public InputAction this[string actionNameOrId]
-		{
-			get
-			{
-				InputAction action = FindAction(actionNameOrId);
-				if (action == null)
-				{
-					throw new KeyNotFoundException("Cannot find action '" + actionNameOrId + "' in map '" + m_Name + "'");
-				}
-				return action;
-			}
 		}
 
 		/// <summary>Adds an action with one optional binding (e.g. binding: "&lt;Keyboard&gt;/upArrow").</summary>
@@ -475,16 +310,8 @@ namespace UnityEngine.InputSystem
 	{
 		public struct BindingSyntax
 		{
-			private readonly InputAction m_Action;
-
 			internal BindingSyntax(InputAction action)
 			{
-				m_Action = action;
-			}
-
-			public InputAction action
-			{
-				get { return m_Action; }
 			}
 		}
 

@@ -1,5 +1,4 @@
 // Stand-in for the Input System package's controls (InputControl, InputControl<T>, AxisControl, ButtonControl, KeyControl, Vector2Control): each holds its state and this frame's press/release edges, set by the host.
-using System;
 
 namespace UnityEngine.InputSystem
 {
@@ -13,7 +12,6 @@ namespace UnityEngine.InputSystem
 			m_Path = path ?? "";
 			int slash = m_Path.LastIndexOf('/');
 			m_Name = slash >= 0 ? m_Path.Substring(slash + 1) : m_Path;
-			displayName = m_Name;
 		}
 
 		/// <summary>Full path, e.g. "/Keyboard/upArrow".</summary>
@@ -26,10 +24,6 @@ namespace UnityEngine.InputSystem
 		{
 			get { return m_Name; }
 		}
-
-		public string displayName { get; set; }
-
-		public InputDevice device { get; internal set; }
 
 		public virtual object ReadValueAsObject()
 		{
@@ -141,11 +135,6 @@ namespace UnityEngine.InputSystem.Controls
 		public Key keyCode
 		{
 			get { return m_KeyCode; }
-		}
-
-		public int scanCode
-		{
-			get { return (int)m_KeyCode; }
 		}
 	}
 

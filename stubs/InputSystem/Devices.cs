@@ -1,4 +1,4 @@
-// Stand-in for the Input System package's devices (InputDevice, Keyboard, Mouse, Gamepad): Keyboard.current and Mouse.current hold the key and button states the host sets; no gamepad is connected.
+// Stand-in for the Input System package's devices (InputDevice, Keyboard, Mouse): Keyboard.current and Mouse.current hold the key and button states the host sets; no gamepad is connected.
 using System;
 using System.Collections.Generic;
 using UnityEngine.InputSystem.Controls;
@@ -13,19 +13,8 @@ namespace UnityEngine.InputSystem
 		{
 		}
 
-		public IReadOnlyList<InputControl> allControls
-		{
-			get { return m_Controls; }
-		}
-
-		public bool added
-		{
-			get { return true; }
-		}
-
 		protected T AddControl<T>(T control) where T : InputControl
 		{
-			control.device = this;
 			m_Controls.Add(control);
 			return control;
 		}
@@ -133,20 +122,6 @@ namespace UnityEngine.InputSystem
 			}
 			return Key.None;
 		}
-
-		/// <summary>Sets a key down or up (a change marks this frame's edge).</summary>
-		public void SetKey(Key key, bool down)
-		{
-			this[key].SetPressed(down);
-		}
-
-		public void ReleaseAllKeys()
-		{
-			foreach (KeyControl key in m_Keys)
-			{
-				key.SetPressed(false);
-			}
-		}
 	}
 
 	public class Pointer : InputDevice
@@ -202,15 +177,6 @@ namespace UnityEngine.InputSystem
 			default: return null;
 			}
 		}
-
-		public void SetButton(int button, bool down)
-		{
-			ButtonControl control = GetButtonControl(button);
-			if (control != null)
-			{
-				control.SetPressed(down);
-			}
-		}
 	}
 
 	/// <summary>No gamepad is ever connected.</summary>
@@ -223,11 +189,6 @@ namespace UnityEngine.InputSystem
 		public static Gamepad current
 		{
 			get { return null; }
-		}
-
-		public static IReadOnlyList<Gamepad> all
-		{
-			get { return new Gamepad[0]; }
 		}
 	}
 }

@@ -9,12 +9,6 @@ namespace UnityEngine.InputSystem
 	{
 		private static readonly List<InputAction> s_Enabled = new List<InputAction>();
 
-		/// <summary>Actions currently enabled, in the order they were enabled.</summary>
-		public static IReadOnlyList<InputAction> enabledActions
-		{
-			get { return s_Enabled; }
-		}
-
 		internal static void RegisterEnabled(InputAction action)
 		{
 			if (!s_Enabled.Contains(action))

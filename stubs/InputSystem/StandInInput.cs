@@ -1,5 +1,4 @@
 // Stand-in for the keyboard and mouse a player types on (Input System package devices): the host presses a key by name for one frame; it is released the frame after.
-using System;
 using System.Collections.Generic;
 using UnityEngine.InputSystem.Controls;
 
@@ -10,12 +9,6 @@ namespace UnityEngine.InputSystem
 		private static readonly List<ButtonControl> s_ReleaseNext = new List<ButtonControl>();
 		private static readonly List<ButtonControl> s_PressNext = new List<ButtonControl>();
 		private static bool s_ResetScroll;
-
-		/// <summary>True while a press waits for the next frame (the same key was still being released).</summary>
-		public static bool HasPending
-		{
-			get { return s_PressNext.Count > 0 || s_ReleaseNext.Count > 0 || s_ResetScroll; }
-		}
 
 		/// <summary>Releases every key and button, forgets edges and pending presses, and disables every enabled action.</summary>
 		public static void Reset()
@@ -78,11 +71,6 @@ namespace UnityEngine.InputSystem
 			}
 			Press(button);
 			return true;
-		}
-
-		public static void Press(Key key)
-		{
-			Press(Keyboard.current[key]);
 		}
 
 		private static void Press(ButtonControl button)

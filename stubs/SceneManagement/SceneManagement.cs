@@ -12,12 +12,6 @@ namespace UnityEngine.SceneManagement
 		Additive = 1,
 	}
 
-	public enum UnloadSceneOptions
-	{
-		None = 0,
-		UnloadAllEmbeddedSceneObjects = 1,
-	}
-
 	public struct Scene : IEquatable<Scene>
 	{
 		internal int m_Handle;
@@ -45,48 +39,9 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		public string path
-		{
-			get
-			{
-				SceneManager.SceneData data = SceneManager.GetData(m_Handle);
-				return data != null ? data.path : null;
-			}
-		}
-
-		public int buildIndex
-		{
-			get { return -1; }
-		}
-
-		public bool isLoaded
-		{
-			get
-			{
-				SceneManager.SceneData data = SceneManager.GetData(m_Handle);
-				return data != null && data.isLoaded;
-			}
-		}
-
-		public int rootCount
-		{
-			get { return GetRootGameObjects().Length; }
-		}
-
 		public bool IsValid()
 		{
 			return SceneManager.GetData(m_Handle) != null;
-		}
-
-		public GameObject[] GetRootGameObjects()
-		{
-			return SceneManager.GetRoots(m_Handle);
-		}
-
-		public void GetRootGameObjects(List<GameObject> rootGameObjects)
-		{
-			rootGameObjects.Clear();
-			rootGameObjects.AddRange(GetRootGameObjects());
 		}
 
 		public override string ToString()
@@ -126,8 +81,6 @@ namespace UnityEngine.SceneManagement
 		{
 			public int handle;
 			public string name;
-			public string path;
-			public bool isLoaded;
 		}
 
 		private static readonly Dictionary<int, SceneData> s_Scenes = new Dictionary<int, SceneData>();
@@ -137,21 +90,6 @@ namespace UnityEngine.SceneManagement
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static event UnityAction<Scene> sceneUnloaded;
 		public static event UnityAction<Scene, Scene> activeSceneChanged;
-
-
-		public static int sceneCount
-		{
-			get
-			{
-				EnsureActiveScene();
-				return s_Loaded.Count;
-			}
-		}
-
-		public static int sceneCountInBuildSettings
-		{
-			get { return 0; }
-		}
 
 		/// <summary>The scene that objects marked DontDestroyOnLoad belong to; never unloaded, not counted in sceneCount.</summary>
 		public static Scene DontDestroyOnLoadScene
@@ -185,8 +123,6 @@ namespace UnityEngine.SceneManagement
 			SceneData data = new SceneData();
 			data.handle = handle;
 			data.name = name ?? "";
-			data.path = "Assets/Scenes/" + data.name + ".unity";
-			data.isLoaded = true;
 			s_Scenes[handle] = data;
 			return data;
 		}
@@ -218,27 +154,6 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		internal static GameObject[] GetRoots(int handle)
-		{
-			if (GetData(handle) == null)
-			{
-				return new GameObject[0];
-			}
-			return EngineLoop.GetRoots(handle).ToArray();
-		}
-
-		/// <summary>The scene a GameObject belongs to (its root's scene).</summary>
-		public static Scene GetSceneOf(GameObject go)
-		{
-			return new Scene(EngineLoop.GetSceneHandle(go));
-		}
-
-		public static Scene GetActiveScene()
-		{
-			EnsureActiveScene();
-			return new Scene(EngineLoop.ActiveSceneHandle);
-		}
-
 		public static bool SetActiveScene(Scene scene)
 		{
 			EnsureActiveScene();
@@ -258,75 +173,9 @@ namespace UnityEngine.SceneManagement
 			return true;
 		}
 
-		public static Scene GetSceneAt(int index)
-		{
-			EnsureActiveScene();
-			return new Scene(s_Loaded[index]);
-		}
-
-		public static Scene GetSceneByName(string name)
-		{
-			EnsureActiveScene();
-			foreach (int handle in s_Loaded)
-			{
-				if (s_Scenes[handle].name == name)
-				{
-					return new Scene(handle);
-				}
-			}
-			return new Scene(0);
-		}
-
-		/// <summary>Adds a new empty scene beside the loaded ones (as Unity's CreateScene: it does not become active).</summary>
-		public static Scene CreateScene(string sceneName)
-		{
-			EnsureActiveScene();
-			SceneData data = AddData(s_NextHandle++, sceneName);
-			s_Loaded.Add(data.handle);
-			return new Scene(data.handle);
-		}
-
-		/// <summary>Moves a root object (the root of go) to another loaded scene.</summary>
-		public static void MoveGameObjectToScene(GameObject go, Scene scene)
-		{
-			if (go == null || !scene.IsValid())
-			{
-				return;
-			}
-			go.transform.root.gameObject.m_sceneHandle = scene.handle;
-		}
-
-		public static void LoadScene(string sceneName)
-		{
-			LoadSceneImmediate(sceneName, LoadSceneMode.Single);
-		}
-
 		public static void LoadScene(string sceneName, LoadSceneMode mode)
 		{
 			LoadSceneImmediate(sceneName, mode);
-		}
-
-		public static AsyncOperation LoadSceneAsync(string sceneName)
-		{
-			LoadSceneImmediate(sceneName, LoadSceneMode.Single);
-			return new AsyncOperation();
-		}
-
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-		{
-			LoadSceneImmediate(sceneName, mode);
-			return new AsyncOperation();
-		}
-
-		public static AsyncOperation UnloadSceneAsync(Scene scene)
-		{
-			Unload(scene.handle);
-			return new AsyncOperation();
-		}
-
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			return UnloadSceneAsync(GetSceneByName(sceneName));
 		}
 
 		/// <summary>
@@ -381,7 +230,6 @@ namespace UnityEngine.SceneManagement
 				return;
 			}
 			EngineLoop.DestroyScene(handle);
-			data.isLoaded = false;
 			s_Loaded.Remove(handle);
 			if (EngineLoop.ActiveSceneHandle == handle && s_Loaded.Count > 0)
 			{

@@ -1,5 +1,4 @@
 // Stand-in for the Steamworks.NET interface classes (SteamApps, SteamFriends, SteamUser, SteamUserStats, SteamInput, SteamUtils): they answer from SteamStandIn.
-using System;
 using System.Collections.Generic;
 
 namespace Steamworks
@@ -52,7 +51,6 @@ namespace Steamworks
 			UserStatsReceived_t data = new UserStatsReceived_t();
 			data.m_nGameID = GameId;
 			data.m_eResult = EResult.k_EResultOK;
-			data.m_steamIDUser = SteamStandIn.UserId;
 			SteamAPI.QueueCallback(data);
 			return true;
 		}
@@ -101,7 +99,6 @@ namespace Steamworks
 		/// <summary>Records the local achievements as stored and queues UserStatsStored_t, plus UserAchievementStored_t for each newly unlocked one.</summary>
 		public static bool StoreStats()
 		{
-			SteamStandIn.StoreCount++;
 			foreach (KeyValuePair<string, bool> pair in SteamStandIn.Achievements)
 			{
 				SteamStandIn.StoredAchievements[pair.Key] = pair.Value;
@@ -213,10 +210,6 @@ namespace Steamworks
 			return true;
 		}
 
-		public static void RunFrame(bool bReservedValue = true)
-		{
-		}
-
 		public static int GetConnectedControllers(InputHandle_t[] handlesOut)
 		{
 			if (handlesOut != null)
@@ -232,10 +225,6 @@ namespace Steamworks
 		public static InputActionSetHandle_t GetActionSetHandle(string pszActionSetName)
 		{
 			return new InputActionSetHandle_t(0);
-		}
-
-		public static void ActivateActionSet(InputHandle_t inputHandle, InputActionSetHandle_t actionSetHandle)
-		{
 		}
 
 		public static InputDigitalActionHandle_t GetDigitalActionHandle(string pszActionName)
@@ -276,11 +265,6 @@ namespace Steamworks
 		}
 
 		public static bool IsSteamRunningOnSteamDeck()
-		{
-			return false;
-		}
-
-		public static bool IsOverlayEnabled()
 		{
 			return false;
 		}

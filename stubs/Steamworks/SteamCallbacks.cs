@@ -9,25 +9,6 @@ namespace Steamworks
 		private static List<Action> s_Pending = new List<Action>();
 		private static ulong s_NextCall = 1;
 
-		public static bool Init()
-		{
-			return SteamStandIn.Initialized;
-		}
-
-		public static void Shutdown()
-		{
-		}
-
-		public static bool IsSteamRunning()
-		{
-			return SteamStandIn.Initialized;
-		}
-
-		public static bool RestartAppIfNecessary(AppId_t unOwnAppID)
-		{
-			return false;
-		}
-
 		/// <summary>Raises every callback and call result queued before this call.</summary>
 		public static void RunCallbacks()
 		{
@@ -41,12 +22,6 @@ namespace Steamworks
 			{
 				action();
 			}
-		}
-
-		/// <summary>Number of callbacks waiting for the next RunCallbacks.</summary>
-		public static int PendingCallbackCount
-		{
-			get { return s_Pending.Count; }
 		}
 
 		/// <summary>Queues a broadcast callback of type T for every Callback&lt;T&gt; registered when it is raised.</summary>
@@ -136,11 +111,6 @@ namespace Steamworks
 		private event APIDispatchDelegate m_Func;
 		private SteamAPICall_t m_hAPICall = SteamAPICall_t.Invalid;
 
-		public SteamAPICall_t Handle
-		{
-			get { return m_hAPICall; }
-		}
-
 		public static CallResult<T> Create(APIDispatchDelegate func = null)
 		{
 			return new CallResult<T>(func);
@@ -163,11 +133,6 @@ namespace Steamworks
 			{
 				s_Active.Add(this);
 			}
-		}
-
-		public bool IsActive()
-		{
-			return m_hAPICall != SteamAPICall_t.Invalid;
 		}
 
 		public void Cancel()

@@ -30,9 +30,6 @@ namespace Steamworks
 		/// <summary>Achievement API name -> unlocked, as last sent by StoreStats.</summary>
 		public static Dictionary<string, bool> StoredAchievements = new Dictionary<string, bool>();
 
-		/// <summary>How many times StoreStats was called.</summary>
-		public static int StoreCount;
-
 		/// <summary>Names changed by Set/ClearAchievement since the last StoreStats.</summary>
 		internal static List<string> s_Changed = new List<string>();
 
@@ -53,7 +50,6 @@ namespace Steamworks
 			Achievements.Clear();
 			UnlockTimes.Clear();
 			StoredAchievements.Clear();
-			StoreCount = 0;
 			s_Changed.Clear();
 			SteamAPI.ClearPending();
 		}

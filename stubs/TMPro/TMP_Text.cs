@@ -1,8 +1,6 @@
 // Stand-in for TMPro.TMP_Text and TextMeshProUGUI (TextMeshPro package): the text and its
-// settings kept as values. SetText stores the string (formatting numeric arguments the way TextMeshPro
-// does); textInfo and preferredWidth/preferredHeight are read from the string, since nothing is rendered.
-using System.Globalization;
-using System.Text;
+// settings kept as values. SetText stores the string; textInfo and preferredWidth/preferredHeight are
+// read from the string, since nothing is rendered.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -132,12 +130,6 @@ namespace TMPro
 			set { m_maxVisibleCharacters = value; }
 		}
 
-		public bool richText
-		{
-			get { return m_isRichText; }
-			set { m_isRichText = value; }
-		}
-
 		/// <summary>Counts and links of the current text (read again whenever the text has changed).</summary>
 		public TMP_TextInfo textInfo
 		{
@@ -172,16 +164,6 @@ namespace TMPro
 			}
 		}
 
-		public void ForceMeshUpdate()
-		{
-			m_parsedText = null;
-		}
-
-		public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing)
-		{
-			m_parsedText = null;
-		}
-
 		public void SetText(string sourceText)
 		{
 			text = sourceText;
@@ -190,61 +172,6 @@ namespace TMPro
 		public void SetText(string sourceText, bool syncTextInputBox)
 		{
 			text = sourceText;
-		}
-
-		public void SetText(string sourceText, float arg0)
-		{
-			text = Format(sourceText, arg0, 0f, 0f);
-		}
-
-		public void SetText(string sourceText, float arg0, float arg1)
-		{
-			text = Format(sourceText, arg0, arg1, 0f);
-		}
-
-		public void SetText(string sourceText, float arg0, float arg1, float arg2)
-		{
-			text = Format(sourceText, arg0, arg1, arg2);
-		}
-
-		public void SetText(StringBuilder sourceText)
-		{
-			text = sourceText != null ? sourceText.ToString() : string.Empty;
-		}
-
-		/// <summary>TextMeshPro's numeric format: {i} is argument i, {i:N} the same with N decimals.</summary>
-		private static string Format(string source, float arg0, float arg1, float arg2)
-		{
-			if (source == null)
-			{
-				return string.Empty;
-			}
-			float[] args = { arg0, arg1, arg2 };
-			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < source.Length; i++)
-			{
-				int close = source[i] == '{' ? source.IndexOf('}', i) : -1;
-				if (close > i + 1 && source[i + 1] >= '0' && source[i + 1] <= '2')
-				{
-					float value = args[source[i + 1] - '0'];
-					string spec = source.Substring(i + 2, close - i - 2);
-					int decimals = 0;
-					if (spec.StartsWith(":") && int.TryParse(spec.Substring(1), out int d))
-					{
-						decimals = d;
-					}
-					else if (spec.Length > 0)
-					{
-						sb.Append(source[i]);
-						continue;
-					}
-					sb.Append(System.Math.Round((double)value, decimals, System.MidpointRounding.AwayFromZero).ToString("F" + decimals, CultureInfo.InvariantCulture));
-					i = close;
-					continue;
-				}
-				sb.Append(source[i]);
-			}
-			return sb.ToString();
 		}
 	}
 

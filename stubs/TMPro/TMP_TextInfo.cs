@@ -7,12 +7,8 @@ namespace TMPro
 {
 	public struct TMP_LinkInfo
 	{
-		public TMP_Text textComponent;
 		public int hashCode;
-		public int linkIdFirstCharacterIndex;
-		public int linkIdLength;
 		public int linkTextfirstCharacterIndex;
-		public int linkTextLength;
 		internal string linkID;
 		internal string linkText;
 
@@ -20,23 +16,13 @@ namespace TMPro
 		{
 			return linkID ?? string.Empty;
 		}
-
-		public string GetLinkText()
-		{
-			return linkText ?? string.Empty;
-		}
 	}
 
 	public class TMP_TextInfo
 	{
 		static readonly Regex s_Link = new Regex("<link(?:=\"?([^\">]*)\"?)?>(.*?)</link>", RegexOptions.Singleline);
 
-		public TMP_Text textComponent;
 		public int characterCount;
-		public int spaceCount;
-		public int wordCount;
-		public int linkCount;
-		public int lineCount;
 		public TMP_LinkInfo[] linkInfo = new TMP_LinkInfo[0];
 
 		public TMP_TextInfo()
@@ -45,7 +31,6 @@ namespace TMPro
 
 		public TMP_TextInfo(TMP_Text textComponent)
 		{
-			this.textComponent = textComponent;
 		}
 
 		/// <summary>Reads the counts and links of text (rich-text tags are not characters).</summary>
@@ -54,37 +39,21 @@ namespace TMPro
 			string source = text ?? string.Empty;
 			string plain = richText ? UnityEngine.UI.TextMeasure.StripTags(source) : source;
 			characterCount = plain.Length;
-			spaceCount = 0;
-			foreach (char c in plain)
-			{
-				if (c == ' ')
-				{
-					spaceCount++;
-				}
-			}
-			wordCount = plain.Split(new[] { ' ', '\n', '\t' }, System.StringSplitOptions.RemoveEmptyEntries).Length;
-			lineCount = plain.Length == 0 ? 0 : plain.Split('\n').Length;
 			if (!richText)
 			{
-				linkCount = 0;
 				linkInfo = new TMP_LinkInfo[0];
 				return;
 			}
 			MatchCollection matches = s_Link.Matches(source);
-			linkCount = matches.Count;
 			linkInfo = new TMP_LinkInfo[matches.Count];
 			for (int i = 0; i < matches.Count; i++)
 			{
 				Match m = matches[i];
 				TMP_LinkInfo info = new TMP_LinkInfo();
-				info.textComponent = textComponent;
 				info.linkID = m.Groups[1].Value;
 				info.linkText = UnityEngine.UI.TextMeasure.StripTags(m.Groups[2].Value);
 				info.hashCode = info.linkID.GetHashCode();
-				info.linkIdFirstCharacterIndex = m.Groups[1].Index;
-				info.linkIdLength = m.Groups[1].Length;
 				info.linkTextfirstCharacterIndex = UnityEngine.UI.TextMeasure.StripTags(source.Substring(0, m.Index)).Length;
-				info.linkTextLength = info.linkText.Length;
 				linkInfo[i] = info;
 			}
 		}

@@ -11,8 +11,7 @@ namespace UnityEngine.UI
 		public enum FitMode
 		{
 			Unconstrained = 0,
-			MinSize = 1,
-			PreferredSize = 2
+			MinSize = 1
 		}
 
 		[SerializeField]

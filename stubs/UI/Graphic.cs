@@ -80,29 +80,9 @@ namespace UnityEngine.UI
 		public virtual void SetNativeSize()
 		{
 		}
-
-		public virtual void SetAllDirty()
-		{
-		}
-
-		public virtual void SetVerticesDirty()
-		{
-		}
-
-		public virtual void SetMaterialDirty()
-		{
-		}
 	}
 
 	public abstract class MaskableGraphic : Graphic
 	{
-		[SerializeField]
-		private bool m_Maskable = true;
-
-		public bool maskable
-		{
-			get { return m_Maskable; }
-			set { m_Maskable = value; }
-		}
 	}
 }

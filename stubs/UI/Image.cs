@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Image (Unity UI package): sprite, type, fill and aspect kept as values;
+// Stand-in for UnityEngine.UI.Image (Unity UI package): sprite, type and fill kept as values;
 // SetNativeSize sizes the RectTransform to the sprite's rect.
 namespace UnityEngine.UI
 {
@@ -8,27 +8,13 @@ namespace UnityEngine.UI
 		{
 			Simple = 0,
 			Sliced = 1,
-			Tiled = 2,
-			Filled = 3
-		}
-
-		public enum FillMethod
-		{
-			Horizontal = 0,
-			Vertical = 1,
-			Radial90 = 2,
-			Radial180 = 3,
-			Radial360 = 4
+			Tiled = 2
 		}
 
 		[SerializeField]
 		private Sprite m_Sprite;
 		[SerializeField]
 		private Type m_Type = Type.Simple;
-		[SerializeField]
-		private bool m_PreserveAspect = false;
-		[SerializeField]
-		private FillMethod m_FillMethod = FillMethod.Radial360;
 		[SerializeField]
 		private float m_FillAmount = 1.0f;
 
@@ -46,18 +32,6 @@ namespace UnityEngine.UI
 		{
 			get { return m_Type; }
 			set { m_Type = value; }
-		}
-
-		public bool preserveAspect
-		{
-			get { return m_PreserveAspect; }
-			set { m_PreserveAspect = value; }
-		}
-
-		public FillMethod fillMethod
-		{
-			get { return m_FillMethod; }
-			set { m_FillMethod = value; }
 		}
 
 		public float fillAmount

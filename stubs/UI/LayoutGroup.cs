@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.LayoutGroup, HorizontalOrVerticalLayoutGroup, HorizontalLayoutGroup,
-// VerticalLayoutGroup and GridLayoutGroup (Unity UI package): the settings kept as values, and a plain layout
+// Stand-in for UnityEngine.UI.LayoutGroup, HorizontalOrVerticalLayoutGroup and GridLayoutGroup (Unity UI
+// package): the settings kept as values, and a plain layout
 // that places the active children (keeping their own sizes, or the cell size in a grid) one after another
 // from the group's top-left corner, shifted by childAlignment. Positions are local positions measured from
 // the group's pivot, the space the stand-in's RectTransform uses. It runs each LateUpdate while the group is
@@ -57,16 +57,6 @@ namespace UnityEngine.UI
 		internal virtual float GetMinSize(int axis)
 		{
 			return 0f;
-		}
-
-		public virtual float preferredWidth
-		{
-			get { return GetPreferredSize(0); }
-		}
-
-		public virtual float preferredHeight
-		{
-			get { return GetPreferredSize(1); }
 		}
 
 		/// <summary>0 for the start (left / top) of an axis, 0.5 for the middle, 1 for the end.</summary>
@@ -135,12 +125,6 @@ namespace UnityEngine.UI
 		[SerializeField]
 		protected float m_Spacing = 0f;
 
-		public float spacing
-		{
-			get { return m_Spacing; }
-			set { m_Spacing = value; }
-		}
-
 		internal abstract bool isVertical { get; }
 
 		private static float ChildSize(RectTransform child, int axis)
@@ -164,87 +148,18 @@ namespace UnityEngine.UI
 			}
 			return total;
 		}
-
-		protected void SetChildrenAlongAxis(int axis, bool vertical)
-		{
-			List<RectTransform> children = rectChildren;
-			if ((axis == 1) == vertical)
-			{
-				float pos = GetStartOffset(axis, GetPreferredSize(axis));
-				foreach (RectTransform child in children)
-				{
-					SetChildAlongAxis(child, axis, pos, -1f);
-					pos += ChildSize(child, axis) + m_Spacing;
-				}
-			}
-			else
-			{
-				foreach (RectTransform child in children)
-				{
-					SetChildAlongAxis(child, axis, GetStartOffset(axis, ChildSize(child, axis)), -1f);
-				}
-			}
-		}
-	}
-
-	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-	{
-		protected HorizontalLayoutGroup()
-		{
-		}
-
-		internal override bool isVertical
-		{
-			get { return false; }
-		}
-
-		public override void SetLayoutHorizontal()
-		{
-			SetChildrenAlongAxis(0, false);
-		}
-
-		public override void SetLayoutVertical()
-		{
-			SetChildrenAlongAxis(1, false);
-		}
-	}
-
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-	{
-		protected VerticalLayoutGroup()
-		{
-		}
-
-		internal override bool isVertical
-		{
-			get { return true; }
-		}
-
-		public override void SetLayoutHorizontal()
-		{
-			SetChildrenAlongAxis(0, true);
-		}
-
-		public override void SetLayoutVertical()
-		{
-			SetChildrenAlongAxis(1, true);
-		}
 	}
 
 	public class GridLayoutGroup : LayoutGroup
 	{
 		public enum Corner
 		{
-			UpperLeft = 0,
-			UpperRight = 1,
-			LowerLeft = 2,
-			LowerRight = 3
+			UpperLeft = 0
 		}
 
 		public enum Axis
 		{
-			Horizontal = 0,
-			Vertical = 1
+			Horizontal = 0
 		}
 
 		public enum Constraint

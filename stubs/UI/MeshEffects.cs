@@ -11,17 +11,6 @@ namespace UnityEngine.UI
 		{
 		}
 
-		/// <summary>The Graphic on this object whose mesh the effect modifies.</summary>
-		protected Graphic graphic
-		{
-			get
-			{
-				Graphic found;
-				TryGetComponent(out found);
-				return found;
-			}
-		}
-
 		public abstract void ModifyMesh(VertexHelper vh);
 	}
 

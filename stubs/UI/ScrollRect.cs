@@ -12,8 +12,7 @@ namespace UnityEngine.UI
 		public enum MovementType
 		{
 			Unrestricted = 0,
-			Elastic = 1,
-			Clamped = 2
+			Elastic = 1
 		}
 
 		[Serializable]
@@ -32,11 +31,10 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private float m_ScrollSensitivity = 1.0f;
 		[SerializeField]
-		private RectTransform m_Viewport;
+		private RectTransform m_Viewport = null;
 		[SerializeField]
 		private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
-		private Vector2 m_Velocity;
 		private bool m_Dragging;
 
 		protected ScrollRect()
@@ -61,34 +59,10 @@ namespace UnityEngine.UI
 			set { m_Vertical = value; }
 		}
 
-		public MovementType movementType
-		{
-			get { return m_MovementType; }
-			set { m_MovementType = value; }
-		}
-
 		public float scrollSensitivity
 		{
 			get { return m_ScrollSensitivity; }
 			set { m_ScrollSensitivity = value; }
-		}
-
-		public RectTransform viewport
-		{
-			get { return m_Viewport; }
-			set { m_Viewport = value; }
-		}
-
-		public ScrollRectEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
-
-		public Vector2 velocity
-		{
-			get { return m_Velocity; }
-			set { m_Velocity = value; }
 		}
 
 		protected RectTransform viewRect
@@ -177,13 +151,7 @@ namespace UnityEngine.UI
 				pos.y += offset;
 			}
 			m_Content.localPosition = pos;
-			m_Velocity = Vector2.zero;
 			m_OnValueChanged.Invoke(normalizedPosition);
-		}
-
-		public virtual void StopMovement()
-		{
-			m_Velocity = Vector2.zero;
 		}
 
 		public virtual void OnInitializePotentialDrag(PointerEventData eventData)
@@ -192,7 +160,6 @@ namespace UnityEngine.UI
 			{
 				return;
 			}
-			m_Velocity = Vector2.zero;
 		}
 
 		public virtual void OnBeginDrag(PointerEventData eventData)

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Selectable (Unity UI package): interactable state, navigation and selection.
 // Select() makes it EventSystem.current's selection; explicit navigation returns the neighbours the code
 // set; automatic navigation moves to the next (Down/Right) or previous (Up/Left) active Selectable among the
-// siblings. Pointer and selection handlers keep state only (no colour or animation transitions are played).
+// siblings. Pointer and selection handlers do nothing (no colour or animation transitions are played).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -12,18 +12,7 @@ namespace UnityEngine.UI
 		public enum Transition
 		{
 			None = 0,
-			ColorTint = 1,
-			SpriteSwap = 2,
-			Animation = 3
-		}
-
-		protected enum SelectionState
-		{
-			Normal = 0,
-			Highlighted = 1,
-			Pressed = 2,
-			Selected = 3,
-			Disabled = 4
+			ColorTint = 1
 		}
 
 		[SerializeField]
@@ -34,10 +23,6 @@ namespace UnityEngine.UI
 		private bool m_Interactable = true;
 		[SerializeField]
 		private Graphic m_TargetGraphic;
-
-		private bool isPointerInside;
-		private bool isPointerDown;
-		private bool hasSelection;
 
 		protected Selectable()
 		{
@@ -53,12 +38,6 @@ namespace UnityEngine.UI
 		{
 			get { return m_Transition; }
 			set { m_Transition = value; }
-		}
-
-		public Graphic targetGraphic
-		{
-			get { return m_TargetGraphic; }
-			set { m_TargetGraphic = value; }
 		}
 
 		public bool interactable
@@ -84,30 +63,6 @@ namespace UnityEngine.UI
 			get { return GetComponent<Animator>(); }
 		}
 
-		protected SelectionState currentSelectionState
-		{
-			get
-			{
-				if (!IsInteractable())
-				{
-					return SelectionState.Disabled;
-				}
-				if (isPointerDown)
-				{
-					return SelectionState.Pressed;
-				}
-				if (hasSelection)
-				{
-					return SelectionState.Selected;
-				}
-				if (isPointerInside)
-				{
-					return SelectionState.Highlighted;
-				}
-				return SelectionState.Normal;
-			}
-		}
-
 		protected override void Awake()
 		{
 			if (m_TargetGraphic == null)
@@ -118,20 +73,12 @@ namespace UnityEngine.UI
 
 		protected override void OnDisable()
 		{
-			isPointerInside = false;
-			isPointerDown = false;
-			hasSelection = false;
 			base.OnDisable();
 		}
 
 		public virtual bool IsInteractable()
 		{
 			return m_Interactable;
-		}
-
-		protected bool IsPressed()
-		{
-			return IsActive() && isPointerDown;
 		}
 
 		public virtual void Select()
@@ -270,7 +217,6 @@ namespace UnityEngine.UI
 			{
 				EventSystem.current.SetSelectedGameObject(gameObject, eventData);
 			}
-			isPointerDown = true;
 		}
 
 		public virtual void OnPointerUp(PointerEventData eventData)
@@ -279,27 +225,22 @@ namespace UnityEngine.UI
 			{
 				return;
 			}
-			isPointerDown = false;
 		}
 
 		public virtual void OnPointerEnter(PointerEventData eventData)
 		{
-			isPointerInside = true;
 		}
 
 		public virtual void OnPointerExit(PointerEventData eventData)
 		{
-			isPointerInside = false;
 		}
 
 		public virtual void OnSelect(BaseEventData eventData)
 		{
-			hasSelection = true;
 		}
 
 		public virtual void OnDeselect(BaseEventData eventData)
 		{
-			hasSelection = false;
 		}
 	}
 }

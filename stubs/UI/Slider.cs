@@ -9,10 +9,7 @@ namespace UnityEngine.UI
 	{
 		public enum Direction
 		{
-			LeftToRight = 0,
-			RightToLeft = 1,
-			BottomToTop = 2,
-			TopToBottom = 3
+			LeftToRight = 0
 		}
 
 		[Serializable]
@@ -107,28 +104,10 @@ namespace UnityEngine.UI
 			set { Set(value, true); }
 		}
 
-		public float normalizedValue
-		{
-			get
-			{
-				if (Mathf.Approximately(m_MinValue, m_MaxValue))
-				{
-					return 0f;
-				}
-				return Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
-			}
-			set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-		}
-
 		public SliderEvent onValueChanged
 		{
 			get { return m_OnValueChanged; }
 			set { m_OnValueChanged = value; }
-		}
-
-		public virtual void SetValueWithoutNotify(float input)
-		{
-			Set(input, false);
 		}
 
 		private float ClampValue(float input)

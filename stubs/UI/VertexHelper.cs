@@ -13,11 +13,6 @@ namespace UnityEngine.UI
 		{
 		}
 
-		public int currentVertCount
-		{
-			get { return m_Stream.Count; }
-		}
-
 		public void Clear()
 		{
 			m_Stream.Clear();

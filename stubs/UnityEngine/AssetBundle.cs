@@ -17,11 +17,6 @@ namespace UnityEngine
 			return (T)LoadAsset(name, typeof(T));
 		}
 
-		public Object LoadAsset(string name)
-		{
-			return LoadAsset(name, typeof(Object));
-		}
-
 		public Object LoadAsset(string name, Type type)
 		{
 			if (m_Unloaded)
@@ -39,6 +34,5 @@ namespace UnityEngine
 
 	public class AssetBundleCreateRequest : AsyncOperation
 	{
-		public AssetBundle assetBundle { get; internal set; }
 	}
 }

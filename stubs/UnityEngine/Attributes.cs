@@ -7,7 +7,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 	public abstract class PropertyAttribute : Attribute
 	{
-		public int order { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
@@ -65,25 +64,10 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent)
 		{
 			m_Type0 = requiredComponent;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
-			m_Type2 = requiredComponent3;
 		}
 	}
 
@@ -92,6 +76,5 @@ namespace UnityEngine
 	{
 		public string menuName { get; set; }
 		public string fileName { get; set; }
-		public int order { get; set; }
 	}
 }

@@ -34,25 +34,5 @@ namespace UnityEngine
 				length = seconds;
 			}
 		}
-
-		public bool LoadAudioData()
-		{
-			return true;
-		}
-
-		public bool UnloadAudioData()
-		{
-			return true;
-		}
-
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			AudioClip clip = new AudioClip();
-			clip.name = name;
-			clip.m_Channels = channels;
-			clip.m_Frequency = frequency;
-			clip.m_Samples = lengthSamples;
-			return clip;
-		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioSource: keeps its clip, volume, pitch, loop, time and play state;
+// Stand-in for UnityEngine.AudioSource: keeps its clip, volume, loop, time and play state;
 // plays no sound, and its spectrum data is zeros.
 using System;
 using UnityEngine.Audio;
@@ -14,10 +14,7 @@ namespace UnityEngine
 		[SerializeField] private AudioClip m_Clip;
 		[SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
 		[SerializeField] private float m_Volume = 1f;
-		[SerializeField] private float m_Pitch = 1f;
 		[SerializeField] private bool m_Loop;
-		[SerializeField] private bool m_Mute;
-		[SerializeField] private bool m_PlayOnAwake = true;
 
 		private float m_Time;
 		private bool m_Playing;
@@ -41,10 +38,7 @@ namespace UnityEngine
 		}
 		public AudioMixerGroup outputAudioMixerGroup { get { return m_OutputAudioMixerGroup; } set { m_OutputAudioMixerGroup = value; } }
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-		public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-		public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
 
 		/// <summary>True from Play until Stop (Pause holds it false until UnPause).</summary>
 		public bool isPlaying { get { return m_Playing && !m_Paused; } }
@@ -76,16 +70,6 @@ namespace UnityEngine
 			// Starts from the playhead, so a time set before Play is kept.
 			m_Playing = true;
 			m_Paused = false;
-		}
-
-		public void Play(ulong delay)
-		{
-			Play();
-		}
-
-		public void PlayDelayed(float delay)
-		{
-			Play();
 		}
 
 		/// <summary>A one-shot neither replaces the clip nor changes the play state.</summary>
@@ -127,14 +111,6 @@ namespace UnityEngine
 
 		/// <summary>Silence: every bin is zero.</summary>
 		public void GetSpectrumData(float[] samples, int channel, FFTWindow window)
-		{
-			if (samples != null)
-			{
-				Array.Clear(samples, 0, samples.Length);
-			}
-		}
-
-		public void GetOutputData(float[] samples, int channel)
 		{
 			if (samples != null)
 			{

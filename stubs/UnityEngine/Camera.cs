@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Camera: keeps its viewport rect and target texture; Render draws nothing
-// and only counts the renders.
+// Stand-in for UnityEngine.Camera: keeps its viewport rect and target texture; Render draws nothing.
 namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
@@ -11,12 +10,8 @@ namespace UnityEngine
 		public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
 		public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
 
-		/// <summary>How many times Render was called; a stand-in helper for hosts and tests.</summary>
-		public int renderCount { get; private set; }
-
 		public void Render()
 		{
-			renderCount++;
 		}
 	}
 }

@@ -19,23 +19,9 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = 1f;
-		}
-
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -43,25 +29,7 @@ namespace UnityEngine
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 
-		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-		public static Color operator *(Color a, float f) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
-		public static Color operator *(float f, Color a) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
-		public static Color operator /(Color a, float f) { return new Color(a.r / f, a.g / f, a.b / f, a.a / f); }
-
-		public static bool operator ==(Color lhs, Color rhs)
-		{
-			return (Vector4)lhs == (Vector4)rhs;
-		}
-
-		public static bool operator !=(Color lhs, Color rhs)
-		{
-			return !(lhs == rhs);
-		}
-
 		public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
-		public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
 
 		public override bool Equals(object other)
 		{
@@ -103,11 +71,6 @@ namespace UnityEngine
 		public static implicit operator Color32(Color c)
 		{
 			return new Color32(_toByte(c.r), _toByte(c.g), _toByte(c.b), _toByte(c.a));
-		}
-
-		public static implicit operator Color(Color32 c)
-		{
-			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
 
 		private static byte _toByte(float f)

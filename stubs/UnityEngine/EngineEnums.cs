@@ -5,7 +5,6 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error = 0,
-		Assert = 1,
 		Warning = 2,
 		Log = 3,
 		Exception = 4
@@ -14,72 +13,48 @@ namespace UnityEngine
 	public enum RenderMode
 	{
 		ScreenSpaceOverlay = 0,
-		ScreenSpaceCamera = 1,
-		WorldSpace = 2
+		ScreenSpaceCamera = 1
 	}
 
 	public enum RenderTextureFormat
 	{
 		ARGB32 = 0,
-		Depth = 1,
 		Default = 7
 	}
 
 	public enum TextureFormat
 	{
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5
+		RGBA32 = 4
 	}
 
 	public enum FFTWindow
 	{
-		Rectangular = 0,
-		Triangle = 1,
-		Hamming = 2,
-		Hanning = 3,
-		Blackman = 4,
-		BlackmanHarris = 5
+		Triangle = 1
 	}
 
 	public enum FontStyle
 	{
-		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldAndItalic = 3
+		Normal = 0
 	}
 
 	public enum HorizontalWrapMode
 	{
-		Wrap = 0,
-		Overflow = 1
+		Wrap = 0
 	}
 
 	public enum VerticalWrapMode
 	{
-		Truncate = 0,
-		Overflow = 1
+		Truncate = 0
 	}
 
 	public enum TextAnchor
 	{
 		UpperLeft = 0,
-		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
-		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8
+		MiddleCenter = 4
 	}
 
 	public enum ThreadPriority
 	{
-		Low = 0,
-		BelowNormal = 1,
-		Normal = 2,
 		High = 4
 	}
 }

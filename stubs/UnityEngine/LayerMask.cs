@@ -33,13 +33,5 @@ namespace UnityEngine
 				return s_layers.Count - 1;
 			}
 		}
-
-		public static string LayerToName(int layer)
-		{
-			lock (s_layers)
-			{
-				return layer >= 0 && layer < s_layers.Count ? s_layers[layer] : "";
-			}
-		}
 	}
 }

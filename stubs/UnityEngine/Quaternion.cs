@@ -40,11 +40,6 @@ namespace UnityEngine
 				(float)(cx * cy * cz + sx * sy * sz));
 		}
 
-		public static Quaternion Euler(Vector3 euler)
-		{
-			return Euler(euler.x, euler.y, euler.z);
-		}
-
 		public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
 		{
 			return new Quaternion(
@@ -52,37 +47,6 @@ namespace UnityEngine
 				lhs.w * rhs.y + lhs.y * rhs.w + lhs.z * rhs.x - lhs.x * rhs.z,
 				lhs.w * rhs.z + lhs.z * rhs.w + lhs.x * rhs.y - lhs.y * rhs.x,
 				lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
-		}
-
-		public static Vector3 operator *(Quaternion rotation, Vector3 point)
-		{
-			float x2 = rotation.x * 2f;
-			float y2 = rotation.y * 2f;
-			float z2 = rotation.z * 2f;
-			float xx = rotation.x * x2;
-			float yy = rotation.y * y2;
-			float zz = rotation.z * z2;
-			float xy = rotation.x * y2;
-			float xz = rotation.x * z2;
-			float yz = rotation.y * z2;
-			float wx = rotation.w * x2;
-			float wy = rotation.w * y2;
-			float wz = rotation.w * z2;
-			return new Vector3(
-				(1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
-				(xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
-				(xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
-		}
-
-		public static bool operator ==(Quaternion lhs, Quaternion rhs)
-		{
-			float dot = lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z + lhs.w * rhs.w;
-			return dot > 0.999999f;
-		}
-
-		public static bool operator !=(Quaternion lhs, Quaternion rhs)
-		{
-			return !(lhs == rhs);
 		}
 
 		public override bool Equals(object other)

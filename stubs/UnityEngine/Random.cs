@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Random: a deterministic xorshift128 generator, seeded by InitState
 // (a fixed seed until then), so runs repeat exactly.
-using System;
 
 namespace UnityEngine
 {
@@ -70,21 +69,6 @@ namespace UnityEngine
 				while (true)
 				{
 					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-					{
-						return v;
-					}
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
 					if (v.sqrMagnitude <= 1f)
 					{
 						return v;

@@ -27,18 +27,10 @@ namespace UnityEngine
 			m_Height = size.y;
 		}
 
-		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-
-		public Vector2 position
-		{
-			get { return new Vector2(m_XMin, m_YMin); }
-			set { m_XMin = value.x; m_YMin = value.y; }
-		}
 
 		public Vector2 size
 		{
@@ -46,30 +38,9 @@ namespace UnityEngine
 			set { m_Width = value.x; m_Height = value.y; }
 		}
 
-		public Vector2 center
-		{
-			get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
-		}
-
 		public float xMin { get { return m_XMin; } }
 		public float yMin { get { return m_YMin; } }
-		public float xMax { get { return m_XMin + m_Width; } }
 		public float yMax { get { return m_YMin + m_Height; } }
-
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public static bool operator ==(Rect lhs, Rect rhs)
-		{
-			return lhs.Equals(rhs);
-		}
-
-		public static bool operator !=(Rect lhs, Rect rhs)
-		{
-			return !lhs.Equals(rhs);
-		}
 
 		public bool Equals(Rect other)
 		{

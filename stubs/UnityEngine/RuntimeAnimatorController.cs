@@ -14,8 +14,5 @@ namespace UnityEngine
 		public AnimationClip()
 		{
 		}
-
-		public float length { get; set; }
-		public bool isLooping { get; set; }
 	}
 }

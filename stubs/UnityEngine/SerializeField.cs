@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SerializeField and HideInInspector: markers read by the stand-in's
+// Stand-in for UnityEngine.SerializeField: a marker read by the stand-in's
 // serialization (blank content and Instantiate copy serialized fields).
 using System;
 
@@ -6,11 +6,6 @@ namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute
 	{
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Renderer and SpriteRenderer: enabled flag, sorting, material, sprite and
+// Stand-in for UnityEngine.Renderer and SpriteRenderer: enabled flag, sorting, sprite and
 // colour kept as plain values; nothing is drawn.
 namespace UnityEngine
 {
@@ -7,12 +7,10 @@ namespace UnityEngine
 		[SerializeField] private bool m_Enabled = true;
 		[SerializeField] private int m_SortingOrder;
 		[SerializeField] private string m_SortingLayerName = "Default";
-		[SerializeField] private Material m_Material;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
 		public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value ?? "Default"; } }
-		public Material material { get { return m_Material; } set { m_Material = value; } }
 	}
 
 	public sealed class SpriteRenderer : Renderer

@@ -15,50 +15,11 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public float this[int index]
-		{
-			get
-			{
-				return index == 0 ? x : y;
-			}
-			set
-			{
-				if (index == 0)
-				{
-					x = value;
-				}
-				else
-				{
-					y = value;
-				}
-			}
-		}
-
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
 		public static Vector2 up { get { return new Vector2(0f, 1f); } }
-		public static Vector2 down { get { return new Vector2(0f, -1f); } }
-		public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-		public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public float sqrMagnitude { get { return x * x + y * y; } }
-
-		public Vector2 normalized
-		{
-			get
-			{
-				Vector2 v = new Vector2(x, y);
-				v.Normalize();
-				return v;
-			}
-		}
-
-		public void Set(float newX, float newY)
-		{
-			x = newX;
-			y = newY;
-		}
 
 		public void Normalize()
 		{
@@ -79,54 +40,14 @@ namespace UnityEngine
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
 		}
 
-		public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-		{
-			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-		{
-			Vector2 d = target - current;
-			float dist = d.magnitude;
-			if (dist <= maxDistanceDelta || dist == 0f)
-			{
-				return target;
-			}
-			return current + d / dist * maxDistanceDelta;
-		}
-
 		public static float Distance(Vector2 a, Vector2 b)
 		{
 			return (a - b).magnitude;
 		}
 
-		public static float Dot(Vector2 lhs, Vector2 rhs)
-		{
-			return lhs.x * rhs.x + lhs.y * rhs.y;
-		}
-
-		public static Vector2 Scale(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x * b.x, a.y * b.y);
-		}
-
-		public static Vector2 Min(Vector2 lhs, Vector2 rhs)
-		{
-			return new Vector2(Mathf.Min(lhs.x, rhs.x), Mathf.Min(lhs.y, rhs.y));
-		}
-
-		public static Vector2 Max(Vector2 lhs, Vector2 rhs)
-		{
-			return new Vector2(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y));
-		}
-
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-		public static Vector2 operator /(Vector2 a, Vector2 b) { return new Vector2(a.x / b.x, a.y / b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		public static bool operator ==(Vector2 lhs, Vector2 rhs)

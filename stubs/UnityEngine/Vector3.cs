@@ -24,79 +24,18 @@ namespace UnityEngine
 			this.z = 0f;
 		}
 
-		public float this[int index]
-		{
-			get
-			{
-				return index == 0 ? x : (index == 1 ? y : z);
-			}
-			set
-			{
-				if (index == 0)
-				{
-					x = value;
-				}
-				else if (index == 1)
-				{
-					y = value;
-				}
-				else
-				{
-					z = value;
-				}
-			}
-		}
-
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
 		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
-		public Vector3 normalized
-		{
-			get
-			{
-				return Normalize(this);
-			}
-		}
-
-		public void Set(float newX, float newY, float newZ)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-		}
-
-		public void Normalize()
-		{
-			this = Normalize(this);
-		}
-
-		public static Vector3 Normalize(Vector3 value)
-		{
-			float mag = value.magnitude;
-			if (mag > 1E-05f)
-			{
-				return value / mag;
-			}
-			return zero;
-		}
-
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			t = Mathf.Clamp01(t);
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 
@@ -114,11 +53,6 @@ namespace UnityEngine
 		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
 		{
 			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-		}
-
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 		}
 
 		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
@@ -160,19 +94,8 @@ namespace UnityEngine
 			return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
 		}
 
-		public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
-		{
-			return new Vector3(lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x);
-		}
-
-		public static Vector3 Scale(Vector3 a, Vector3 b)
-		{
-			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		}
-
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
