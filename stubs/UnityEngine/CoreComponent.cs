@@ -12,20 +12,17 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject != null ? m_gameObject.transform : null; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
 		internal override string GetName() { return m_gameObject != null ? m_gameObject.name : base.GetName(); }
 		internal override void SetName(string value) { if (m_gameObject != null) m_gameObject.name = value; else base.SetName(value); }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public bool TryGetComponent<T>(out T component) { return m_gameObject.TryGetComponent(out component); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 
 		internal override Object CloneObject(Transform parent)
 		{
@@ -56,10 +53,6 @@ namespace UnityEngine
 		internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine((IEnumerator)EngineLoop.FindMessage(GetType(), methodName).Invoke(this, null));
-		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_stopped = true; }
 		public void StopCoroutine(IEnumerator routine)
 		{
@@ -68,16 +61,10 @@ namespace UnityEngine
 		public void StopAllCoroutines() { foreach (Coroutine c in m_coroutines) c.m_stopped = true; }
 
 		public void Invoke(string methodName, float time) { EngineLoop.Invoke(this, methodName, time); }
-		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
 	}
 }

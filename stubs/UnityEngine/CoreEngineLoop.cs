@@ -343,16 +343,6 @@ namespace UnityEngine
 			s_invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + time });
 		}
 
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			s_invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_invokes.Exists(e => e.owner == owner && e.method == method);
-		}
-
 		// ---------------------------------------------------------------- frames
 
 		/// <summary>Unity's default fixed timestep; game time not yet covered by FixedUpdate steps.</summary>

@@ -78,7 +78,6 @@ namespace UnityEngine
 				if (!c.m_destroyed && c is T found) list.Add(found);
 			return list.ToArray();
 		}
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{

@@ -52,7 +52,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return original.CloneObject(null); }
 		public static Object Instantiate(Object original, Transform parent) { return original.CloneObject(parent); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return original.CloneObject(parent); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object o = original.CloneObject(null);

@@ -63,7 +63,6 @@ namespace UnityEngine
 		public static int height { get; private set; } = 1080;
 		public static bool fullScreen { get; set; } = true;
 		public static Resolution[] resolutions { get { return new Resolution[] { new Resolution { width = 1920, height = 1080, refreshRate = 60 } }; } }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
@@ -82,7 +81,6 @@ namespace UnityEngine
 	{
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type) { return EngineLoop.LoadAsset(path, type); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 }

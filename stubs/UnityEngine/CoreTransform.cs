@@ -21,8 +21,6 @@ namespace UnityEngine
 			set { localPosition = m_parent == null ? value : value - m_parent.position; }
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 right { get { return Vector3.right; } }
-		public Vector3 up { get { return Vector3.up; } }
 
 		public Transform parent
 		{
@@ -66,9 +64,6 @@ namespace UnityEngine
 
 		/// <summary>Finds a descendant by a '/'-separated path of names.</summary>
 		public Transform Find(string n) { return EngineLoop.FindPath(this, n); }
-
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 	}
 
 	public sealed class RectTransform : Transform
