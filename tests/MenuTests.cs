@@ -519,6 +519,25 @@ public class MenuTests
 
 	static string LastSe() { return Singleton<GS_AudioMng>.Instance.dicAudioSource[GS_AudioMng.E_SE_PLAY_TYPE.LARGE].lastOneShot.name; }
 
+	/// <summary>A gallery cell not owned shows so, and its click plays cancel and opens no detail.</summary>
+	static void NotOwnedOnlyPlaysCancel(GameHost host, PS_GalleryMng mng, PS_NavOptimizeButton notOwned, System.Func<bool> detailOpen)
+	{
+		Assert.True(((Image)Get(notOwned, "imgNotHave")).enabled);
+		notOwned.Btn.onClick.Invoke();
+		host.Frames(30);
+		Assert.Equal("SE_Cancel", LastSe());
+		Assert.False(mng.IsDisplayDetail);
+		Assert.False(detailOpen());
+	}
+
+	static void CancelClosesTheDetail(GameHost host, PS_GalleryMng mng, System.Func<bool> detailOpen)
+	{
+		host.Press("K");
+		host.Frames(30);
+		Assert.False(detailOpen());
+		Assert.False(mng.IsDisplayDetail);
+	}
+
 	[Fact]
 	public void AnOwnedCostumeOpensItsDetailWhichTurnsBetweenCharactersAndANotOwnedOneOnlyPlaysCancel()
 	{
@@ -530,13 +549,7 @@ public class MenuTests
 		host.Frames(30);
 		Assert.Equal(PS_GalleryMng.E_TAB.BODY_COSTUME, Get(mng, "currentTab"));
 		PS_DetailCostume detail = (PS_DetailCostume)Get(Get(mng, "bodyPage"), "detail");
-		PS_BtnGalleryCostume notOwned = btns.First(b => !b.IsGet && !b.IsEmpty);
-		Assert.True(((Image)Get(notOwned, "imgNotHave")).enabled);
-		notOwned.Btn.onClick.Invoke();
-		host.Frames(30);
-		Assert.Equal("SE_Cancel", LastSe());
-		Assert.False(mng.IsDisplayDetail);
-		Assert.False(detail.IsOpen);
+		NotOwnedOnlyPlaysCancel(host, mng, btns.First(b => !b.IsGet && !b.IsEmpty), () => detail.IsOpen);
 		// A on the first cell (the first default outfit, owned)
 		host.Press("L");
 		host.Frames(30);
@@ -548,10 +561,7 @@ public class MenuTests
 		host.Press("A"); host.Frames(5);
 		host.Press("A"); host.Frames(5);
 		Assert.Equal(GameDef.E_CHARA.KAITO, Get(detail, "currentChara"));
-		host.Press("K");
-		host.Frames(30);
-		Assert.False(detail.IsOpen);
-		Assert.False(mng.IsDisplayDetail);
+		CancelClosesTheDetail(host, mng, () => detail.IsOpen);
 	}
 
 	[Fact]
@@ -565,13 +575,7 @@ public class MenuTests
 		PS_BtnGalleryFurniture[] btns = mng.GetComponentsInChildren<PS_BtnGalleryFurniture>(true);
 		foreach (PS_BtnGalleryFurniture b in btns) b.Btn.onClick.AddListener(b.onButton);
 		PS_DetailFurniture detail = (PS_DetailFurniture)Get(Get(mng, "furniturePage"), "detail");
-		PS_BtnGalleryFurniture notOwned = btns.First(b => !b.IsGet && !b.IsEmpty);
-		Assert.True(((Image)Get(notOwned, "imgNotHave")).enabled);
-		notOwned.Btn.onClick.Invoke();
-		host.Frames(30);
-		Assert.Equal("SE_Cancel", LastSe());
-		Assert.False(mng.IsDisplayDetail);
-		Assert.False(detail.IsOpen);
+		NotOwnedOnlyPlaysCancel(host, mng, btns.First(b => !b.IsGet && !b.IsEmpty), () => detail.IsOpen);
 		// A on the first cell: the desk's first design, whose first colour comes with every save
 		host.Press("L");
 		host.Frames(30);
@@ -587,10 +591,7 @@ public class MenuTests
 		host.Press("A"); host.Frames(5);
 		host.Press("A"); host.Frames(5);
 		Assert.Equal(FurnitureSaveData.E_COLOR.BLACK, Get(detail, "currentColor"));
-		host.Press("K");
-		host.Frames(30);
-		Assert.False(detail.IsOpen);
-		Assert.False(mng.IsDisplayDetail);
+		CancelClosesTheDetail(host, mng, () => detail.IsOpen);
 	}
 
 	[Fact]
