@@ -42,6 +42,7 @@ public class GameHost
 				if (b.IsGenericType && !b.ContainsGenericParameters && (b.GetGenericTypeDefinition() == typeof(Singleton<>) || b.GetGenericTypeDefinition() == typeof(SingletonMono<>)))
 					b.GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		EngineAssets.DataFolder = options.DataFolder;
+		EngineAssets.PrefabMade = SceneContent.Apply;
 		SteamStandIn.Reset();
 		SteamStandIn.InstallDir = options.InstallFolder;
 		SteamStandIn.Language = options.Language;

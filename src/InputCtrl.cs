@@ -4,7 +4,7 @@ using UnityEngine.InputSystem;
 /// <summary>
 /// Input System のアクションのラッパー(Input Actions アセットから生成されるクラスと同じ形)
 /// アクションマップ "Keyboard1"(数字がプレイヤー番号+1)にアクションを持つ。
-/// 矢印・Enter・Escape・マウスだけをここで割り当てる。それ以外のボタンはキーコンフィグの
+/// 矢印・テンキーの Enter・Escape・マウスだけをここで割り当てる。それ以外のボタンはキーコンフィグの
 /// キー(SW_Input が Keyboard.current から読む)と Steam Input が受け持つので割り当てなし。
 /// </summary>
 public class InputCtrl : IDisposable
@@ -45,10 +45,9 @@ public class InputCtrl : IDisposable
 		m_Keyboard1_LEFT		= m_Keyboard1.AddAction("LEFT", binding: "<Keyboard>/leftArrow");
 		m_Keyboard1_RIGHT		= m_Keyboard1.AddAction("RIGHT", binding: "<Keyboard>/rightArrow");
 
-		// 決定(Enter)
+		// 決定(テンキーの Enter。Enter キーはキーコンフィグの START)
 		m_Keyboard1_A			= m_Keyboard1.AddAction("A");
-		m_Keyboard1_ENTER		= m_Keyboard1.AddAction("ENTER", binding: "<Keyboard>/enter");
-		m_Keyboard1_ENTER.AddBinding("<Keyboard>/numpadEnter");
+		m_Keyboard1_ENTER		= m_Keyboard1.AddAction("ENTER", binding: "<Keyboard>/numpadEnter");
 
 		// キーコンフィグ側で受けるボタン(割り当てなし)
 		m_Keyboard1_B			= m_Keyboard1.AddAction("B");

@@ -1,6 +1,7 @@
 // Tests through the game's own classes, joined as the host joins them (host/Program.cs).
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,28 @@ public static class TestHost
 		string install = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		log = new StringWriter();
 		return GameHost.Start(new HostOptions { InstallFolder = install, Language = language }, log);
+	}
+
+	public static bool SceneIs(string name) { return EngineLoop.GetRoots(EngineLoop.ActiveSceneHandle).Any(r => r.name == name && r.activeSelf); }
+
+	public static void FramesUntil(GameHost host, Func<bool> done, int max = 900)
+	{
+		for (int i = 0; i < max && !done(); i++) host.Frame();
+	}
+
+	/// <summary>Boot -> Title -> main menu as typed (wait, the logo's clip event, L). The save state is a player's who
+	/// has seen the tutorial (unless endTutorial is false), with the given stages cleared.</summary>
+	public static GameHost ToMainMenu(out StringWriter log, bool endTutorial = true, string[] clears = null, string install = null, bool allClear = false)
+	{
+		GameHost host = install == null ? Start(out log) : GameHost.Start(new HostOptions { InstallFolder = install }, log = new StringWriter());
+		host.Frames(400);
+		host.Execute("call Title.execute Logo");
+		if (endTutorial) Singleton<GameData>.Instance.CommonData.setEndTutorial(true);
+		if (allClear) Singleton<GameData>.Instance.CommonData.setAllClearState(CommonSaveData.E_ALL_CLEAR_STATE.READY_MSG);
+		foreach (string id in clears ?? new string[0]) Singleton<GameData>.Instance.StageData.getStageData(id).IS_CLEAR = 1;
+		host.Press("L");
+		FramesUntil(host, () => UnityEngine.Object.FindObjectOfType<MainMenu>() != null && UnityEngine.Object.FindObjectOfType<MainMenu>().IS_PLAY);
+		return host;
 	}
 }
 

@@ -34,82 +34,6 @@ public class MenuTests
 		for (int i = 0; i < max && !done(); i++) host.Frame();
 	}
 
-	/// <summary>What the Room_Base prefab holds: six menu buttons over their furniture, a part per house level, the masks.</summary>
-	static void FillRoomPrefab()
-	{
-		GameObject prefab = (GameObject)SingletonMono<GS_AddressablesMng>.Instance.getData("Room_Base");
-		PS_Room room = prefab.GetComponent<PS_Room>();
-		Transform btns = prefab.transform.Find("Canvas/MenuBtns/Room_Back");
-		string[] names = { "Btn_StageSelect", "Btn_StageSelectSp", "Btn_Music", "Btn_CharaMenu", "Btn_DataMenu", "Btn_HouseSetting" };
-		Conf_Game.E_SCENE[] scenes = { Conf_Game.E_SCENE.STAGE_SELECT, Conf_Game.E_SCENE.STAGE_SELECT_SP, Conf_Game.E_SCENE.MUSIC,
-			Conf_Game.E_SCENE.CHARA_MENU, Conf_Game.E_SCENE.DATA_MENU, Conf_Game.E_SCENE.ITEM_MENU };
-		PS_MainMenuBtn[] menuBtns = new PS_MainMenuBtn[names.Length];
-		for (int i = 0; i < names.Length; i++)
-		{
-			menuBtns[i] = Add<PS_MainMenuBtn>(btns, names[i]);
-			Set(menuBtns[i], "transitionScene", scenes[i]);
-			menuBtns[i].GetComponent<Button>();
-			menuBtns[i].GetComponent<Animator>();
-		}
-		Set(room, "menuBtns", menuBtns);
-		int parts = (int)PS_RoomParts.E_PARTS.MAX - 1;
-		PS_RoomParts[] furniture = new PS_RoomParts[parts];
-		PS_MaskOpenFurniture.MaskParam[] masks = new PS_MaskOpenFurniture.MaskParam[parts];
-		for (int i = 0; i < parts; i++)
-		{
-			furniture[i] = Add<PS_RoomParts>(prefab.transform, "Furniture_" + (i + 1));
-			Set(furniture[i], "parts", (PS_RoomParts.E_PARTS)(i + 1));
-			masks[i] = new PS_MaskOpenFurniture.MaskParam { targetParts = (PS_RoomParts.E_PARTS)(i + 1), maskScale = Vector3.one };
-		}
-		// level n shows the first 12+n parts; the part it opens comes last
-		PS_Room.HouseLevel[] steps = new PS_Room.HouseLevel[13];
-		for (int lv = 0; lv < steps.Length; lv++) steps[lv] = new PS_Room.HouseLevel { parts = furniture.Take(12 + lv).ToArray() };
-		Set(room, "upgradeSteps", steps);
-		Set(prefab.GetComponentInChildren<PS_MaskOpenFurniture>(), "maskData", masks);
-		PS_RoomCharaArrangement arrangement = prefab.GetComponentInChildren<PS_RoomCharaArrangement>();
-		Set(arrangement, "positions", Enumerable.Range(0, 6).Select(i => new GameObject("Pos_" + i).transform).ToArray());
-		foreach (Transform t in (Transform[])Get(arrangement, "positions")) t.SetParent(arrangement.transform, false);
-	}
-
-	static PS_PartsController.HiddenPattern HiddenPattern()
-	{
-		PS_PartsController.HiddenPattern p = new PS_PartsController.HiddenPattern();
-		Set(p, "pattern", new PS_PartsController.HiddenParts[0]);
-		return p;
-	}
-
-	/// <summary>What each character prefab holds: its body first, its three hidden-part patterns (head pattern 0..2 of CostumeTable);
-	/// also on the copies the title put in the pool before the test could reach the prefab.</summary>
-	static void FillCharaPrefabs()
-	{
-		foreach (GameDef.E_CHARA c in Charas)
-		{
-			GameObject prefab = (GameObject)SingletonMono<GS_AddressablesMng>.Instance.getData(GameDef.getCharaPrefabKey(c));
-			foreach (GameObject go in new[] { prefab }.Concat(SingletonMono<GS_ObjectPool>.Instance.transform.Cast<Transform>().Where(t => t.name == prefab.name + "(Clone)").Select(t => t.gameObject)))
-			{
-				Set(go.GetComponent<PS_PartsController>(), "pattern", new[] { HiddenPattern(), HiddenPattern(), HiddenPattern() });
-				// the character's body is the first child (it is mirrored to turn)
-				new GameObject("Body").transform.SetParent(go.transform, false);
-				go.transform.Find("Body").SetAsFirstSibling();
-			}
-		}
-	}
-
-	/// <summary>What the MainMenu scene holds: a reward icon per house level with its stamp poses.</summary>
-	static void FillMainMenuScene(MainMenu menu)
-	{
-		PS_RewardIcon[] icons = new PS_RewardIcon[12];
-		for (int i = 0; i < icons.Length; i++)
-		{
-			icons[i] = Add<PS_RewardIcon>(menu.rewardMenu.transform, "RewardIcon_" + i);
-			PS_ClearStamp stamp = (PS_ClearStamp)Get(icons[i], "stamp");
-			Set(stamp, "posPattern", new[] { Vector3.zero });
-			Set(stamp, "rotPattern", new[] { 0f });
-		}
-		Set(menu.rewardMenu, "rewardIcons", icons);
-		Set(Object.FindObjectOfType<PS_SceneBgmController>(), "eScene", Conf_Game.E_SCENE.MAIN_MENU);
-	}
-
 	static readonly GameDef.E_CHARA[] Charas = { GameDef.E_CHARA.MIKU, GameDef.E_CHARA.RIN, GameDef.E_CHARA.LEN, GameDef.E_CHARA.LUKA, GameDef.E_CHARA.MEIKO, GameDef.E_CHARA.KAITO };
 
 	/// <summary>What the CharaMenu scene holds: a button and a stand per character.</summary>
@@ -234,183 +158,10 @@ public class MenuTests
 		return Object.FindObjectOfType<T>();
 	}
 
-	/// <summary>What the main menu's tutorial prefab holds: a character pose per step.</summary>
-	static void FillTutorialPrefab(MainMenu menu)
-	{
-		GameObject prefab = EngineLoop.CreatePrefab("MainMenuTutorial");
-		PS_MainMenuTutorial tutorial = prefab.AddComponent<PS_MainMenuTutorial>();
-		Set(tutorial, "charaPoses", Enumerable.Range(0, 12).Select(i => new PS_TutorialCharaArrangement()).ToArray());
-		Set(menu, "prefTutorial", prefab);
-	}
-
-	/// <summary>Boot -> Title -> main menu, with the scene values set as the scene is made. The save state is a player's
-	/// who has seen the tutorial (unless endTutorial is false), with the given stages cleared.</summary>
-	static GameHost ToMainMenu(out StringWriter log, bool endTutorial = true, string[] clears = null, string install = null, bool allClear = false)
-	{
-		GameHost host = install == null ? TestHost.Start(out log) : GameHost.Start(new HostOptions { InstallFolder = install }, log = new StringWriter());
-		host.Frames(400);
-		host.Call("Title.execute", "Logo");
-		if (endTutorial) Singleton<GameData>.Instance.CommonData.setEndTutorial(true);
-		if (allClear) Singleton<GameData>.Instance.CommonData.setAllClearState(CommonSaveData.E_ALL_CLEAR_STATE.READY_MSG);
-		foreach (string id in clears ?? new string[0]) Singleton<GameData>.Instance.StageData.getStageData(id).IS_CLEAR = 1;
-		host.Press("L");
-		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null);
-		FillMainMenuScene(Object.FindObjectOfType<MainMenu>());
-		if (!endTutorial) FillTutorialPrefab(Object.FindObjectOfType<MainMenu>());
-		FillRoomPrefab();
-		FillCharaPrefabs();
-		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>().IS_PLAY);
-		return host;
-	}
-
-	/// <summary>The room's buttons' onClick, as the Room_Base prefab wires it.</summary>
-	static void WireRoomButtons()
-	{
-		PS_Room room = Object.FindObjectOfType<PS_Room>();
-		foreach (PS_MainMenuBtn b in room.GetComponentsInChildren<PS_MainMenuBtn>())
-		{
-			GameObject go = b.gameObject;
-			b.GetComponent<Button>().onClick.AddListener(() => room.onClick(go));
-		}
-	}
-
-	[Fact]
-	public void ARoomButtonOpensItsScene()
-	{
-		GameHost host = ToMainMenu(out StringWriter log);
-		host.Call("PS_Room.onClick", "Btn_Music");
-		FramesUntil(host, () => SceneIs("Music"), 600);
-		Assert.True(SceneIs("Music"));
-	}
-
-	[Fact]
-	public void TheRoomShowsTheCompanionFirstAndEachOtherCharacterOnce()
-	{
-		GameHost host = ToMainMenu(out StringWriter log);
-		List<PS_WalkChara> walkers = (List<PS_WalkChara>)Get(Object.FindObjectOfType<PS_RoomCharaArrangement>(), "charaList");
-		GameDef.E_CHARA[] shown = walkers.Select(w => (GameDef.E_CHARA)Get(w, "charaType")).ToArray();
-		Assert.Equal(Singleton<GameData>.Instance.CommonData.getSelectCharacter(), shown[0]);
-		Assert.Equal(Charas.OrderBy(c => c), shown.OrderBy(c => c));
-	}
-
-	[Fact]
-	public void ConfirmOpensTheSelectedRoomAndOptionOpensTheSettings()
-	{
-		GameHost host = ToMainMenu(out StringWriter log);
-		WireRoomButtons();
-		host.Press("L");
-		FramesUntil(host, () => SceneIs("StageSelect"), 600);
-		Assert.True(SceneIs("StageSelect"));
-		Assert.Equal(Conf_Game.E_SCENE.STAGE_SELECT, Singleton<GameData>.Instance.LastSelectedMainMenuBtn);
-
-		host = ToMainMenu(out log);
-		host.Call("MainMenu.onClick", "Option");
-		FramesUntil(host, () => Singleton<GS_SceneMng>.Instance.getActiveSceneName() == "Scene/SettingMenuSteam", 600);
-		host.Frames(5);
-		Assert.Equal("Scene/SettingMenuSteam", Singleton<GS_SceneMng>.Instance.getActiveSceneName());
-		Assert.True(SceneIs("SettingMenu"));
-	}
-
-	[Fact]
-	public void TabHidesTheInterfaceAndAnyKeyBringsItBack()
-	{
-		GameHost host = ToMainMenu(out StringWriter log);
-		MainMenu menu = Object.FindObjectOfType<MainMenu>();
-		host.Press("Tab");
-		Assert.Equal("HIDE_UI", Get(menu, "ePhase").ToString());
-		Assert.False(menu.CanInputHideUi);
-		// the hide animation's event
-		host.Call("MainMenu.execute", "Hide");
-		host.Press("L");
-		Assert.True(menu.IS_PLAY);
-	}
-
-	[Fact]
-	public void EscapeOpensTheQuitWindow()
-	{
-		GameHost host = ToMainMenu(out StringWriter log);
-		host.Press("Escape");
-		host.Frames(5);
-		Assert.Contains("[window] Win_AppShutdown opened", log.ToString());
-	}
-
-	[Fact]
-	public void TheRewardMenuShowsTheShortageWindowWithTooFewClears()
-	{
-		GameHost host = ToMainMenu(out StringWriter log);
-		MainMenu menu = Object.FindObjectOfType<MainMenu>();
-		host.Press("I");
-		host.Frames(5);
-		Assert.True(menu.rewardMenu.IsOpen);
-		// the level-up button's onClick (wired in the scene)
-		host.Call("PS_RewardMenu.onButtonLvUp");
-		host.Frames(5);
-		Assert.Contains("[window] Win_NotEnoughClear opened", log.ToString());
-		Assert.Equal(0, Singleton<GameData>.Instance.CommonData.getHouseLv());
-	}
-
-	[Fact]
-	public void TheRewardMenuRaisesTheHouseLevelWhenEnoughStagesAreCleared()
-	{
-		// three stages cleared (the first level costs three)
-		GameHost host = ToMainMenu(out StringWriter log, clears: new[] { "Q1_001", "Q1_002", "Q1_003" });
-		MainMenu menu = Object.FindObjectOfType<MainMenu>();
-		host.Press("I");
-		host.Frames(5);
-		host.Call("PS_RewardMenu.onButtonLvUp");
-		Assert.Equal(1, Singleton<GameData>.Instance.CommonData.getHouseLv());
-		// the stamp animation's "Finish" event, then the opening furniture's end
-		((PS_RewardIcon[])Get(menu.rewardMenu, "rewardIcons"))[0].execute("Finish");
-		host.Frames(2);
-		Assert.Equal("LEVEL_UP", Get(menu, "ePhase").ToString());
-		foreach (PS_RoomParts part in Object.FindObjectOfType<PS_Room>().GetComponentsInChildren<PS_RoomParts>().Where(p => p.IsDuringOpen)) part.onEndOpenAnim();
-		host.Frames(2);
-		Assert.True(menu.IS_PLAY);
-		Assert.True(menu.rewardMenu.IsOpen);
-
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
-		Assert.Equal(1, Singleton<GameData>.Instance.CommonData.getHouseLv());
-	}
-
-	[Fact]
-	public void TheFirstRunTutorialCanBeSkippedAndEndsAfterTheClosingTexts()
-	{
-		GameHost host = ToMainMenu(out StringWriter log, endTutorial: false);
-		PS_MainMenuTutorial tutorial = Object.FindObjectOfType<PS_MainMenuTutorial>();
-		Assert.NotNull(tutorial);
-		host.Frames(10);
-		host.Press("Tab");
-		host.Frames(5);
-		Assert.Contains("[window] Win_TutorialSkip opened", log.ToString());
-		// the skip window's "yes" button
-		host.Call("Win_TutorialSkip.onClick", "1");
-		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() == null, 600);
-		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null, 600);
-		Assert.True(Singleton<GameData>.Instance.IsFinishMainMenuTutorial);
-		Assert.False(Singleton<GameData>.Instance.CommonData.isEndTutorial());
-		FillMainMenuScene(Object.FindObjectOfType<MainMenu>());
-		FillTutorialPrefab(Object.FindObjectOfType<MainMenu>());
-		FramesUntil(host, () => Object.FindObjectOfType<MainMenu>().IS_PLAY);
-		host.Frames(2);
-		Assert.Equal(PS_MainMenuTutorial.E_STEP.CLOSING_TEXT_1, Get(Object.FindObjectOfType<PS_MainMenuTutorial>(), "step"));
-		// the closing texts, clicked through (the guide's background button)
-		for (int i = 0; i < 40 && Object.FindObjectOfType<MainMenu>().IS_PLAY; i++)
-		{
-			host.Call("PS_MainMenuTutorial.onClick", "Bg");
-			host.Frames(60);
-		}
-		Assert.True(Singleton<GameData>.Instance.CommonData.isEndTutorial());
-
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
-		Assert.True(Singleton<GameData>.Instance.CommonData.isEndTutorial());
-	}
-
 	[Fact]
 	public void TheDataMenuShowsTheAcquisitionRateAndOpensThePlayData()
 	{
-		GameHost host = ToMainMenu(out StringWriter log);
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("PS_Room.onClick", "Btn_DataMenu");
 		DataMenu menu = WaitFor<DataMenu>(host);
 		FillDataMenuScene(menu);
@@ -441,7 +192,7 @@ public class MenuTests
 	[Fact]
 	public void ThePlayDataShowsTheSavedCountsAndGoesBackToTheDataMenu()
 	{
-		GameHost host = ToMainMenu(out StringWriter log, clears: new[] { "Q1_001", "Q1_002" });
+		GameHost host = TestHost.ToMainMenu(out StringWriter log, clears: new[] { "Q1_001", "Q1_002" });
 		GameData data = Singleton<GameData>.Instance;
 		data.StageData.getStageData("Q1_001").NO_HINT = 1;
 		data.MusicSaveData.setIsOpen("2", true);
@@ -474,7 +225,7 @@ public class MenuTests
 	[Fact]
 	public void TheGalleryOpensAnIllustrationAndReturnsToTheDataMenu()
 	{
-		GameHost host = ToMainMenu(out StringWriter log);
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("PS_Room.onClick", "Btn_DataMenu");
 		FillDataMenuScene(WaitFor<DataMenu>(host));
 		host.Frames(60);
@@ -507,7 +258,7 @@ public class MenuTests
 	/// <summary>Main menu -> data menu -> gallery, with the scene values set as the scenes are made.</summary>
 	static PS_GalleryMng ToGallery(out GameHost host)
 	{
-		host = ToMainMenu(out StringWriter log);
+		host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("PS_Room.onClick", "Btn_DataMenu");
 		FillDataMenuScene(WaitFor<DataMenu>(host));
 		host.Frames(60);
@@ -595,29 +346,9 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheAllClearAwardShowsDuringTheFirstRunTutorial()
-	{
-		GameHost host = ToMainMenu(out StringWriter log, endTutorial: false, allClear: true);
-		Assert.True(Object.FindObjectOfType<MainMenu>().IS_PLAY);
-		Assert.Contains("[window] Win_AllClearMsg opened", log.ToString());
-	}
-
-	[Fact]
-	public void TheSteamDeckSettingsFadeOutAtOnceLikeTheOtherSettings()
-	{
-		GameHost host = ToMainMenu(out StringWriter log);
-		host.Call("MainMenu.changeScene", "SETTING_MENU_STEAMDECK", "false");
-		Assert.Equal("FADE_OUT", Get(Object.FindObjectOfType<MainMenu>(), "ePhase").ToString());
-		FramesUntil(host, () => Singleton<GS_SceneMng>.Instance.getActiveSceneName() == "Scene/SettingMenuSteamDeck", 600);
-		host.Frames(5);
-		Assert.Equal("Scene/SettingMenuSteamDeck", Singleton<GS_SceneMng>.Instance.getActiveSceneName());
-		Assert.True(SceneIs("SettingMenu"));
-	}
-
-	[Fact]
 	public void BackFromAFurnitureDetailShowsThePageOfTheFurnitureLastViewed()
 	{
-		GameHost host = ToMainMenu(out StringWriter log);
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("PS_Room.onClick", "Btn_DataMenu");
 		FillDataMenuScene(WaitFor<DataMenu>(host));
 		host.Frames(60);
@@ -645,7 +376,7 @@ public class MenuTests
 	[Fact]
 	public void TheCompanionChosenInTheCharacterMenuIsSavedAndReadAfterARestart()
 	{
-		GameHost host = ToMainMenu(out StringWriter log);
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("PS_Room.onClick", "Btn_CharaMenu");
 		CharaMenu menu = WaitFor<CharaMenu>(host);
 		FillCharaMenuScene(menu);
@@ -674,7 +405,7 @@ public class MenuTests
 	[Fact]
 	public void ACostumeChangeAndAFavouriteSetAreSavedOnLeaving()
 	{
-		GameHost host = ToMainMenu(out StringWriter log);
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("PS_Room.onClick", "Btn_CharaMenu");
 		FillCharaMenuScene(WaitFor<CharaMenu>(host));
 		host.Frames(60);
@@ -717,7 +448,7 @@ public class MenuTests
 	[Fact]
 	public void AFurnitureTypePlacedAndAFavouriteLayoutAreSavedInTheHouseData()
 	{
-		GameHost host = ToMainMenu(out StringWriter log);
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("PS_Room.onClick", "Btn_HouseSetting");
 		FillItemMenuScene(WaitFor<ItemMenu>(host));
 		host.Frames(60);
@@ -766,7 +497,7 @@ public class MenuTests
 	[Fact]
 	public void AChosenPosterIsSavedAndHangsInTheMainMenu()
 	{
-		GameHost host = ToMainMenu(out StringWriter log);
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("PS_Room.onClick", "Btn_HouseSetting");
 		FillItemMenuScene(WaitFor<ItemMenu>(host));
 		host.Frames(60);
@@ -782,7 +513,7 @@ public class MenuTests
 		FramesUntil(host, () => SceneIs("ItemMenu"), 600);
 		Assert.True(SceneIs("ItemMenu"));
 
-		ToMainMenu(out log, install: host.InstallFolder);
+		TestHost.ToMainMenu(out log, install: host.InstallFolder);
 		Assert.Equal("Illust_Title_2", Singleton<GameData>.Instance.HouseData.getHouseData(0).getPosterType());
 		PS_MainMenuPoster poster = Object.FindObjectOfType<PS_Room>().GetComponentInChildren<PS_MainMenuPoster>();
 		Assert.EndsWith("Illust_Title_2", ((Image)Get(poster, "imgPoster")).sprite.name);

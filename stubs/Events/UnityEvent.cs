@@ -1,8 +1,10 @@
-// Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with runtime listeners.
-// Only runtime listeners exist (nothing is wired in a scene); a copy made by Instantiate starts without them,
-// as in Unity, because the listener list is not serialized.
+// Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with runtime listeners
+// and the persistent calls a scene or prefab wires (target, method, arguments). A copy made by Instantiate
+// keeps the persistent calls, pointed at the copied objects, and starts without runtime listeners, as in Unity.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -13,7 +15,39 @@ namespace UnityEngine.Events
 	[Serializable]
 	public abstract class UnityEventBase
 	{
+		/// <summary>A call wired in a scene or prefab: a public method of the target, with fixed arguments or,
+		/// when they are null, the event's own.</summary>
+		[Serializable]
+		public class PersistentCall
+		{
+			public Object target;
+			public string method;
+			public object[] arguments;
+		}
+
+		[SerializeField]
+		protected List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+		/// <summary>What the scene or prefab wires (the engine's side: scene content, not the game's code).</summary>
+		public void AddPersistentCall(Object target, string method, params object[] arguments)
+		{
+			m_PersistentCalls.Add(new PersistentCall { target = target, method = method, arguments = arguments.Length == 0 ? null : arguments });
+		}
+
 		public abstract void RemoveAllListeners();
+
+		internal void RaisePersistent(params object[] eventArguments)
+		{
+			foreach (PersistentCall call in m_PersistentCalls.ToArray())
+			{
+				if (!call.target) continue;
+				object[] args = call.arguments ?? eventArguments;
+				MethodInfo m = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+					.First(x => x.Name == call.method && x.GetParameters().Length == args.Length);
+				try { m.Invoke(call.target, args); }
+				catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+			}
+		}
 
 		internal static void Raise<TDelegate>(List<TDelegate> listeners, Action<TDelegate> call) where TDelegate : class
 		{
@@ -49,6 +83,7 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			RaisePersistent();
 			Raise(m_Listeners, l => l());
 		}
 	}
@@ -77,6 +112,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
+			RaisePersistent(arg0);
 			Raise(m_Listeners, l => l(arg0));
 		}
 	}
@@ -105,6 +141,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0, T1 arg1)
 		{
+			RaisePersistent(arg0, arg1);
 			Raise(m_Listeners, l => l(arg0, arg1));
 		}
 	}

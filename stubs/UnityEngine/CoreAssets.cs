@@ -20,6 +20,9 @@ namespace UnityEngine
 		static readonly Dictionary<Type, ScriptableObject> s_scriptables = new Dictionary<Type, ScriptableObject>();
 		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
+		/// <summary>What a scene or prefab holds beyond blank content, applied once when the prefab is made (the host's).</summary>
+		public static Action<string, GameObject> PrefabMade;
+
 		public static string DataFolder
 		{
 			get { return s_dataFolder; }
@@ -142,6 +145,7 @@ namespace UnityEngine
 			prefab.m_prefabKey = key;
 			Type root = s_prefabRoots.TryGetValue(key, out string className) ? FindType(className, typeof(MonoBehaviour)) : FindType(name, typeof(MonoBehaviour));
 			if (root != null && root.Assembly != typeof(Object).Assembly) prefab.AddComponent(root);
+			PrefabMade?.Invoke(key, prefab);
 			return prefab;
 		}
 

@@ -81,6 +81,8 @@ namespace UnityEngine
 			{
 				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 				int count = 0;
+				bool plain = element.IsValueType || element == typeof(string);
+				if (plain && owner != null) count = 1;
 				if (typeof(Object).IsAssignableFrom(element) && owner != null)
 				{
 					count = 1;
@@ -93,7 +95,8 @@ namespace UnityEngine
 				IList list;
 				if (type.IsArray) list = Array.CreateInstance(element, count);
 				else { list = (IList)Activator.CreateInstance(type); for (int i = 0; i < count; i++) list.Add(null); }
-				for (int i = 0; i < count; i++)
+				for (int i = 0; i < count && plain; i++) list[i] = element == typeof(string) ? "" : Activator.CreateInstance(element);
+				for (int i = 0; i < count && !plain; i++)
 				{
 					list[i] = BlankObject(element, count == 1 ? name : name + "_" + i, owner, taken);
 					if (list[i] != null) taken.Add(list[i]);
