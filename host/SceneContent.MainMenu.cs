@@ -79,7 +79,7 @@ public static partial class SceneContent
 	}
 
 	/// <summary>Two-choice windows: the default button sends 1 (yes), the one beside it 2 (no).</summary>
-	[Prefab("Win_TutorialSkip")]
+	[Prefab("Win_TutorialSkip"), Prefab("Win_Confirm")]
 	static void YesNoWindow(GameObject prefab)
 	{
 		GS_WindowBase window = prefab.GetComponent<GS_WindowBase>();
