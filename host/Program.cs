@@ -97,13 +97,17 @@ public class GameHost
 		lastWindows.Clear(); lastWindows.AddRange(windows);
 	}
 
-	/// <summary>What a scene's or prefab's wiring would do: calls a public method on the active object holding Type.</summary>
+	/// <summary>What a scene's or prefab's wiring would do: calls a public method on the active object holding Type
+	/// ("Type.method"), or on the active object of that name holding it ("Name.Type.method").</summary>
 	public object Call(string target, params string[] args)
 	{
 		int dot = target.LastIndexOf('.');
-		Type type = EngineAssets.FindType(target.Substring(0, dot), typeof(Component));
-		if (type == null) throw new ArgumentException("no such type: " + target.Substring(0, dot));
-		Component holder = (Component)UnityEngine.Object.FindObjectOfType(type);
+		string typeName = target.Substring(0, dot), objectName = null;
+		if (typeName.Contains('.')) { objectName = typeName.Substring(0, typeName.LastIndexOf('.')); typeName = typeName.Substring(objectName.Length + 1); }
+		Type type = EngineAssets.FindType(typeName, typeof(Component));
+		if (type == null) throw new ArgumentException("no such type: " + typeName);
+		Component holder = objectName == null ? (Component)UnityEngine.Object.FindObjectOfType(type)
+			: EngineLoop.AllObjects.Where(go => go && go.activeInHierarchy && go.name == objectName).Select(go => go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType)).FirstOrDefault(c => c != null);
 		if (holder == null) throw new ArgumentException("no active object holds " + type.Name);
 		string name = target.Substring(dot + 1);
 		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)

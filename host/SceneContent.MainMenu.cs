@@ -49,6 +49,8 @@ public static partial class SceneContent
 		{
 			furniture[i] = Add<PS_RoomParts>(prefab.transform, "Furniture_" + (i + 1));
 			Set(furniture[i], "parts", (PS_RoomParts.E_PARTS)(i + 1));
+			// the parts a house level has not opened yet are hidden
+			furniture[i].gameObject.SetActive(i < 12);
 			masks[i] = new PS_MaskOpenFurniture.MaskParam { targetParts = (PS_RoomParts.E_PARTS)(i + 1), maskScale = Vector3.one };
 		}
 		// level n shows the first 12+n parts; the part it opens comes last

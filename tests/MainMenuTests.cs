@@ -105,10 +105,11 @@ public class MainMenuTests
 		host.Press("L");
 		Assert.Equal(1, Singleton<GameData>.Instance.CommonData.getHouseLv());
 		// the stamp animation's "Finish" event, then the opening furniture's end
-		host.Execute("call PS_RewardIcon.execute Finish");
+		host.Execute("call RewardIcon_0.PS_RewardIcon.execute Finish");
 		host.Frames(2);
 		Assert.Equal("LEVEL_UP", Get(menu, "ePhase").ToString());
-		foreach (PS_RoomParts part in Object.FindObjectOfType<PS_Room>().GetComponentsInChildren<PS_RoomParts>().Where(p => p.IsDuringOpen)) part.onEndOpenAnim();
+		Assert.Contains("Furniture_13", host.Show());
+		host.Execute("call Furniture_13.PS_RoomParts.onEndOpenAnim");
 		host.Frames(2);
 		Assert.True(menu.IS_PLAY);
 
