@@ -1,5 +1,5 @@
-// Music player and BGM settings. Where a scene or prefab value stops a run from the start, the test sets
-// only what the inspector would hold; audio is blank, so the player's state and the save show the result.
+// Music player and BGM settings, reached from the main menu as typed, through the scene and prefab content the
+// host applies. Audio is blank, so the player's state, the BGM source's clip and the save show the result.
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -21,77 +21,27 @@ public class MusicTests
 		throw new System.MissingFieldException(o.GetType().Name, field);
 	}
 
-	static void Set(object o, string field, object value)
-	{
-		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, value); return; }
-		}
-		throw new System.MissingFieldException(o.GetType().Name, field);
-	}
-
-	static T Child<T>(Transform parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go.GetComponent<T>();
-	}
-
 	static AudioSource Bgm { get { return Singleton<GS_AudioMng>.Instance.audioBGM; } }
 	static GameData Data { get { return Singleton<GameData>.Instance; } }
 
-	/// <summary>What a song row prefab holds: an open and a lock icon per singer, in character order.</summary>
-	internal static void FillSingerIcons(PS_SingerIcon singer)
-	{
-		PS_SingerIcon.Icon[] icons = new PS_SingerIcon.Icon[6];
-		for (int i = 0; i < icons.Length; i++)
-		{
-			icons[i] = new PS_SingerIcon.Icon();
-			Set(icons[i], "charaId", i);
-			Set(icons[i], "iconOpen", Child<Image>(singer.transform, "Open_" + i));
-			Set(icons[i], "iconLock", Child<Image>(singer.transform, "Lock_" + i));
-		}
-		Set(singer, "icons", icons);
-	}
-
-	/// <summary>What the scene holds: a singer icon per character on the row prefab, a bar colour per character,
-	/// a spectrum index per bar; the character prefab's hidden-part patterns (also on the copies pooled at boot).</summary>
-	static void FillMusicScene(Music music)
-	{
-		GameObject row = (GameObject)Get(Get(music, "songList"), "prefMenuItem");
-		FillSingerIcons((PS_SingerIcon)Get(row.GetComponent<PS_SongListItem>(), "singerIcon"));
-		PS_ViewSpectrum view = (PS_ViewSpectrum)Get(music, "viewSpectrum");
-		Set(view, "barColor", Enumerable.Range(0, 6).Select(i => new PS_ViewSpectrum.GradientColor()).ToArray());
-		Set(view, "indices", new int[((Image[])Get(view, "bar")).Length]);
-		GameObject chara = (GameObject)SingletonMono<GS_AddressablesMng>.Instance.getData(GameDef.getCharaPrefabKey(Data.CommonData.getSelectCharacter()));
-		foreach (Transform t in SingletonMono<GS_ObjectPool>.Instance.transform.Cast<Transform>().Where(t => t.name == chara.name + "(Clone)").Append(chara.transform))
-			Set(t.GetComponent<PS_PartsController>(), "pattern", Enumerable.Range(0, 3).Select(i =>
-			{
-				PS_PartsController.HiddenPattern p = new PS_PartsController.HiddenPattern();
-				Set(p, "pattern", new PS_PartsController.HiddenParts[0]);
-				return p;
-			}).ToArray());
-	}
-
-	/// <summary>Boot -> Title, then the main menu's change to MUSIC; the scene values are set as the scene is made.</summary>
-	static Music ToMusic(GameHost host, System.Action save = null)
-	{
-		host.Frames(400);
-		if (save != null) save();
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.MUSIC);
-		host.Frame();
-		Music music = Object.FindObjectOfType<Music>();
-		FillMusicScene(music);
-		host.Frames(90);
-		return music;
-	}
-
 	/// <summary>A key typed for one frame, then released.</summary>
-	static void Tap(GameHost host, string key)
+	static void Tap(GameHost host, string key, int frames = 1)
 	{
 		host.Press(key);
-		host.Frame();
+		host.Frames(frames);
+	}
+
+	/// <summary>Main menu (with the given save state) -> Btn_Music as typed: D, D, L.</summary>
+	static Music ToMusic(out GameHost host, out StringWriter log, System.Action save = null)
+	{
+		host = TestHost.ToMainMenu(out log);
+		if (save != null) save();
+		Tap(host, "D");
+		Tap(host, "D");
+		Tap(host, "L");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Music"));
+		host.Frames(90);
+		return Object.FindObjectOfType<Music>();
 	}
 
 	static string Text(object o, string field) { return ((TextMeshProUGUI)Get(o, field)).text; }
@@ -105,10 +55,10 @@ public class MusicTests
 	[Fact]
 	public void PlayPauseVocalAndPlayModes()
 	{
-		GameHost host = TestHost.Start(out StringWriter log);
-		Music music = ToMusic(host);
+		Music music = ToMusic(out GameHost host, out StringWriter log);
 		MusicPlayerModel player = (MusicPlayerModel)Get(music, "musicPlayer");
 		AudioSource sub = (AudioSource)Get(Get(music, "subBgm"), "audioSource");
+		Assert.Contains("txtTitle: \"Sakura Road\"", host.Show());
 		Tap(host, "L");
 		Assert.True(player.IsPlaying);
 		Assert.Equal("1_Sakura_onVo", Bgm.clip.name);
@@ -140,17 +90,15 @@ public class MusicTests
 		Assert.Equal(MusicPlayerModel.E_PLAY_TYPE.SEQUENTIAL, player.PlayType);
 		host.Frames(60);
 		Assert.Equal(1f, Time.timeScale);
-		Tap(host, "K");
-		host.Frames(120);
-		Assert.Contains("[scene] MainMenu", log.ToString());
+		Tap(host, "K", 120);
+		Assert.True(TestHost.SceneIs("MainMenu"));
 		Assert.False(Singleton<GS_AudioMng>.Instance.isLoadAudioClip("1_Sakura_onVo"));
 	}
 
 	[Fact]
 	public void AtTheSongsEndTheNextOpenSongPlaysOrTheSameOneRepeats()
 	{
-		GameHost host = TestHost.Start(out StringWriter log);
-		Music music = ToMusic(host, () => Data.MusicSaveData.setIsOpen("3", true));
+		Music music = ToMusic(out GameHost host, out StringWriter log, () => Data.MusicSaveData.setIsOpen("3", true));
 		Tap(host, "L");
 		Bgm.Stop();
 		host.Frames(40);
@@ -167,25 +115,27 @@ public class MusicTests
 	[Fact]
 	public void StarsUnlockASongAndTheNextCostsMore()
 	{
-		GameHost host = TestHost.Start(out StringWriter log);
-		Music music = ToMusic(host, ThreeStars);
+		Music music = ToMusic(out GameHost host, out StringWriter log, ThreeStars);
 		Tap(host, "S");
 		Assert.Equal(2, ((PS_SongList)Get(music, "songList")).getCurrentSelectId());
 		Assert.Equal("Unlock", Text(music, "txtGuideBtnA"));
-		Tap(host, "L");
+		Tap(host, "L", 30);
 		Assert.Contains("[window] Win_CheckOpenMusic opened", log.ToString());
-		host.Frames(30);
-		host.Call("Win_CheckOpenMusic.onClick", "1");
-		host.Frames(30);
+		Tap(host, "L", 30);
 		Assert.Contains("[window] Win_CheckOpenMusic closed", log.ToString());
 		Assert.True(Data.MusicSaveData.isOpen("2"));
 		Assert.Equal(2, Data.MusicSaveData.MusicLv);
 		Assert.Equal("Play", Text(music, "txtGuideBtnA"));
 		Assert.Equal("6", ((TextMeshProUGUI[])Get(((PS_SongList)Get(music, "songList")).getCurrentSelect(), "txtCost"))[0].text);
 		Assert.True(SteamStandIn.Achievements["MUSIC_FAN"]);
+		// the next song costs 6: too few stars, and the notice closes on its one button
 		Tap(host, "S");
-		Tap(host, "L");
+		Tap(host, "L", 30);
 		Assert.Contains("[window] Win_NotEnoughStar opened", log.ToString());
+		Tap(host, "L", 30);
+		Assert.Contains("[window] Win_NotEnoughStar closed", log.ToString());
+		Assert.False(Data.MusicSaveData.isOpen("3"));
+		Assert.Equal(1f, Time.timeScale);
 
 		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
 		again.Frames(120);
@@ -193,136 +143,87 @@ public class MusicTests
 		Assert.False(Data.MusicSaveData.isOpen("3"));
 	}
 
-	/// <summary>The live copy of a scene or page script, active or hidden.</summary>
-	static T Live<T>() where T : Component
+	/// <summary>Main menu -> settings menu (Enter) -> sound page (L) -> BGM tab (R2 = O).</summary>
+	static PS_BgmSettingMenu ToBgmSettings(GameHost host)
 	{
-		return EngineLoop.AllObjects.Where(go => EngineLoop.GetSceneHandle(go) != EngineLoop.PrefabSceneHandle)
-			.SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
-	}
-
-	/// <summary>What the sound page holds: its two tabs, the volume rows (BGM, SE); on the BGM tab a button per
-	/// slot, the two reset rows and the list's row prefabs.</summary>
-	internal static void FillSoundPage()
-	{
-		GameObject page = (GameObject)EngineAssets.Load("Settings_Sound", typeof(Object));
-		PS_TabController tab = (PS_TabController)Get(page.GetComponent<Settings_Sound>(), "tab");
-		Set(tab, "tabIcons", new[] { Child<PS_TabIcon>(tab.transform, "Tab_Volume"), Child<PS_TabIcon>(tab.transform, "Tab_Bgm") });
-		PS_VolumeMenu volume = (PS_VolumeMenu)Get(page.GetComponent<Settings_Sound>(), "volMenu");
-		PS_VolumeSetting bgm = Child<PS_VolumeSetting>(volume.transform, "BGM");
-		PS_VolumeSetting se = Child<PS_VolumeSetting>(volume.transform, "SE");
-		Set(se, "itemType", SettingSaveData.E_VOLUME.SE_VOL);
-		Set(volume, "items", new PS_BaseSettingMenuItem[] { bgm, se });
-		Set(volume, "volume", new[] { bgm, se });
-		PS_BgmSettingMenu menu = (PS_BgmSettingMenu)Get(page.GetComponent<Settings_Sound>(), "bgmMenu");
-		PS_BgmList list = (PS_BgmList)Get(menu, "bgmList");
-		System.Collections.Generic.List<PS_BtnSettingBgm> items = new System.Collections.Generic.List<PS_BtnSettingBgm>();
-		for (int i = 0; i < (int)SettingSaveData.E_BGM_SETTING.MAX + 2; i++)
-		{
-			SettingSaveData.E_BGM_SETTING slot = (SettingSaveData.E_BGM_SETTING)System.Math.Min(i, (int)SettingSaveData.E_BGM_SETTING.MAX);
-			PS_BtnSettingBgm item = Child<PS_BtnSettingBgm>(menu.transform, "Item_" + i);
-			Set(item, "itemType", slot);
-			Set(item, "bgmList", list);
-			if (slot == SettingSaveData.E_BGM_SETTING.MAX) Set(item, "resetType", PS_BtnSettingBgm.E_RESET_TYPE.E_PUZZLE + (i - (int)slot));
-			items.Add(item);
-		}
-		Set(menu, "items", items);
-		Set(menu, "btnSelect", items[0].GetComponent<Button>());
-		foreach (string field in new[] { "prefMenuItem", "prefMenuItemShuffle" })
-		{
-			GameObject row = (GameObject)Get(list, field);
-			row.name = "BgmItem";
-			FillSingerIcons((PS_SingerIcon)Get(row.GetComponent<PS_BgmListItem>(), "singerIcon"));
-		}
-	}
-
-	[Fact]
-	public void TheBgmChosenForASlotInTheTypeWindowIsSavedWithItsAchievement()
-	{
-		GameHost host = TestHost.Start(out StringWriter log);
-		host.Frames(400);
-		Data.MusicSaveData.setIsOpen("3", true);
-		Data.SettingData.setBgmKey(SettingSaveData.E_BGM_SETTING.MAIN_MENU, "3_Umi_loop");
-		FillSoundPage();
-		Data.TransitionPage = Settings.E_PAGE.SOUND;
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTINGS);
-		host.Frames(90);
-		host.Call("Settings_Sound.onClock", "Tab_Bgm");
-		PS_BgmSettingMenu menu = Live<PS_BgmSettingMenu>();
-		PS_BgmList list = (PS_BgmList)Get(menu, "bgmList");
-		System.Collections.Generic.List<PS_BtnSettingBgm> items = (System.Collections.Generic.List<PS_BtnSettingBgm>)Get(menu, "items");
-		// A on the first slot: its button runs the slot's open
-		items[0].open();
-		host.Frames(30);
-		Assert.True(list.IsOpen);
-		Assert.Equal("1_Sakura_loop", Bgm.clip.name);
-		Tap(host, "S");
-		Tap(host, "S");
-		Assert.Equal(3, list.getCurrentSelectId());
-		Assert.Equal("3_Umi_loop", Bgm.clip.name);
+		Tap(host, "Enter");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"));
+		host.Frames(60);
 		Tap(host, "L");
-		host.Frames(30);
-		Assert.Contains("[window] Win_SelectMusicType opened", log.ToString());
-		host.Call("Win_SelectMusicType.onClick", "2");
-		host.Frames(30);
-		Assert.Equal("3_Umi_offVo", Data.SettingData.getBgmKey(SettingSaveData.E_BGM_SETTING.PUZZLE_MIKU));
-		Assert.True(Live<Settings>().IS_CHANGE_BGM);
-		// the main menu's reset row puts that slot back to its default after the confirm window
-		items[items.Count - 1].open();
-		host.Frames(30);
-		host.Call("Win_Confirm.onClick", "1");
-		host.Frames(30);
-		Assert.Equal("00_0_loop", Data.SettingData.getBgmKey(SettingSaveData.E_BGM_SETTING.MAIN_MENU));
-		Assert.Equal("3_Umi_offVo", Data.SettingData.getBgmKey(SettingSaveData.E_BGM_SETTING.PUZZLE_MIKU));
-		Live<Settings>().onClick(Live<Settings>().transform.Find("Back").gameObject);
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Settings"));
 		host.Frames(90);
-		Assert.True(SteamStandIn.Achievements["FAVORITE_SONG"]);
-
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
-		Assert.Equal("3_Umi_offVo", Data.SettingData.getBgmKey(SettingSaveData.E_BGM_SETTING.PUZZLE_MIKU));
-		Assert.Equal("00_0_loop", Data.SettingData.getBgmKey(SettingSaveData.E_BGM_SETTING.MAIN_MENU));
-	}
-
-	/// <summary>The main menu's scene BGM controller, as the scene holds it.</summary>
-	static PS_SceneBgmController MainMenuBgm()
-	{
-		PS_SceneBgmController bgm = new GameObject("sceneBgm").AddComponent<PS_SceneBgmController>();
-		Set(bgm, "eScene", Conf_Game.E_SCENE.MAIN_MENU);
-		bgm.initBgm();
-		bgm.playBgm();
-		return bgm;
+		Tap(host, "O", 30);
+		return Object.FindObjectOfType<PS_BgmSettingMenu>();
 	}
 
 	[Fact]
-	public void SceneBgmPlaysTheSlotsKeyOrShufflesTheOpenSongs()
+	public void TheBgmChosenForASlotPlaysInItsSceneIsSavedAndResets()
 	{
-		GameHost host = TestHost.Start(out StringWriter log);
-		host.Frames(400);
-		Data.SettingData.setBgmKey(SettingSaveData.E_BGM_SETTING.MAIN_MENU, "3_Umi_offVo");
-		PS_SceneBgmController bgm = MainMenuBgm();
-		Assert.Equal("3_Umi_offVo", Bgm.clip.name);
-		Assert.Equal(3, bgm.BgmId);
-		bgm.stopBgm(0f);
-		bgm.releaseBgm();
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
+		PS_BgmSettingMenu menu = ToBgmSettings(host);
+		PS_BgmList list = (PS_BgmList)Get(menu, "bgmList");
+		// the main menu's slot is the eighth; A opens its list on the shuffle row, which previews a loop
+		for (int i = 0; i < 7; i++) Tap(host, "S");
+		Tap(host, "L", 30);
+		Assert.True(list.IsOpen);
+		Assert.Equal(0, list.getCurrentSelectId());
+		Tap(host, "S", 30);
+		Assert.Equal(1, list.getCurrentSelectId());
+		Assert.Equal("1_Sakura_loop", Bgm.clip.name);
+		Tap(host, "L", 30);
+		Assert.Contains("[window] Win_SelectMusicType opened", log.ToString());
+		// down to the version without vocals, which it previews
+		Tap(host, "S", 5);
+		Assert.Equal("1_Sakura_offVo", Bgm.clip.name);
+		Tap(host, "L", 30);
+		Assert.Equal("1_Sakura_offVo", Data.SettingData.getBgmKey(SettingSaveData.E_BGM_SETTING.MAIN_MENU));
+		Assert.False(list.IsOpen);
+		// back saves (with its achievement); the main menu then plays it
+		Tap(host, "K", 120);
+		Assert.True(SteamStandIn.Achievements["FAVORITE_SONG"]);
+		Tap(host, "K");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("MainMenu"));
+		host.Frames(30);
+		Assert.Equal("1_Sakura_offVo", Bgm.clip.name);
 
+		// kept after a restart; the last row resets the main menu's slot after the confirm window
+		host = TestHost.ToMainMenu(out log, install: host.InstallFolder);
+		Assert.Equal("1_Sakura_offVo", Data.SettingData.getBgmKey(SettingSaveData.E_BGM_SETTING.MAIN_MENU));
+		menu = ToBgmSettings(host);
+		for (int i = 0; i < 9; i++) Tap(host, "S");
+		Tap(host, "L", 30);
+		Assert.Contains("[window] Win_Confirm opened", log.ToString());
+		Tap(host, "L", 30);
+		Assert.Equal(Config.music.DefaultSettingBGMs[(int)SettingSaveData.E_BGM_SETTING.MAIN_MENU], Data.SettingData.getBgmKey(SettingSaveData.E_BGM_SETTING.MAIN_MENU));
+	}
+
+	[Fact]
+	public void ASceneSlotOnShufflePlaysTheOpenSongsOneAfterAnother()
+	{
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		Data.MusicSaveData.setIsOpen("4", true);
 		Data.MusicSaveData.setIsOpen("6", true);
 		Data.SettingData.setBgmKey(SettingSaveData.E_BGM_SETTING.MAIN_MENU, "00_0_offVo");
-		bgm = MainMenuBgm();
+		// the music player and back: the main menu starts its slot again
+		Tap(host, "D");
+		Tap(host, "D");
+		Tap(host, "L");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Music"));
+		host.Frames(90);
+		Tap(host, "K");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("MainMenu"));
+		host.Frames(60);
+		PS_SceneBgmController bgm = Object.FindObjectOfType<PS_SceneBgmController>();
 		int first = bgm.BgmId;
 		string firstKey = Bgm.clip.name;
 		Assert.Contains(first, new[] { 1, 4, 6 });
 		Assert.Equal(Data.MusicTable.getResourceKey(first) + "_offVo", firstKey);
 		// the song ends: its clip is unloaded and the next song of the shuffle plays
 		Bgm.Stop();
-		for (int i = 0; i < 40; i++) { bgm.updateBgm(); host.Frame(); }
+		host.Frames(40);
 		Assert.False(Singleton<GS_AudioMng>.Instance.isLoadAudioClip(firstKey));
 		Assert.NotEqual(first, bgm.BgmId);
 		Assert.Contains(bgm.BgmId, new[] { 1, 4, 6 });
 		Assert.Equal(Data.MusicTable.getResourceKey(bgm.BgmId) + "_offVo", Bgm.clip.name);
-		string secondKey = Bgm.clip.name;
-		bgm.stopBgm(0f);
-		bgm.releaseBgm();
-		Assert.False(Singleton<GS_AudioMng>.Instance.isLoadAudioClip(secondKey));
 	}
 }

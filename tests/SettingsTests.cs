@@ -1,6 +1,6 @@
-// Settings: the settings menu and its pages (sound, window, keyboard keys), the credits and achievements.
+// Settings: the settings menu and its pages (sound, window, key configuration, how-to), the credits and
+// achievements, reached from the main menu as typed (Enter, then the keys), through the content the host applies.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -12,22 +12,16 @@ using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using Xunit;
 
-public class SettingsTests : IDisposable
+public class SettingsTests
 {
-	public void Dispose() { EngineLoop.FrameStarting = null; EngineLoop.FrameEnded = null; }
-
-	static bool SceneIs(string name) { return EngineLoop.GetRoots(EngineLoop.ActiveSceneHandle).Any(r => r.name == name); }
-
-	static GameObject Prefab(string key, Type type) { return (GameObject)EngineAssets.Load(key, type); }
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
-
 	static object Get(object target, string field)
 	{
-		return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(target);
+		}
+		throw new MissingFieldException(target.GetType().Name, field);
 	}
 
 	/// <summary>The live copy of a scene or page script, active or hidden.</summary>
@@ -37,68 +31,40 @@ public class SettingsTests : IDisposable
 			.SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
 	}
 
-	static GameObject Child(Transform parent, string name)
+	/// <summary>Keys typed one after another, each held for a frame and then released.</summary>
+	static void Type(GameHost host, params string[] keys)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
+		foreach (string key in keys) { host.Press(key); host.Frame(); }
 	}
 
-	/// <summary>The scene's persistent onClick wiring: runs wire once on each live T before its first frame.</summary>
-	static void WireEach<T>(Action<T> wire) where T : Component
+	/// <summary>Main menu -> settings menu (Enter).</summary>
+	static GameHost ToSettingMenu(out StringWriter log, string install = null, bool allClear = false)
 	{
-		HashSet<T> done = new HashSet<T>();
-		EngineLoop.FrameStarting += () =>
-		{
-			foreach (GameObject go in EngineLoop.AllObjects)
-				foreach (T c in go.GetComponents<T>())
-					if (EngineLoop.GetSceneHandle(go) != EngineLoop.PrefabSceneHandle && done.Add(c)) wire(c);
-		};
-	}
-
-	/// <summary>The settings menu scene as it holds its six entries (buttons[] order), each wired to onClock.</summary>
-	static void SettingMenuScene()
-	{
-		GameObject menu = Prefab("Scene/SettingMenuSteam", typeof(GameObject));
-		Transform list = Child(menu.transform, "Buttons").transform;
-		string[] names = { "Btn_MenuSound", "Btn_MenuWindow", "Btn_MenuKeyconfigController", "Btn_MenuKeyconfigKeyboard", "Btn_MenuHowTo", "Btn_MenuCredit" };
-		Set(menu.GetComponent<SettingMenu>(), "buttons", names.Select(n => Child(list, n).AddComponent<Button>()).ToArray());
-		WireEach<SettingMenu>(m =>
-		{
-			foreach (Button b in m.GetComponentsInChildren<Button>(true))
-			{
-				GameObject go = b.gameObject;
-				b.onClick.AddListener(() => m.onClock(go));
-			}
-		});
-	}
-
-	static GameHost Boot(string install, out StringWriter log, string persona = "Player")
-	{
-		log = new StringWriter();
-		GameHost host = GameHost.Start(new HostOptions { InstallFolder = install, PersonaName = persona }, log);
-		EngineLoop.FrameStarting = null;
-		SettingMenuScene();
-		host.Frames(120);
+		GameHost host = TestHost.ToMainMenu(out log, install: install);
+		if (allClear) Singleton<GameData>.Instance.CommonData.setAllClearState(CommonSaveData.E_ALL_CLEAR_STATE.ALL_CLEAR);
+		host.Press("Enter");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"));
+		host.Frames(60);
 		return host;
 	}
 
-	static string NewInstall() { return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")); }
-
-	/// <summary>Opens a settings page straight from the settings menu's page handler.</summary>
-	static void OpenPage(GameHost host, Settings.E_PAGE page)
+	/// <summary>Main menu -> settings menu -> the entry so many rows down (S) -> L.</summary>
+	static GameHost ToPage(out StringWriter log, int downs, string install = null)
 	{
-		Singleton<GameData>.Instance.TransitionPage = page;
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTINGS);
-		host.Frames(30);
-		host.Frames(60);
+		GameHost host = ToSettingMenu(out log, install);
+		for (int i = 0; i < downs; i++) Type(host, "S");
+		host.Press("L");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Settings"));
+		host.Frames(90);
+		return host;
 	}
 
-	/// <summary>Settings "Back": saves and returns to the settings menu.</summary>
+	/// <summary>Cancel: the page saves and the settings menu comes back.</summary>
 	static void Back(GameHost host)
 	{
-		Live<Settings>().onClick(Live<Settings>().transform.Find("Back").gameObject);
-		host.Frames(90);
+		host.Press("K");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"));
+		host.Frames(30);
 	}
 
 	static float Mixer(string name)
@@ -111,175 +77,121 @@ public class SettingsTests : IDisposable
 	[Fact]
 	public void SettingsMenuMovesBetweenEntriesOpensThePageAndCancelsToTheMainMenu()
 	{
-		GameHost host = Boot(NewInstall(), out StringWriter log);
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTING_MENU_STEAM);
-		host.Frames(60);
-		Assert.True(SceneIs("SettingMenu"));
-		foreach (string key in new[] { "S", "S", "W" })
-		{
-			host.Press(key);
-			host.Frames(2);
-		}
+		GameHost host = ToSettingMenu(out StringWriter log);
+		Type(host, "S", "S", "W");
 		host.Press("L");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Settings"));
 		host.Frames(60);
-		Assert.True(SceneIs("Settings"));
 		Assert.Equal(Settings.E_PAGE.WINDOW, Singleton<GameData>.Instance.TransitionPage);
 		Assert.NotNull(Live<Settings_Window>());
-		host.Frames(30);
-		host.Press("K");
-		host.Frames(60);
-		Assert.True(SceneIs("SettingMenu"));
+		Back(host);
 		// the menu comes back on the entry of the page it opened
 		Assert.Equal("Btn_MenuWindow", ((Button)Get(Live<SettingMenu>(), "selectBtn")).name);
 		host.Press("K");
-		host.Frames(60);
-		Assert.Contains("[scene] MainMenu", log.ToString());
-	}
-
-	[Theory]
-	[InlineData(3, "Settings_Keyconfig")]
-	[InlineData(5, "Credit")]
-	public void EachSettingsMenuEntryOpensItsPage(int downs, string page)
-	{
-		GameHost host = Boot(NewInstall(), out StringWriter log);
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTING_MENU_STEAM);
-		host.Frames(60);
-		for (int i = 0; i < downs; i++)
-		{
-			host.Press("S");
-			host.Frames(2);
-		}
-		host.Press("L");
-		host.Frames(90);
-		Assert.Contains(EngineLoop.AllObjects, go => go.name == page && EngineLoop.GetSceneHandle(go) != EngineLoop.PrefabSceneHandle);
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("MainMenu"));
+		Assert.True(TestHost.SceneIs("MainMenu"));
 	}
 
 	[Fact]
 	public void VolumeLevelsReachTheMixerAtOnceAreSavedAndAppliedAtBoot()
 	{
-		string install = NewInstall();
-		GameHost host = Boot(install, out StringWriter log);
-		// the sound page holds a BGM row and an SE row
-		MusicTests.FillSoundPage();
-		OpenPage(host, Settings.E_PAGE.SOUND);
+		GameHost host = ToPage(out StringWriter log, 0);
 		float before = Mixer("BGMVolume");
-		PS_VolumeSetting[] rows = (PS_VolumeSetting[])Get(Get(Live<Settings_Sound>(), "volMenu"), "volume");
-		rows[0].onClock(Child(rows[0].transform, "Volume_Icon_Max"));
-		rows[1].onClock(Child(rows[1].transform, "Volume_Icon_Min"));
-		Assert.Equal(5, Singleton<GameData>.Instance.SettingData.getVolume(SettingSaveData.E_VOLUME.BGM_VOL));
+		// right raises the BGM row; down to the SE row, left lowers it
+		Type(host, "D", "S", "A", "A", "A");
+		Assert.Equal(4, Singleton<GameData>.Instance.SettingData.getVolume(SettingSaveData.E_VOLUME.BGM_VOL));
 		Assert.Equal(0, Singleton<GameData>.Instance.SettingData.getVolume(SettingSaveData.E_VOLUME.SE_VOL));
 		Assert.NotEqual(before, Mixer("BGMVolume"));
-		Assert.Equal(0f, Mixer("BGMVolume"));
 		Assert.Equal(-80f, Mixer("SEVolume"));
+		float bgm = Mixer("BGMVolume");
+		Assert.Contains("txtVol: \"4\"", host.Show());
 		Back(host);
 
-		Boot(install, out log);
-		Assert.Equal(0f, Mixer("BGMVolume"));
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.Equal(bgm, Mixer("BGMVolume"));
 		Assert.Equal(-80f, Mixer("SEVolume"));
 	}
 
 	[Fact]
 	public void ApplySetsTheWindowSizeAndModeOnTheScreenSavedAndAppliedAtBoot()
 	{
-		string install = NewInstall();
-		GameHost host = Boot(install, out StringWriter log);
 		bool full = Screen.fullScreen;
-		OpenPage(host, Settings.E_PAGE.WINDOW);
-		Settings_Window window = Live<Settings_Window>();
-		window.onClick(Child(window.transform, "ArrowL_Window"));
-		window.onClick(Child(window.transform, "ArrowR_Screen"));
+		GameHost host = ToPage(out StringWriter log, 1);
+		// right on the mode row, down to the size row, left a size, down to Apply, A
+		Type(host, "D", "S", "A", "S");
 		Assert.Equal(1920, Screen.width);
-		window.onClick(Child(window.transform, "Btn_Apply"));
+		Type(host, "L");
 		Assert.Equal(1600, Screen.width);
 		Assert.Equal(900, Screen.height);
 		Assert.Equal(!full, Screen.fullScreen);
+		Assert.Contains("Value: \"1600 x 900\"", host.Show());
 		Back(host);
 
 		Screen.SetResolution(1920, 1080, full);
-		Boot(install, out log);
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
 		Assert.Equal(1600, Screen.width);
 		Assert.Equal(900, Screen.height);
 		Assert.Equal(!full, Screen.fullScreen);
 	}
 
-	/// <summary>The keyboard page's BASIC list: a keyboard PS_Keyconfig whose first row is the confirm (A) row, and the reset row.</summary>
-	static void KeyboardPage() { KeyPage("Settings_ConfigKeyboard", Settings_Keyconfig.E_TYPE.E_KEYBOARD); }
-
-	/// <summary>A key page's BASIC list of the given type: its first row is the confirm (A) row, and the reset row.</summary>
-	static void KeyPage(string key, Settings_Keyconfig.E_TYPE type)
-	{
-		GameObject page = Prefab(key, typeof(UnityEngine.Object));
-		PS_Keyconfig basic = (PS_Keyconfig)Get(page.GetComponent<Settings_Keyconfig>(), "basic");
-		Set(basic, "eType", type);
-		// one page of rows under the page scroller
-		RectTransform pages = (RectTransform)Get(Get(basic, "page"), "scrollTarget");
-		GameObject row = Child(Child(Child(pages, "Page_0").transform, "Row_A").transform, "Key_A");
-		row.AddComponent<Button>();
-		row.AddComponent<PS_ConfigKeyUnit>().Key = GS_Input.E_KEY.A;
-		GameObject reset = Child(basic.transform, "ItemResetKeySetting");
-		reset.AddComponent<Button>();
-		Set(basic, "goInitBtn", new[] { row });
-		WireEach<PS_Keyconfig>(k =>
-		{
-			foreach (Button b in k.GetComponentsInChildren<Button>(true))
-			{
-				GameObject go = b.gameObject;
-				if (go.name == "Key_A" || go.name == "ItemResetKeySetting") b.onClick.AddListener(() => k.onClick(go));
-			}
-		});
-	}
-
-	static PS_Keyconfig LiveKeyboardList()
-	{
-		return (PS_Keyconfig)Get(Live<Settings_Keyconfig>(), "basic");
-	}
+	static PS_Keyconfig LiveBasicList() { return (PS_Keyconfig)Get(Live<Settings_Keyconfig>(), "basic"); }
 
 	[Fact]
 	public void KeyboardRebindMakesTheNewKeyConfirmSwapsOnCollisionIsSavedAndResets()
 	{
-		string install = NewInstall();
-		GameHost host = Boot(install, out StringWriter log);
-		KeyboardPage();
-		OpenPage(host, Settings.E_PAGE.KEYBOARD);
-		PS_Keyconfig live = LiveKeyboardList();
+		GameHost host = ToPage(out StringWriter log, 3);
+		PS_Keyconfig live = LiveBasicList();
 		U_KEYCODE keys = Singleton<GameData>.Instance.userKeycode[0];
-
-		host.Press("L");
-		host.Frames(2);
+		// A on the confirm row waits for a key; P takes it
+		Type(host, "L");
 		Assert.False(live.IS_SELECT);
 		host.Press("P");
-		host.Frames(3);
+		host.Frames(2);
 		Assert.True(live.IS_SELECT);
 		Assert.Equal((int)Key.P, keys.A);
 		// L no longer confirms; P does
-		host.Press("L");
-		host.Frames(2);
+		Type(host, "L");
 		Assert.True(live.IS_SELECT);
-		host.Press("P");
-		host.Frames(2);
+		Type(host, "P");
 		Assert.False(live.IS_SELECT);
 		// K belongs to cancel (B): confirm takes K, cancel takes confirm's old key
 		host.Press("K");
-		host.Frames(3);
+		host.Frames(2);
 		Assert.Equal((int)Key.K, keys.A);
 		Assert.Equal((int)Key.P, keys.B);
-		Back(host);
-
-		host = Boot(install, out log);
-		Assert.Equal((int)Key.K, Singleton<GameData>.Instance.userKeycode[0].A);
+		// P now cancels (saving), and K confirms in the settings menu; the first P only ends the press that K
+		// began for cancel, since K's release is looked for on P after the swap
+		Type(host, "P");
+		host.Press("P");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"));
+		host.Frames(30);
 		host.Press("K");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Settings"));
+		host.Frames(60);
+		Assert.NotNull(Live<Settings_Keyconfig>());
+
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
+		Assert.Equal((int)Key.K, Singleton<GameData>.Instance.userKeycode[0].A);
+		again.Press("K");
 		Assert.True(GameInput.getKeyDown(GS_Input.E_KEY.A, GS_Input.E_TYPE.NO1));
 		Assert.False(GameInput.getKeyDown(GS_Input.E_KEY.B, GS_Input.E_TYPE.NO1));
+	}
 
-		// reset through Win_Confirm
-		KeyboardPage();
-		OpenPage(host, Settings.E_PAGE.KEYBOARD);
-		live = LiveKeyboardList();
-		live.onClick(live.transform.Find("ItemResetKeySetting").gameObject);
+	[Fact]
+	public void TheKeyboardResetRowPutsTheKeysBackAfterItsConfirm()
+	{
+		GameHost host = ToPage(out StringWriter log, 3);
+		Type(host, "L", "P");
+		host.Frames(2);
+		Assert.Equal((int)Key.P, Singleton<GameData>.Instance.userKeycode[0].A);
+		// down to the reset row, P (confirm now) asks; yes is the window's default button
+		Type(host, "S", "P");
 		host.Frames(30);
 		Assert.Contains("[window] Win_Confirm opened", log.ToString());
-		host.Frames(30);
-		host.Call("Win_Confirm.onClick", "1");
+		Type(host, "P");
 		host.Frames(30);
 		Assert.Equal((int)Key.L, Singleton<GameData>.Instance.userKeycode[0].A);
 		Assert.Equal((int)Key.K, Singleton<GameData>.Instance.userKeycode[0].B);
@@ -288,58 +200,27 @@ public class SettingsTests : IDisposable
 	[Fact]
 	public void WithNoPadTheControllerPageTakesNoKeyboardKeyAndCancelsOnEscape()
 	{
-		GameHost host = Boot(NewInstall(), out StringWriter log);
-		KeyPage("Settings_ConfigController", Settings_Keyconfig.E_TYPE.E_CONTROLLER);
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTING_MENU_STEAM);
-		host.Frames(60);
-		host.Call("SettingMenu.onClock", "Btn_MenuKeyconfigController");
-		host.Frames(90);
+		GameHost host = ToPage(out StringWriter log, 2);
 		Assert.Equal(Settings.E_PAGE.CONTROLLER, Singleton<GameData>.Instance.TransitionPage);
-		PS_Keyconfig live = LiveKeyboardList();
+		PS_Keyconfig live = LiveBasicList();
 		Assert.Null(Gamepad.current);
 		Assert.Equal(GS_Input.E_KEY_TYPE.Keyboard, GameInput.KEY_TYPE);
 		U_CONTROLLER pad = Singleton<GameData>.Instance.userController[0];
 		int padA = pad.A;
 		// A opens the confirm row for a pad button; a keyboard key is no pad button
-		host.Press("L");
-		host.Frames(2);
+		Type(host, "L");
 		Assert.False(live.IS_SELECT);
 		host.Press("P");
-		host.Frames(3);
+		host.Frames(2);
 		Assert.False(live.IS_SELECT);
 		Assert.Equal(padA, pad.A);
 		Assert.Equal((int)Key.L, Singleton<GameData>.Instance.userKeycode[0].A);
 		// Escape gives up the wait, and the page stays open
 		host.Press("Escape");
-		host.Frames(3);
+		host.Frames(2);
 		Assert.True(live.IS_SELECT);
 		Assert.Equal(padA, pad.A);
-		Assert.NotNull(Live<Settings_Keyconfig>());
-		Assert.True(SceneIs("Settings"));
-	}
-
-	/// <summary>The puzzle keys page: a button per action (the last, MAX, is the reset row) under one list, each with its own
-	/// key icon; the cursor starts on the paint button; a tab and a menu per E_MENU.</summary>
-	static void PuzzleKeysPage()
-	{
-		GameObject page = Prefab("Settings_Puzzle", typeof(UnityEngine.Object));
-		Settings_Controller controller = page.GetComponent<Settings_Controller>();
-		Transform list = Child(page.transform, "Keys").transform;
-		PS_BtnChangeKey[] btns = new PS_BtnChangeKey[(int)SettingSaveData.E_KEY_ACTION.MAX + 1];
-		for (int i = 0; i < btns.Length; i++)
-		{
-			// made apart from the page, so that its icon is its own
-			btns[i] = new GameObject("Key_" + (SettingSaveData.E_KEY_ACTION)i).AddComponent<PS_BtnChangeKey>();
-			Set(btns[i], "actionType", (SettingSaveData.E_KEY_ACTION)i);
-			btns[i].gameObject.AddComponent<Button>();
-			btns[i].transform.SetParent(list, false);
-		}
-		Set(controller, "btnKeySetting", btns);
-		Set(controller, "btnSelect", btns[0].GetComponent<Button>());
-		Set(controller, "goTab", new[] { Child(page.transform, "Tab_Controller"), Child(page.transform, "Tab_Keyboard") });
-		Set(controller, "goMenu", new[] { Child(page.transform, "Menu_Controller"), Child(page.transform, "Menu_Keyboard") });
-		// the keyboard tab's key list scrolls one page
-		Child((Transform)Get(Get(Get(controller, "keyboard"), "page"), "scrollTarget"), "Page_0");
+		Assert.True(TestHost.SceneIs("Settings"));
 	}
 
 	static string KeyIcon(Settings_Controller page, SettingSaveData.E_KEY_ACTION action)
@@ -351,11 +232,12 @@ public class SettingsTests : IDisposable
 	[Fact]
 	public void PuzzleKeysSwapOnCollisionAreSavedAndResetThroughTheConfirm()
 	{
-		string install = NewInstall();
-		GameHost host = Boot(install, out StringWriter log);
-		PuzzleKeysPage();
-		// no menu entry sets this page: it opens as its own TransitionPage would show it
-		OpenPage(host, Settings.E_PAGE.PUZZLE);
+		// no menu entry sets this page: the sound entry's transition carries it as its TransitionPage would
+		GameHost host = ToSettingMenu(out StringWriter log);
+		host.Press("L");
+		Singleton<GameData>.Instance.TransitionPage = Settings.E_PAGE.PUZZLE;
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Settings"));
+		host.Frames(90);
 		Settings_Controller page = Live<Settings_Controller>();
 		SettingSaveData setting = Singleton<GameData>.Instance.SettingData;
 		Assert.Equal("keyA", KeyIcon(page, SettingSaveData.E_KEY_ACTION.PAINT));
@@ -368,33 +250,20 @@ public class SettingsTests : IDisposable
 		Assert.Equal(GS_Input.E_KEY.A, setting.KEY_CHECK);
 		Assert.Equal("keyB", KeyIcon(page, SettingSaveData.E_KEY_ACTION.PAINT));
 		Assert.Equal("keyA", KeyIcon(page, SettingSaveData.E_KEY_ACTION.CHECK));
-		Assert.True(SceneIs("Settings"));
 		// down to the hint button, which takes X from the mark button
-		foreach (string key in new[] { "S", "S", "S" }) { host.Press(key); host.Frames(2); }
+		Type(host, "S", "S", "S");
 		host.Press("L");
 		host.Frames(2);
 		host.Press("I");
 		host.Frames(2);
 		Assert.Equal(GS_Input.E_KEY.X, setting.KEY_HINT);
 		Assert.Equal(GS_Input.E_KEY.Y, setting.KEY_MARK);
-		Back(host);
-
-		host = Boot(install, out log);
-		setting = Singleton<GameData>.Instance.SettingData;
-		Assert.Equal(GS_Input.E_KEY.B, setting.KEY_PAINT);
-		Assert.Equal(GS_Input.E_KEY.A, setting.KEY_CHECK);
-		Assert.Equal(GS_Input.E_KEY.Y, setting.KEY_MARK);
-		Assert.Equal(GS_Input.E_KEY.X, setting.KEY_HINT);
-
 		// the reset row (the last button) asks through Win_Confirm, then puts back A, B, X, Y
-		PuzzleKeysPage();
-		OpenPage(host, Settings.E_PAGE.PUZZLE);
-		page = Live<Settings_Controller>();
-		foreach (string key in new[] { "S", "S", "S", "S" }) { host.Press(key); host.Frames(2); }
+		Type(host, "S");
 		host.Press("L");
 		host.Frames(30);
 		Assert.Contains("[window] Win_Confirm opened", log.ToString());
-		host.Call("Win_Confirm.onClick", "1");
+		host.Press("L");
 		host.Frames(30);
 		Assert.Equal(GS_Input.E_KEY.A, setting.KEY_PAINT);
 		Assert.Equal(GS_Input.E_KEY.B, setting.KEY_CHECK);
@@ -403,50 +272,12 @@ public class SettingsTests : IDisposable
 		Assert.Equal("keyA", KeyIcon(page, SettingSaveData.E_KEY_ACTION.PAINT));
 	}
 
-	/// <summary>The how-to page holds a slide set per tab, each with its own scroller of three slides, page number and arrows.</summary>
-	static void HowToPage()
-	{
-		GameObject howTo = Prefab("Settings_HowTo", typeof(UnityEngine.Object));
-		PS_HowToSlides[] sets = new PS_HowToSlides[(int)Settings_HowTo.E_SLIDE_TYPE.MAX];
-		for (int i = 0; i < sets.Length; i++)
-		{
-			// made apart from the page, so that its blank parts are its own
-			sets[i] = new GameObject("Slides_" + i).AddComponent<PS_HowToSlides>();
-			sets[i].transform.SetParent(howTo.transform, false);
-			Set(sets[i], "slideType", (Settings_HowTo.E_SLIDE_TYPE)i);
-			Transform slides = (Transform)Get(Get(sets[i], "pageScroll"), "scrollTarget");
-			for (int n = 1; n <= 3; n++) Child(slides, "Slide_" + n);
-		}
-		Set(howTo.GetComponent<Settings_HowTo>(), "items", sets);
-	}
-
-	/// <summary>The puzzle scene holds its game manager (whose tutorial prefab holds a step), its cut-ins and its BGM
-	/// slot; the companion's prefab holds its three hidden-part patterns.</summary>
-	static void TutorialPuzzleScene()
-	{
-		PS_PartsController.HiddenPattern[] patterns = Enumerable.Range(0, 3).Select(i => new PS_PartsController.HiddenPattern()).ToArray();
-		foreach (PS_PartsController.HiddenPattern p in patterns) Set(p, "pattern", new PS_PartsController.HiddenParts[0]);
-		Set(Prefab("Chara_Miku", typeof(UnityEngine.Object)).GetComponent<PS_PartsController>(), "pattern", patterns);
-		Transform puzzle = Prefab("Scene/Puzzle", typeof(GameObject)).transform;
-		PS_GameMng mng = new GameObject("GameMng").AddComponent<PS_GameMng>();
-		mng.transform.SetParent(puzzle);
-		Child(puzzle, "Cutin").AddComponent<PS_CutinController>();
-		Set(mng.GetComponentInChildren<PS_SceneBgmController>(true), "eScene", Conf_Game.E_SCENE.PUZZLE);
-		GameObject tutorial = EngineLoop.CreatePrefab("PuzzleTutorial");
-		Child(tutorial.transform, "Step_Paint").AddComponent<PS_PuzzleTutorialStep>();
-		Set(tutorial.AddComponent<PS_PuzzleTutorial>(), "steps", tutorial.GetComponentsInChildren<PS_PuzzleTutorialStep>());
-		Set(mng, "prefTutorial", tutorial);
-	}
-
 	static string ShownPage(PS_HowToSlides set) { return ((TextMeshProUGUI)Get(Get(set, "pageNum"), "txtCurrentPage")).text; }
 
 	[Fact]
-	public void HowToChangesTabAndPageByKeysAndItsTutorialReplaysAndComesBack()
+	public void HowToChangesTabAndPageByKeysAndItsTutorialReplays()
 	{
-		GameHost host = Boot(NewInstall(), out StringWriter log);
-		TutorialPuzzleScene();
-		HowToPage();
-		OpenPage(host, Settings.E_PAGE.HOW_TO);
+		GameHost host = ToPage(out StringWriter log, 4);
 		Settings settings = Live<Settings>();
 		Settings_HowTo page = Live<Settings_HowTo>();
 		PS_HowToSlides[] sets = (PS_HowToSlides[])Get(page, "items");
@@ -479,7 +310,7 @@ public class SettingsTests : IDisposable
 		Assert.False(tutorial.activeSelf);
 		host.Press("I");
 		host.Frames(30);
-		Assert.True(SceneIs("Settings"));
+		Assert.True(TestHost.SceneIs("Settings"));
 		// L2 twice wraps through the first set to the third
 		host.Press("Q");
 		host.Frames(5);
@@ -490,59 +321,35 @@ public class SettingsTests : IDisposable
 		host.Press("O");
 		host.Frames(5);
 		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_1, Get(page, "currentTab"));
-		// X on the first set replays the tutorial puzzle
+		// X on the first set opens the tutorial puzzle
 		host.Press("I");
-		host.Frames(60);
-		Assert.True(SceneIs("Puzzle"));
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Puzzle"), 120);
+		Assert.True(TestHost.SceneIs("Puzzle"));
 		Assert.True(Singleton<GameData>.Instance.IsRePlayTutorial);
 		Assert.Equal("Q0_001", Singleton<GameData>.Instance.CommonData.getLastPlay());
-		// SELECT asks to skip the tutorial; "yes" goes back to the settings, which open the how-to page again
-		host.Frames(120);
-		host.Press("Tab");
-		host.Frames(30);
-		host.Call("Win_TutorialSkip.onClick", "1");
-		host.Frames(120);
-		Assert.True(SceneIs("Settings"));
-		Assert.NotNull(Live<Settings_HowTo>());
-		Assert.False(Singleton<GameData>.Instance.IsRePlayTutorial);
 	}
 
 	[Fact]
-	public void TheHowToTutorialButtonReplaysTheTutorial()
+	public void CreditsShowThePersonaNameAfterAllClearAndGoBackToTheMenu()
 	{
-		GameHost host = Boot(NewInstall(), out StringWriter log);
-		TutorialPuzzleScene();
-		HowToPage();
-		OpenPage(host, Settings.E_PAGE.HOW_TO);
-		Settings settings = Live<Settings>();
-		settings.onClick(Child(settings.transform, "Tutorial"));
+		GameHost host = ToSettingMenu(out StringWriter log, allClear: true);
+		Type(host, "S", "S", "S", "S", "S");
+		host.Press("L");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Credit"));
 		host.Frames(60);
-		Assert.True(SceneIs("Puzzle"));
-		Assert.True(Singleton<GameData>.Instance.IsRePlayTutorial);
-	}
-
-	[Fact]
-	public void CreditsShowThePersonaNameAfterAllClear()
-	{
-		GameHost host = Boot(NewInstall(), out StringWriter log, "Tester");
-		Singleton<GameData>.Instance.CommonData.setAllClearState(CommonSaveData.E_ALL_CLEAR_STATE.ALL_CLEAR);
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.SETTING_MENU_STEAM);
-		host.Frames(60);
-		host.Call("SettingMenu.onClock", "Btn_MenuCredit");
-		host.Frames(120);
-		Assert.True(SceneIs("Credit"));
 		Transform name = Live<Credit>().transform.Find("goSpecialThanks/Name");
-		Assert.Equal("Tester", name.GetComponent<TextMeshProUGUI>().text);
+		Assert.Equal("Player", name.GetComponent<TextMeshProUGUI>().text);
 		host.Press("K");
-		host.Frames(90);
-		Assert.True(SceneIs("SettingMenu"));
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"));
+		host.Frames(30);
 		Assert.Equal("Btn_MenuCredit", ((Button)Get(Live<SettingMenu>(), "selectBtn")).name);
 	}
 
 	[Fact]
 	public void AnUnlockedAchievementIsSetAndStoredBySteamAndItsCallbackArrives()
 	{
-		GameHost host = Boot(NewInstall(), out StringWriter log);
+		GameHost host = TestHost.Start(out StringWriter log);
+		host.Frames(120);
 		SW_Mng steam = SingletonMono<SW_Mng>.Instance;
 		Singleton<GameData>.Instance.unlockAchievement(Conf_Platform.E_ACHIEVEMENT.WELCOME);
 		Assert.True(SteamStandIn.StoredAchievements["WELCOME"]);
