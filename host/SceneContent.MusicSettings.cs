@@ -1,5 +1,5 @@
-// Scene and prefab data (see SceneContent.cs): the music player, the settings menu and its pages, the credits,
-// and the windows only they open.
+// Scene and prefab data (see SceneContent.cs): the music player, the settings menu and its pages (sound and BGM
+// slots, window, key lists, how-to), and the windows only they open. The credits need none.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
