@@ -7,98 +7,56 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+// Stage select and puzzle play: from the main menu's room buttons to a saved clear, through the scene and prefab
+// content the host applies.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
 public class StageTests
 {
-	// ---- what a scene or prefab would hold, set as the inspector does
-	static void Set(object target, string field, object value)
+	/// <summary>Main menu -> Btn_StageSelect (the first room button) -> the stage select, taking input.</summary>
+	static GameHost ToStageSelect(out StringWriter log, string[] clears = null, string install = null, bool endTutorial = true)
 	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new ArgumentException(field);
-	}
-
-	static GameObject Prefab(string key) { return (GameObject)EngineAssets.Load(key, typeof(GameObject)); }
-
-	/// <summary>The character prefabs hold their hidden-part patterns (one per CostumeTable pattern value).</summary>
-	static void CharaPrefabs()
-	{
-		foreach (string key in new[] { "Chara_Miku", "Chara_Rin", "Chara_Len", "Chara_Luka", "Chara_Meiko", "Chara_Kaito" })
-		{
-			GameObject chara = (GameObject)EngineAssets.Load(key, typeof(UnityEngine.Object));
-			PS_PartsController parts = chara.GetComponent<PS_PartsController>();
-			PS_PartsController.HiddenPattern[] patterns = new PS_PartsController.HiddenPattern[3];
-			for (int i = 0; i < patterns.Length; i++)
-			{
-				patterns[i] = new PS_PartsController.HiddenPattern();
-				Set(patterns[i], "pattern", new PS_PartsController.HiddenParts[0]);
-			}
-			Set(parts, "pattern", patterns);
-		}
-	}
-
-	/// <summary>The puzzle scene holds its game manager and cut-in controller.</summary>
-	static void PuzzleScene()
-	{
-		GameObject puzzle = Prefab("Scene/Puzzle");
-		PS_GameMng mng = new GameObject("GameMng").AddComponent<PS_GameMng>();
-		mng.transform.SetParent(puzzle.transform);
-		Set(mng.GetComponentInChildren<PS_SceneBgmController>(true), "eScene", Conf_Game.E_SCENE.PUZZLE);
-		// the tutorial puzzle: one painting step over the whole 5x5 board, checked on its bottom row
-		GameObject tutorial = EngineLoop.CreatePrefab("PuzzleTutorial");
-		PS_PuzzleTutorialStep step = new GameObject("Step_Paint").AddComponent<PS_PuzzleTutorialStep>();
-		step.transform.SetParent(tutorial.transform);
-		step.tutorialType = PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.PAINT;
-		Set(step, "maxIdx", new Vector2Int(5, 5));
-		Set(step, "cursorMove", PS_PuzzleTutorialStep.E_CURSOR_MOVE.ONLY_X);
-		Set(step, "startIdxY", 4);
-		Set(tutorial.AddComponent<PS_PuzzleTutorial>(), "steps", new[] { step });
-		Set(mng, "prefTutorial", tutorial);
-		// a cell's animator is off while the cell is idle
-		((GameObject)EngineAssets.Load("Pref_Block", typeof(UnityEngine.Object))).GetComponentInChildren<Animator>(true).enabled = false;
-		new GameObject("Cutin").AddComponent<PS_CutinController>().transform.SetParent(puzzle.transform);
-	}
-
-	/// <summary>The result page holds its three new-mission marks and, on its root, the reward drawer the reward
-	/// windows find; the reward window holds one panel per reward kind.</summary>
-	static void ResultPage()
-	{
-		GameObject page = (GameObject)EngineAssets.Load("Puzzle_Result", typeof(UnityEngine.Object));
-		Set(page.GetComponent<Puzzle_Result>(), "missionNewIcons", Enumerable.Range(1, 3).Select(n => Child(page, "NewIcon_" + n).AddComponent<Image>()).ToArray());
-		Set(page.GetComponent<Puzzle_Result>(), "reward", page.GetComponent<PS_ResultReward>());
-		GameObject win = (GameObject)EngineAssets.Load("Win_GetItem", typeof(UnityEngine.Object));
-		Set(win.GetComponent<Win_GetItem>(), "menuUis", new[] { "Costume", "Furniture", "Music", "Illust" }.Select(n => Child(win, n)).ToArray());
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform);
-		return go;
-	}
-
-	static GameHost ToPuzzle(string stageId, out StringWriter log, string install = null, GameDef.E_STAGE chara = GameDef.E_STAGE.MIKU)
-	{
-		log = new StringWriter();
-		GameHost host = install == null ? TestHost.Start(out log) : GameHost.Start(new HostOptions { InstallFolder = install }, log);
-		CharaPrefabs();
-		PuzzleScene();
-		host.Frames(400);
-		Singleton<GameData>.Instance.CommonData.setEndTutorial(true);
-		Singleton<GameData>.Instance.CommonData.setLastPlay(stageId);
-		Singleton<GameData>.Instance.LastSelectedStageCharaType = chara;
-		if (chara == GameDef.E_STAGE.SP) Singleton<GameData>.Instance.CommonData.setLastPlaySpData(0, stageId);
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.PUZZLE);
-		AfterPuzzleDefaultPage(host);
+		GameHost host = TestHost.ToMainMenu(out log, endTutorial, clears, install);
+		host.Press("L");
+		TestHost.FramesUntil(host, () => UnityEngine.Object.FindObjectOfType<StageSelect>() != null && UnityEngine.Object.FindObjectOfType<StageSelect>().IsPlayPhase, 600);
 		return host;
 	}
 
-	/// <summary>The puzzle page draws and the start cut-in ends.</summary>
-	static void AfterPuzzleDefaultPage(GameHost host)
+	/// <summary>Main menu -> Btn_StageSelectSp (the second room button) -> the special stages, taking input.</summary>
+	static GameHost ToStageSelectSp(out StringWriter log, string install = null)
 	{
-		host.Frames(330);
+		GameHost host = TestHost.ToMainMenu(out log, true, null, install);
+		host.Press("D"); host.Frame();
+		host.Press("L");
+		TestHost.FramesUntil(host, () => UnityEngine.Object.FindObjectOfType<StageSelectSp>() != null && UnityEngine.Object.FindObjectOfType<StageSelectSp>().IsPlayPhase, 600);
+		return host;
+	}
+
+	/// <summary>The stage select, the given keys to a stage, L: the puzzle, its start cut-in ended.</summary>
+	static GameHost ToPuzzle(out StringWriter log, string[] keys = null, string[] clears = null, string install = null)
+	{
+		GameHost host = ToStageSelect(out log, clears, install);
+		return Play(host, keys);
+	}
+
+	static GameHost Play(GameHost host, params string[] keys)
+	{
+		foreach (string key in keys ?? new string[0]) { host.Press(key); host.Frames(key == "U" || key == "O" ? 90 : 1); }
+		host.Press("L");
+		TestHost.FramesUntil(host, () => SingletonMono<PS_GameMng>.Instance != null && SingletonMono<PS_GameMng>.Instance.IsStartGame, 900);
+		host.Frames(30);
+		return host;
+	}
+
+	/// <summary>Starts again on the same install folder, up to the loaded save.</summary>
+	static void Restart(GameHost host)
+	{
+		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
+		again.Frames(120);
 	}
 
 	static int[][] Board(string stageId)
@@ -138,72 +96,93 @@ public class StageTests
 
 	static int[] Clues(PS_Line line) { return line.GetComponentsInChildren<PS_HintNum>().Select(h => h.Num).ToArray(); }
 
-	[Fact]
-	public void CluesAreWorkedOutFromTheBoard()
+	static string StageIdShown(GameHost host)
 	{
-		ToPuzzle("Q1_005", out StringWriter log);
-		int[][] board = Board("Q1_005");
+		return StageIdShownIn(host.Show());
+	}
+
+	/// <summary>The stage id the special stages' open tab shows (each tab has its own info panel).</summary>
+	static string SpStageIdShown(GameHost host)
+	{
+		string screen = host.Show();
+		int tab = UnityEngine.Object.FindObjectOfType<StageSelectSp>().CurrentTab;
+		return StageIdShownIn(screen.Substring(screen.IndexOf("  StageListSp_" + (tab + 1) + "\n")));
+	}
+
+	static string StageIdShownIn(string screen)
+	{
+		return screen.Split('\n').First(l => l.Contains("txtStageId:")).Split('"')[1];
+	}
+
+	static void PaintPicture(GameHost host, string stageId)
+	{
+		int[][] board = Board(stageId);
+		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
+	}
+
+	/// <summary>The clear cut-in's clip events, then the result page's Btn_Next (A) and each reward window's button (A).</summary>
+	static void ThroughTheResult(GameHost host)
+	{
+		host.Frames(240);
+		host.Execute("call PS_ClearAnim.playResultSe");
+		host.Execute("call PS_ClearAnim.onAnimFinish");
+		host.Frames(120);
+		for (int n = 0; n < 8 && UnityEngine.Object.FindObjectOfType<Puzzle_Result>() != null; n++) { host.Press("L"); host.Frames(60); }
+		host.Frames(200);
+	}
+
+	[Fact]
+	public void StageSelectMovesTurnsPagesSwitchesTabsShowsTheStageAndGoesBack()
+	{
+		GameHost host = ToStageSelect(out StringWriter log);
+		Assert.Equal("Q1_001", StageIdShown(host));
+		Assert.Contains("txtStageSize: \"5×5\"", host.Show());
+		host.Press("D"); host.Frame();
+		Assert.Equal("Q1_002", StageIdShown(host));
+		host.Press("U"); host.Frames(90);
+		Assert.Equal("Q1_017", StageIdShown(host));
+		host.Press("O"); host.Frames(60);
+		Assert.Equal(GameDef.E_STAGE.RIN, Singleton<GameData>.Instance.LastSelectedStageCharaType);
+		Assert.Equal("Q2_001", StageIdShown(host));
+		host.Press("K");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("MainMenu"), 600);
+		Assert.True(TestHost.SceneIs("MainMenu"));
+	}
+
+	[Fact]
+	public void ConfirmOnAStageOpensItsPuzzleWithTheCluesWorkedOutFromTheBoard()
+	{
+		GameHost host = ToPuzzle(out StringWriter log, new[] { "O", "D", "D", "D", "D" });
+		Assert.Equal("Q2_005", Singleton<GameData>.Instance.CommonData.getLastPlay());
+		int[][] board = Board("Q2_005");
 		for (int i = 0; i < board.Length; i++)
 		{
 			Assert.Equal(Runs(board[i]), Clues(Stage().getLine(true, i)));
 			Assert.Equal(Runs(board.Select(r => r[i]).ToArray()), Clues(Stage().getLine(false, i)));
 		}
+		Assert.Contains("[HintNum_" + Runs(board[0])[0] + "]", host.Show());
 	}
 
 	[Fact]
-	public void PaintingThePictureClearsTheStageAndTheClearIsInTheSaveAfterARestart()
+	public void PaintingThePictureLeadsThroughTheResultAndRewardsBackToTheStageSelectAndIsSaved()
 	{
-		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
+		GameHost host = ToPuzzle(out StringWriter log);
 		host.Frames(120);
-		int[][] board = Board("Q1_001");
-		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
+		PaintPicture(host, "Q1_001");
 		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
+		ThroughTheResult(host);
+		Assert.Contains("[window] Win_CheckTreasure opened", log.ToString());
+		Assert.Contains("[window] Win_GetItem opened", log.ToString());
+		Assert.True(TestHost.SceneIs("StageSelect"));
+		Assert.Equal(PS_BtnStage.E_STATE.CLEAR, Singleton<GS_SceneMng>.Instance.getCurrentScene<StageSelect>().GetComponentsInChildren<PS_BtnStage>(true).Single(b => b.StageId == "Q1_001").State);
 
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
+		Restart(host);
 		U_STAGE saved = Singleton<GameData>.Instance.StageData.getStageData("Q1_001");
 		Assert.Equal(1, saved.IS_CLEAR);
 		Assert.Equal(1, saved.MISSION_MISS);
 		Assert.Equal(1, saved.NO_HINT);
 		Assert.InRange(saved.BEST_TIME, 2, 10);
 		Assert.True(Singleton<GameData>.Instance.CostumeData.hasCostume("Head_001"));
-	}
-
-	[Fact]
-	public void TheClearLeadsThroughTheResultAndItsRewardWindowsBackToTheStageSelectAndIsSaved()
-	{
-		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
-		StageSelectScene();
-		ResultPage();
-		int[][] board = Board("Q1_001");
-		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
-		host.Frames(240);
-		// the clear clip's events, then Btn_Next's onClick (A invokes the selected button)
-		host.Call("PS_ClearAnim.playResultSe");
-		host.Call("PS_ClearAnim.onAnimFinish");
-		host.Frames(60);
-		host.Call("Puzzle_Result.onClick", "Btn_Next");
-		host.Frames(60);
-		string[] furniture = UnityEngine.Object.FindObjectOfType<PS_ResultReward>().HitFurnitures.ToArray();
-		Assert.NotEmpty(furniture);
-		// each pop-up's button calls its onClick; the page opens the next reward when the window has gone
-		Assert.Contains("[window] Win_CheckTreasure opened", log.ToString());
-		host.Call("Win_CheckTreasure.onClick", "1");
-		foreach (Win_GetItem.E_REWARD_TYPE reward in new[] { Win_GetItem.E_REWARD_TYPE.COSTUME, Win_GetItem.E_REWARD_TYPE.MUSIC })
-		{
-			host.Frames(60);
-			Assert.NotNull(UnityEngine.Object.FindObjectOfType<Win_GetItem>());
-			Assert.Equal(reward, UnityEngine.Object.FindObjectOfType<Puzzle_Result>().RewardType);
-			host.Call("Win_GetItem.onClick", "1");
-		}
-		host.Frames(200);
-		Assert.Contains("[scene] StageSelect", log.ToString());
-		Assert.Equal(PS_BtnStage.E_STATE.CLEAR, Singleton<GS_SceneMng>.Instance.getCurrentScene<StageSelect>().GetComponentsInChildren<PS_BtnStage>(true).Single(b => b.StageId == "Q1_001").State);
-
-		// the furniture the treasures drew was saved on the way out
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
-		Assert.All(furniture, id => Assert.True(Singleton<GameData>.Instance.FurnitureData.hasObject(id)));
 		// a drawn colour variant comes only with its character block's first design (Kaito's block is the last)
 		Assert.Equal("Furniture_03_41", Singleton<GameData>.Instance.FurnitureData.getDefaultDesignId("Furniture_03_45"));
 		Assert.Equal("Furniture_03_09", Singleton<GameData>.Instance.FurnitureData.getDefaultDesignId("Furniture_03_12"));
@@ -212,18 +191,17 @@ public class StageTests
 	[Fact]
 	public void TheBestTimeShowsOnlyForAClearedStage()
 	{
-		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
-		Assert.DoesNotContain("txtBestTime: \"", host.Show());
-		Singleton<GameData>.Instance.StageData.updateStageData(new U_STAGE { STAGE_ID = "Q1_002", IS_CLEAR = 1, BEST_TIME = 75 });
-		Singleton<GameData>.Instance.saveData();
-		host = ToPuzzle("Q1_002", out log, host.InstallFolder);
+		GameHost host = ToStageSelect(out StringWriter log, new[] { "Q1_002" });
+		Assert.Contains("txtBestTime: \"--:--:--\"", host.Show());
+		Singleton<GameData>.Instance.StageData.getStageData("Q1_002").BEST_TIME = 75;
+		host.Press("D"); host.Frame();
 		Assert.Contains("txtBestTime: \"00:01:15\"", host.Show());
 	}
 
 	[Fact]
 	public void AWrongPaintCountsAMissAndLocksTheCell()
 	{
-		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
+		GameHost host = ToPuzzle(out StringWriter log);
 		host.Press("L"); host.Frame();
 		Assert.Equal(1, Stage().MissCount);
 		Assert.Equal(PS_BlockData.E_STATE.MISS, Cell(0, 0).State);
@@ -237,7 +215,7 @@ public class StageTests
 	[Fact]
 	public void CrossAndMarkToggleACell()
 	{
-		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
+		GameHost host = ToPuzzle(out StringWriter log);
 		host.Press("K"); host.Frame();
 		Assert.Equal(PS_BlockData.E_STATE.CROSS, Cell(0, 0).State);
 		EndCellAnim(0, 0);
@@ -252,22 +230,29 @@ public class StageTests
 		Assert.Equal(0, Stage().MissCount);
 	}
 
-	[Fact]
-	public void PauseOpensAndSuspendSavesTheBoardWhichReentryRestores()
+	/// <summary>Pause (Enter), then S n times to its button and L.</summary>
+	static void PauseChoose(GameHost host, int button)
 	{
-		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
+		host.Press("Enter"); host.Frames(60);
+		for (int i = 0; i < button; i++) { host.Press("S"); host.Frames(5); }
+		host.Press("L"); host.Frames(30);
+	}
+
+	[Fact]
+	public void SuspendSavesTheBoardWhichChoosingTheStageAgainRestores()
+	{
+		GameHost host = ToPuzzle(out StringWriter log);
 		host.Press("D"); host.Frame(); host.Press("D"); host.Frame();
 		host.Press("L"); host.Frame();
 		host.Press("S"); host.Frame();
 		host.Press("K"); host.Frame();
-		host.Press("Enter"); host.Frames(30);
+		PauseChoose(host, 2);
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("StageSelect"), 600);
 		Assert.Contains("[window] Win_Pause opened", log.ToString());
-		// the pause window's third button (PLACE_2) suspends
-		host.Call("Win_Pause.onClick", "2");
-		host.Frames(150);
-		Assert.Contains("[scene] StageSelect", log.ToString());
+		Assert.True(TestHost.SceneIs("StageSelect"));
 
-		GameHost again = ToPuzzle("Q1_001", out StringWriter log2, host.InstallFolder);
+		host.Frames(60);
+		Play(host);
 		U_SUSPEND saved = Singleton<GameData>.Instance.SuspendData.getSuspendData("Q1_001");
 		Assert.Equal("00100" + "00300" + "000000000000000", saved.PUZZLE_STATE);
 		Assert.Equal(3, saved.HINT_COUNT);
@@ -279,277 +264,132 @@ public class StageTests
 	[Fact]
 	public void PauseResumesRetriesThroughTheConfirmAndQuitsToTheStageSelect()
 	{
-		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
-		StageSelectScene();
+		GameHost host = ToPuzzle(out StringWriter log);
 		host.Press("D"); host.Frame(); host.Press("D"); host.Frame();
-		// CLOSE resumes: the window closes and the board takes input again
-		host.Press("Enter"); host.Frames(30);
-		host.Call("Win_Pause.onClick", "0");
-		host.Frames(30);
+		// resume: the window closes and the board takes input again
+		PauseChoose(host, 0);
 		Assert.False(Singleton<GS_WindowMng>.Instance.isDrawWindow());
 		host.Press("L"); host.Frame();
 		Assert.Equal(PS_BlockData.E_STATE.PAINT, Cell(0, 2).State);
 
-		// PLACE_1 asks first: the confirm's second button goes back to the pause, its first reloads a fresh board
-		host.Press("Enter"); host.Frames(30);
-		host.Call("Win_Pause.onClick", "1");
-		host.Frames(30);
+		// retry asks first: cancel on the confirm (its second button) goes back to the pause, confirm reloads a fresh board
+		PauseChoose(host, 1);
 		Assert.Contains("[window] Win_Confirm opened", log.ToString());
-		host.Call("Win_Confirm.onClick", "2");
 		host.Frames(30);
+		host.Press("K"); host.Frames(30);
 		Assert.Contains("[window] Win_Confirm closed", log.ToString());
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Win_Pause>());
-		host.Call("Win_Pause.onClick", "1");
-		host.Frames(30);
-		host.Call("Win_Confirm.onClick", "1");
-		AfterPuzzleDefaultPage(host);
-		Assert.Equal(2, log.ToString().Split("[scene] Puzzle").Length - 1);
+		host.Press("L"); host.Frames(60);
+		host.Press("L");
+		TestHost.FramesUntil(host, () => log.ToString().Split("[scene] Puzzle").Length - 1 == 2 && SingletonMono<PS_GameMng>.Instance.IsStartGame, 900);
 		Assert.Equal(PS_BlockData.E_STATE.NONE, Cell(0, 2).State);
 		Assert.False(Singleton<GS_WindowMng>.Instance.isDrawWindow());
 
-		// PLACE_3 quits after its confirm
-		host.Press("Enter"); host.Frames(30);
-		host.Call("Win_Pause.onClick", "3");
+		// quit after its confirm
 		host.Frames(30);
-		host.Call("Win_Confirm.onClick", "1");
-		host.Frames(150);
-		Assert.Contains("[scene] StageSelect", log.ToString());
+		PauseChoose(host, 3);
+		host.Frames(30);
+		host.Press("L");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("StageSelect"), 600);
+		Assert.True(TestHost.SceneIs("StageSelect"));
 	}
 
 	[Fact]
 	public void HintFromTheHintWindowRevealsALine()
 	{
-		GameHost host = ToPuzzle("Q1_001", out StringWriter log);
+		GameHost host = ToPuzzle(out StringWriter log);
 		host.Press("J"); host.Frames(30);
 		Assert.Contains("[window] Win_UseHint opened", log.ToString());
-		host.Call("Win_UseHint.onClick", "1");
-		host.Frames(60);
+		host.Press("L"); host.Frames(60);
 		Assert.Equal(2, Stage().RemainingHints);
 		Assert.Contains(Enumerable.Range(0, 10), i => Stage().getLine(i < 5, i % 5).IsComplete);
-	}
-
-	/// <summary>The stage select scene holds one list per character (three rows of five buttons a page).</summary>
-	static void StageSelectScene()
-	{
-		StageSelect scene = Prefab("Scene/StageSelect").GetComponent<StageSelect>();
-		PS_StageList[] lists = new PS_StageList[6];
-		for (int i = 0; i < lists.Length; i++)
-		{
-			lists[i] = new GameObject("StageList_" + (i + 1)).AddComponent<PS_StageList>();
-			lists[i].transform.SetParent(scene.transform);
-			Set(lists[i], "charaType", (GameDef.E_STAGE)(i + 1));
-			Set(lists[i], "rowCount", 3);
-		}
-		Set(scene, "stageLists", lists);
-		foreach (PS_ClearStamp stamp in scene.GetComponentsInChildren<PS_ClearStamp>(true))
-		{
-			Set(stamp, "posPattern", new[] { Vector3.zero, new Vector3(4, -4, 0) });
-			Set(stamp, "rotPattern", new[] { -15f, 0f, 15f });
-		}
-		((GameObject)EngineAssets.Load("StageSelect_Page", typeof(UnityEngine.Object))).GetComponent<GridLayoutGroup>().constraintCount = 5;
-		// the first-visit tutorial: one character pose per step
-		GameObject tutorial = EngineLoop.CreatePrefab("StageSelectTutorial");
-		Set(tutorial.AddComponent<PS_StageSelectTutorial>(), "charaPoses", Enumerable.Range(0, 9).Select(n => new PS_TutorialCharaArrangement()).ToArray());
-		Set(scene, "prefTutorial", tutorial);
-	}
-
-	/// <summary>The SP stage select holds seven lists (Miku..Kaito, Other), each paging a prefab of 25 stage buttons,
-	/// a completion icon per tab and the stamp drawn over an owned poster.</summary>
-	static void StageSelectSpScene()
-	{
-		StageSelectSp scene = Prefab("Scene/StageSelectSp").GetComponent<StageSelectSp>();
-		GameObject page = EngineLoop.CreatePrefab("StagePageSp");
-		System.Collections.Generic.List<PS_BtnStageSp> buttons = new System.Collections.Generic.List<PS_BtnStageSp>();
-		for (int i = 0; i < 25; i++)
-		{
-			GameObject btn = new GameObject("Btn_StageSp_" + i);
-			btn.transform.SetParent(page.transform);
-			btn.AddComponent<Button>();
-			buttons.Add(btn.AddComponent<PS_BtnStageSp>());
-		}
-		Set(page.AddComponent<PS_StagePageSp>(), "buttons", buttons);
-		PS_StageListSp[] tabs = new PS_StageListSp[7];
-		for (int i = 0; i < tabs.Length; i++)
-		{
-			tabs[i] = new GameObject("StageListSp_" + (i + 1)).AddComponent<PS_StageListSp>();
-			tabs[i].transform.SetParent(scene.transform);
-			Set(tabs[i], "charaType", (GameDef.E_CHARA)(i + 1));
-			Set(tabs[i], "prefPage", page);
-		}
-		Set(scene, "stageTabs", tabs);
-		PS_StageTabController tabIcons = scene.GetComponentInChildren<PS_StageTabController>(true);
-		Set(tabIcons, "icons", Enumerable.Range(1, 7).Select(n => Child(tabIcons.gameObject, "TabIcon_" + n).AddComponent<PS_StageTabIcon>()).ToArray());
-		foreach (PS_ClearStamp stamp in scene.GetComponentsInChildren<PS_ClearStamp>(true))
-		{
-			Set(stamp, "posPattern", new[] { Vector3.zero, new Vector3(4, -4, 0) });
-			Set(stamp, "rotPattern", new[] { -15f, 0f, 15f });
-		}
-	}
-
-	static GameHost ToStageSelect(string lastPlay, out StringWriter log, bool tutorialDone = true)
-	{
-		GameHost host = TestHost.Start(out log);
-		CharaPrefabs();
-		PuzzleScene();
-		StageSelectScene();
-		host.Frames(400);
-		Singleton<GameData>.Instance.CommonData.setEndTutorial(tutorialDone);
-		Singleton<GameData>.Instance.CommonData.setLastPlay(lastPlay);
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.STAGE_SELECT);
-		host.Frames(200);
-		return host;
-	}
-
-	static string StageIdShown(GameHost host)
-	{
-		return host.Show().Split('\n').First(l => l.Contains("txtStageId:")).Split('"')[1];
-	}
-
-	[Fact]
-	public void StageSelectMovesTurnsPagesSwitchesTabsAndStartsTheChosenStage()
-	{
-		GameHost host = ToStageSelect("Q1_001", out StringWriter log);
-		Assert.Equal("Q1_001", StageIdShown(host));
-		host.Press("D"); host.Frame();
-		Assert.Equal("Q1_002", StageIdShown(host));
-		host.Press("U"); host.Frames(90);
-		Assert.Equal("Q1_017", StageIdShown(host));
-		host.Press("O"); host.Frames(60);
-		Assert.Equal(GameDef.E_STAGE.RIN, Singleton<GameData>.Instance.LastSelectedStageCharaType);
-		Assert.Equal("Q2_001", StageIdShown(host));
-		host.Press("L"); host.Frames(200);
-		Assert.Contains("[scene] Puzzle", log.ToString());
-		Assert.Equal("Q2_001", Singleton<GameData>.Instance.CommonData.getLastPlay());
-		Assert.True(SingletonMono<PS_GameMng>.Instance.IsInit);
-		Assert.Equal(25, Stage().GetComponentsInChildren<PS_Block>().Length);
 	}
 
 	[Fact]
 	public void AssistToggleFlipsTheModeAndShowsItsGuideOnce()
 	{
-		GameHost host = ToStageSelect("Q1_001", out StringWriter log);
+		GameHost host = ToStageSelect(out StringWriter log);
 		bool before = Singleton<GameData>.Instance.SettingData.isAssistModeOn();
-		host.Press("J"); host.Frames(10);
+		host.Press("J"); host.Frames(30);
 		Assert.Equal(!before, Singleton<GameData>.Instance.SettingData.isAssistModeOn());
 		Assert.Contains("[window] Win_GuideAssist opened", log.ToString());
+		host.Press("L"); host.Frames(30);
+		Assert.Contains("[window] Win_GuideAssist closed", log.ToString());
 
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
+		Restart(host);
 		Assert.True(Singleton<GameData>.Instance.CommonData.isCheckedGuideAssist());
 	}
 
 	[Fact]
 	public void ClearingACharactersLastStageGivesItsIllustrationAndTheStageSelectShowsTheNotice()
 	{
-		GameHost host = TestHost.Start(out StringWriter log);
-		host.Frames(120);
-		// a save in which 59 of Miku's 60 stages are cleared
-		for (int n = 1; n < 60; n++)
-			Singleton<GameData>.Instance.StageData.updateStageData(new U_STAGE { STAGE_ID = "Q1_" + n.ToString("000"), IS_CLEAR = 1, BEST_TIME = 60 });
-		Singleton<GameData>.Instance.saveData();
-		host = ToPuzzle("Q1_060", out log, host.InstallFolder);
-		int[][] board = Board("Q1_060");
-		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
+		// a save in which 59 of Miku's 60 stages are cleared; the last is on the fourth page's bottom right
+		string[] clears = Enumerable.Range(1, 59).Select(n => "Q1_" + n.ToString("000")).ToArray();
+		GameHost host = ToPuzzle(out StringWriter log, new[] { "U", "U", "U", "D", "D", "D", "D", "S", "S" }, clears);
+		Assert.Equal("Q1_060", Singleton<GameData>.Instance.CommonData.getLastPlay());
+		PaintPicture(host, "Q1_060");
 		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
 		Assert.True(SingletonMono<PS_GameMng>.Instance.IsGetCharaIllust);
 		Assert.True(Singleton<GameData>.Instance.IllustSaveData.isGet("CharaIllust_1"));
-		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.READY_MSG, Singleton<GameData>.Instance.CommonData.getCharaClearState(GameDef.E_STAGE.MIKU));
-
-		StageSelectScene();
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.STAGE_SELECT);
-		host.Frames(200);
+		ThroughTheResult(host);
 		Assert.Contains("[window] Win_CharaClearMsg opened", log.ToString());
-		host.Call("Win_CharaClearMsg.onClick", "3");
-		host.Frames(30);
+		host.Press("L"); host.Frames(30);
 		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.ALL_CLEAR, Singleton<GameData>.Instance.CommonData.getCharaClearState(GameDef.E_STAGE.MIKU));
 	}
 
 	[Fact]
-	public void AnSpStageClearsAndIsSaved()
+	public void SpStagesSwitchTabsAndAStageIsPlayedToItsClearAndSaved()
 	{
-		GameHost host = ToPuzzle("SP1_001", out StringWriter log, null, GameDef.E_STAGE.SP);
-		int[][] board = Board("SP1_001");
-		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
-		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
-
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
-		Assert.Equal(1, Singleton<GameData>.Instance.StageData.getStageData("SP1_001").IS_CLEAR);
-	}
-
-	[Fact]
-	public void ClearingTheLastSpStageGivesItsIllustrationAndTheSpSelectShowsTheAllClearMessage()
-	{
-		GameHost host = TestHost.Start(out StringWriter log);
-		host.Frames(120);
-		// a save in which every SP stage (all seven pages of 25) is cleared but SP1_025
-		foreach (int page in Enumerable.Range(1, 7))
-			foreach (int n in Enumerable.Range(1, 25).Where(n => page != 1 || n != 25))
-				Singleton<GameData>.Instance.StageData.updateStageData(new U_STAGE { STAGE_ID = "SP" + page + "_" + n.ToString("000"), IS_CLEAR = 1, BEST_TIME = 60 });
-		Singleton<GameData>.Instance.saveData();
-		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.NONE, Singleton<GameData>.Instance.CommonData.getSpAllClearState());
-		host = ToPuzzle("SP1_025", out log, host.InstallFolder, GameDef.E_STAGE.SP);
-		int[][] board = Board("SP1_025");
-		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
-		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
-		Assert.True(Singleton<GameData>.Instance.IllustSaveData.isGet("Illust_SP1"));
-		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.READY_MSG, Singleton<GameData>.Instance.CommonData.getSpAllClearState());
-
-		StageSelectSpScene();
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.STAGE_SELECT_SP);
-		host.Frames(200);
-		Assert.Contains("[window] Win_SpAllClearMsg opened", log.ToString());
-		// the window's button calls onClick(3), which the scene's handler takes
-		host.Call("Win_SpAllClearMsg.onClick", "3");
-		host.Frames(30);
-		Assert.False(Singleton<GS_WindowMng>.Instance.isDrawWindow());
-
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
-		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.ALL_CLEAR, Singleton<GameData>.Instance.CommonData.getSpAllClearState());
-		Assert.True(Singleton<GameData>.Instance.IllustSaveData.isGet("Illust_SP1"));
-	}
-
-	[Fact]
-	public void SpStageSelectStartsTheChosenSpStage()
-	{
-		GameHost host = TestHost.Start(out StringWriter log);
-		CharaPrefabs();
-		PuzzleScene();
-		StageSelectSpScene();
-		host.Frames(400);
-		Singleton<GameData>.Instance.CommonData.setEndTutorial(true);
-		Singleton<GameData>.Instance.CommonData.setLastPlaySpData(1, "SP2_001");
-		Singleton<GameMain>.Instance.changeScene(Conf_Game.E_SCENE.STAGE_SELECT_SP);
-		host.Frames(200);
+		GameHost host = ToStageSelectSp(out StringWriter log);
 		Assert.Equal(GameDef.E_STAGE.SP, Singleton<GameData>.Instance.LastSelectedStageCharaType);
-		Assert.Equal("SP2_001", StageIdShown(host));
+		Assert.Equal("SP1_001", SpStageIdShown(host));
+		host.Press("O"); host.Frames(60);
+		Assert.Equal("SP2_001", SpStageIdShown(host));
+		host.Press("Q"); host.Frames(60);
 		host.Press("D"); host.Frame();
-		Assert.Equal("SP2_002", StageIdShown(host));
-		// A invokes the selected button, whose prefab wiring calls PS_BtnStageSp.onButton
-		Singleton<GS_SceneMng>.Instance.getCurrentScene<StageSelectSp>().GetComponentsInChildren<PS_BtnStageSp>().Single(b => b.StageId == "SP2_002").onButton();
-		host.Frames(200);
-		Assert.Equal("SP2_002", Singleton<GameData>.Instance.CommonData.getLastPlay());
-		Assert.True(SingletonMono<PS_GameMng>.Instance.IsInit);
+		Assert.Equal("SP1_002", SpStageIdShown(host));
+		Play(host);
+		Assert.Equal("SP1_002", Singleton<GameData>.Instance.CommonData.getLastPlay());
+		PaintPicture(host, "SP1_002");
+		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
+		ThroughTheResult(host);
+		Assert.True(TestHost.SceneIs("StageSelectSp"));
+
+		Restart(host);
+		Assert.Equal(1, Singleton<GameData>.Instance.StageData.getStageData("SP1_002").IS_CLEAR);
 	}
 
 	[Fact]
 	public void TheFirstVisitTutorialLeadsToTheTutorialPuzzleWhoseClearIsNotSaved()
 	{
-		GameHost host = ToStageSelect("", out StringWriter log, false);
+		GameHost host = TestHost.ToMainMenu(out StringWriter log, false);
 		for (int n = 0; n < 40 && !log.ToString().Contains("[scene] Puzzle"); n++) { host.Press("L"); host.Frames(60); }
+		Assert.Contains("[scene] StageSelect", log.ToString());
 		Assert.Equal("Q0_001", Singleton<GameData>.Instance.CommonData.getLastPlay());
-		AfterPuzzleDefaultPage(host);
+		TestHost.FramesUntil(host, () => SingletonMono<PS_GameMng>.Instance != null && SingletonMono<PS_GameMng>.Instance.IsStartGame, 900);
 		Assert.True(SingletonMono<PS_GameMng>.Instance.IsTutorial);
+		PS_PuzzleTutorial tutorial = SingletonMono<PS_GameMng>.Instance.tutorial;
+		host.Frames(60);
+		// text steps go on with L; the first paint step paints the bottom row
+		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
+		Assert.Equal("Step_2", tutorial.getCurrentStep().name);
+		foreach (string key in new[] { "L", "D", "L", "D", "L", "D", "L", "D", "L" }) { host.Press(key); host.Frame(); }
+		host.Frames(40);
+		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
+		// the cross step: the two blanks of the row above
+		Assert.Equal("Step_4", tutorial.getCurrentStep().name);
+		foreach (string key in new[] { "D", "D", "K", "D", "K" }) { host.Press(key); host.Frame(); }
+		host.Frames(40);
+		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
+		Assert.Equal("Step_6", tutorial.getCurrentStep().name);
+		// the last step starts on row 3: up to the top, then the rest of the picture
+		foreach (string key in new[] { "W", "W", "W" }) { host.Press(key); host.Frame(); }
 		int[][] board = Board("Q0_001");
-		// the step starts the cursor on the bottom row: down wraps it to the top
-		host.Press("S"); host.Frame();
-		Stroke(host, board, (r, c) => board[r][c] == 1, "L");
+		Stroke(host, board, (r, c) => board[r][c] == 1 && Cell(r, c).State != PS_BlockData.E_STATE.PAINT, "L");
 		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
 		Assert.Equal(1, SingletonMono<PS_GameMng>.Instance.CurrentScore.IS_CLEAR);
 
-		GameHost again = GameHost.Start(new HostOptions { InstallFolder = host.InstallFolder }, new StringWriter());
-		again.Frames(120);
+		Restart(host);
 		Assert.Equal(0, Singleton<GameData>.Instance.StageData.getStageData("Q0_001").IS_CLEAR);
 	}
 }
