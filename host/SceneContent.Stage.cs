@@ -142,6 +142,16 @@ public static partial class SceneContent
 		}
 	}
 
+	/// <summary>The illustration page of a completed special set: its next button wired.</summary>
+	[Prefab("Puzzle_Illust")]
+	static void IllustPage(GameObject prefab)
+	{
+		Puzzle_Illust page = prefab.GetComponent<Puzzle_Illust>();
+		Button btn = Get<Button>(page, "selectBtn");
+		btn.gameObject.name = "Btn_Next";
+		Wire(btn, page, "onClick", btn.gameObject);
+	}
+
 	/// <summary>The reward window: one panel per reward kind; its button sends 1.</summary>
 	[Prefab("Win_GetItem")]
 	static void GetItemWindow(GameObject prefab)

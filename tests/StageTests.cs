@@ -360,6 +360,42 @@ public class StageTests
 	}
 
 	[Fact]
+	public void ClearingTheLastSpStageShowsItsIllustrationThenTheSpSelectsAllClearMessage()
+	{
+		// a save in which every special stage (seven pages of 25) is cleared but SP1_025, the first tab's last
+		string[] clears = Enumerable.Range(1, 7).SelectMany(p => Enumerable.Range(1, 25).Where(n => p != 1 || n != 25).Select(n => "SP" + p + "_" + n.ToString("000"))).ToArray();
+		GameHost host = TestHost.ToMainMenu(out StringWriter log, true, clears);
+		host.Press("D"); host.Frame();
+		host.Press("L");
+		TestHost.FramesUntil(host, () => UnityEngine.Object.FindObjectOfType<StageSelectSp>() != null && UnityEngine.Object.FindObjectOfType<StageSelectSp>().IsPlayPhase, 600);
+		// the page's buttons follow one another: right 24 times
+		Play(host, Enumerable.Repeat("D", 24).ToArray());
+		Assert.Equal("SP1_025", Singleton<GameData>.Instance.CommonData.getLastPlay());
+		PaintPicture(host, "SP1_025");
+		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
+		Assert.True(SingletonMono<PS_GameMng>.Instance.IsCompleteIllustThisTime);
+		host.Frames(240);
+		host.Execute("call PS_ClearAnim.playResultSe");
+		host.Execute("call PS_ClearAnim.onAnimFinish");
+		host.Frames(120);
+		// Btn_Next, then each reward window's button, up to the illustration page
+		for (int n = 0; n < 6 && (UnityEngine.Object.FindObjectOfType<Puzzle_Illust>() == null || Singleton<GS_WindowMng>.Instance.isDrawWindow()); n++) { host.Press("L"); host.Frames(60); }
+		// the page takes input once its clip's Finish event has run: A shows the illustration's window, A closes it, A is Btn_Next
+		host.Execute("call Puzzle_Illust.execute Finish");
+		foreach (int n in Enumerable.Range(0, 3)) { host.Press("L"); host.Frames(60); }
+		Assert.Contains("[window] Win_GetItemSp closed", log.ToString());
+		TestHost.FramesUntil(host, () => log.ToString().Contains("[window] Win_SpAllClearMsg opened"), 600);
+		Assert.True(TestHost.SceneIs("StageSelectSp"));
+		host.Frames(30);
+		host.Press("L"); host.Frames(30);
+		Assert.False(Singleton<GS_WindowMng>.Instance.isDrawWindow());
+
+		Restart(host);
+		Assert.Equal(CommonSaveData.E_ALL_CLEAR_STATE.ALL_CLEAR, Singleton<GameData>.Instance.CommonData.getSpAllClearState());
+		Assert.True(Singleton<GameData>.Instance.IllustSaveData.isGet("Illust_SP1"));
+	}
+
+	[Fact]
 	public void TheFirstVisitTutorialLeadsToTheTutorialPuzzleWhoseClearIsNotSaved()
 	{
 		GameHost host = TestHost.ToMainMenu(out StringWriter log, false);
