@@ -191,7 +191,7 @@ public static partial class SceneContent
 	}
 
 	/// <summary>One-button notices of the stage selects: the button sends 3 (centre).</summary>
-	[Prefab("Win_CharaClearMsg"), Prefab("Win_SpAllClearMsg"), Prefab("Win_GuideAssist"), Prefab("Win_AdditionalStage")]
+	[Prefab("Win_CharaClearMsg"), Prefab("Win_SpAllClearMsg"), Prefab("Win_GuideAssist")]
 	static void StageNoticeWindow(GameObject prefab)
 	{
 		GS_WindowBase window = prefab.GetComponent<GS_WindowBase>();
