@@ -146,15 +146,6 @@ public static partial class SceneContent
 		Set(prefab.GetComponent<Settings_HowTo>(), "items", sets);
 	}
 
-	/// <summary>A child holding a T made apart from the prefab, so that its blank parts are its own (not shared with
-	/// the blank element that Set then removes).</summary>
-	static T Apart<T>(Transform parent, string name) where T : Component
-	{
-		T c = new GameObject(name).AddComponent<T>();
-		c.transform.SetParent(parent, false);
-		return c;
-	}
-
 	/// <summary>The puzzle keys page (opened by no menu entry): a button per action, the last (MAX) the reset row, each
 	/// with its own key icon; the cursor starts on paint; a tab and a menu per E_MENU.</summary>
 	[Prefab("Settings_Puzzle")]

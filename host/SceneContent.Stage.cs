@@ -24,14 +24,6 @@ public static partial class SceneContent
 		Set(scene, "prefTutorial", EngineAssets.Load("PS_StageSelectTutorial", typeof(GameObject)));
 	}
 
-	/// <summary>A child holding a T whose blank parts are its own (made apart, then put under the parent).</summary>
-	static T Apart<T>(Transform parent, string name) where T : Component
-	{
-		T c = new GameObject(name).AddComponent<T>();
-		c.transform.SetParent(parent, false);
-		return c;
-	}
-
 	/// <summary>The page grid of the stage select: five buttons a row.</summary>
 	[Prefab("StageSelect_Page")]
 	static void StageSelectPage(GameObject prefab)
