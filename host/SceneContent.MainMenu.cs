@@ -1,5 +1,5 @@
 // Scene and prefab data (see SceneContent.cs): the main menu, its room, its tutorial, the characters and the
-// windows the main menu opens.
+// yes/no and notice windows.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -76,22 +76,27 @@ public static partial class SceneContent
 	static void AppShutdownWindow(GameObject prefab)
 	{
 		Win_AppShutdown window = prefab.GetComponent<Win_AppShutdown>();
+		Button no = Add<Button>(window.btnDefaulltSelect.transform.parent, "Btn_No");
 		Wire(window.btnDefaulltSelect, window, "onClickShutdown");
-		Wire(Add<Button>(window.btnDefaulltSelect.transform.parent, "Btn_No"), window, "onClose");
+		Wire(no, window, "onClose");
+		Link(window.btnDefaulltSelect, no);
 	}
 
-	/// <summary>Two-choice windows: the default button sends 1 (yes), the one beside it 2 (no).</summary>
-	[Prefab("Win_TutorialSkip"), Prefab("Win_Confirm")]
+	/// <summary>Two-choice windows: the default button sends 1 (yes), the one to its right 2 (no).</summary>
+	[Prefab("Win_TutorialSkip"), Prefab("Win_Confirm"), Prefab("Win_CheckOpenMusic")]
 	static void YesNoWindow(GameObject prefab)
 	{
 		GS_WindowBase window = prefab.GetComponent<GS_WindowBase>();
 		Button yes = Get<Button>(window, "btnDefaulltSelect");
+		Button no = Add<Button>(yes.transform.parent, "Btn_No");
 		Wire(yes, window, "onClick", 1);
-		Wire(Add<Button>(yes.transform.parent, "Btn_No"), window, "onClick", 2);
+		Wire(no, window, "onClick", 2);
+		Link(yes, no);
 	}
 
 	/// <summary>One-button notices: the button sends 3 (centre).</summary>
-	[Prefab("Win_NotEnoughClear"), Prefab("Win_AllClearMsg")]
+	[Prefab("Win_NotEnoughClear"), Prefab("Win_AllClearMsg"), Prefab("Win_NotEnoughStar")]
+	[Prefab("Win_CharaClearMsg"), Prefab("Win_SpAllClearMsg"), Prefab("Win_GuideAssist")]
 	static void NoticeWindow(GameObject prefab)
 	{
 		GS_WindowBase window = prefab.GetComponent<GS_WindowBase>();

@@ -29,14 +29,6 @@ public static partial class SceneContent
 		}).ToArray());
 	}
 
-	/// <summary>The song unlock window: yes sends 1, the button beside it 2.</summary>
-	[Prefab("Win_CheckOpenMusic")]
-	static void CheckOpenMusicWindow(GameObject prefab) { YesNoWindow(prefab); }
-
-	/// <summary>Too few stars: the one button sends 3 (centre).</summary>
-	[Prefab("Win_NotEnoughStar")]
-	static void NotEnoughStarWindow(GameObject prefab) { NoticeWindow(prefab); }
-
 	/// <summary>A song's version for a BGM slot: with vocals (the default), without, the loop; each sends its number.</summary>
 	[Prefab("Win_SelectMusicType")]
 	static void SelectMusicTypeWindow(GameObject prefab)

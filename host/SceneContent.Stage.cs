@@ -178,15 +178,9 @@ public static partial class SceneContent
 	{
 		Win_UseHint window = prefab.GetComponent<Win_UseHint>();
 		Button use = Get<Button>(window, "selectBtn");
+		Button no = Add<Button>(use.transform.parent, "Btn_No");
 		Wire(use, window, "onClick", 1);
-		Wire(Add<Button>(use.transform.parent, "Btn_No"), window, "onClick", 0);
-	}
-
-	/// <summary>One-button notices of the stage selects: the button sends 3 (centre).</summary>
-	[Prefab("Win_CharaClearMsg"), Prefab("Win_SpAllClearMsg"), Prefab("Win_GuideAssist")]
-	static void StageNoticeWindow(GameObject prefab)
-	{
-		GS_WindowBase window = prefab.GetComponent<GS_WindowBase>();
-		Wire(Get<Button>(window, "btnDefaulltSelect"), window, "onClick", 3);
+		Wire(no, window, "onClick", 0);
+		Link(use, no);
 	}
 }
