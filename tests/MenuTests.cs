@@ -134,4 +134,218 @@ public class MenuTests
 		Assert.Equal("Head_000", Data.CharaData.getCharaData(GameDef.E_CHARA.RIN).HEAD_ID);
 		Assert.Equal("Head_000", Data.FavoriteCosData.getFavoriteData(FavoriteCosData.E_COSTUME_SET.SET_1).HEAD_ID);
 	}
+
+	// ---------------------------------------------------------------- data menu, play data, gallery
+
+	[Fact]
+	public void TheDataMenuShowsTheRateAndThePlayDataTheClearedCountsPerStageGroup()
+	{
+		GameHost host = TestHost.ToMainMenu(out StringWriter log, clears: new[] { "Q1_001", "Q1_002" });
+		Data.StageData.getStageData("Q1_001").NO_HINT = 1;
+		Data.CommonData.getData().PLAY_TIME = 2 * 3600;
+		ToScene(host, 4, "DataMenu");
+		Assert.EndsWith("%", Text(Object.FindObjectOfType<DataMenu>(), "txtAcquisitionRate"));
+		// down to the play data
+		Keys(host, "S", "L");
+		Until(host, "PlayData");
+		PlayData_Data page = Object.FindObjectOfType<PlayData_Data>();
+		PS_PuzzlePlayData[] rows = (PS_PuzzlePlayData[])Get(page, "stageData");
+		Assert.Equal(7, rows.Length);
+		Assert.Equal("2/60", Text(rows[0], "txtQuestion"));
+		Assert.Equal("3/180", Text(rows[0], "txtMission"));
+		Assert.Equal("0/15", Text(rows[1], "txtQuestion"));
+		Assert.StartsWith("02:00:", Text(page, "txtPlayTime"));
+		Keys(host, "K");
+		Until(host, "DataMenu");
+		NoException(host);
+	}
+
+	/// <summary>Main menu -> data menu -> gallery, with the keys.</summary>
+	static PS_GalleryMng ToGallery(out GameHost host)
+	{
+		host = TestHost.ToMainMenu(out StringWriter log);
+		ToScene(host, 4, "DataMenu");
+		Keys(host, "L");
+		Until(host, "Gallery");
+		return Object.FindObjectOfType<PS_GalleryMng>();
+	}
+
+	static string Selected() { return UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name; }
+
+	[Fact]
+	public void TheGalleryShowsAnIllustrationACostumeTurnedBothWaysAndAFurnitureInItsColours()
+	{
+		PS_GalleryMng mng = ToGallery(out GameHost host);
+		// the first illustration (the title's, with every save)
+		Keys(host, "L");
+		host.Frames(30);
+		Assert.True(mng.IsDisplayDetail);
+		Keys(host, "K");
+		host.Frames(30);
+		Assert.False(mng.IsDisplayDetail);
+		// R2: the body costumes; the first cell's detail turns right, then left past the first character
+		Keys(host, "O");
+		host.Frames(30);
+		Assert.Equal(PS_GalleryMng.E_TAB.BODY_COSTUME, Get(mng, "currentTab"));
+		PS_DetailCostume cos = (PS_DetailCostume)Get(Get(mng, "bodyPage"), "detail");
+		Keys(host, "L");
+		host.Frames(30);
+		Assert.True(cos.IsOpen);
+		Assert.Equal(GameDef.E_CHARA.MIKU, Get(cos, "currentChara"));
+		Keys(host, "D");
+		Assert.Equal(GameDef.E_CHARA.RIN, Get(cos, "currentChara"));
+		Keys(host, "A", "A");
+		Assert.Equal(GameDef.E_CHARA.KAITO, Get(cos, "currentChara"));
+		Keys(host, "K");
+		host.Frames(30);
+		Assert.False(cos.IsOpen);
+		// L2 twice: the furniture; the desk's first design, whose first colour every save owns
+		Keys(host, "Q");
+		host.Frames(30);
+		Keys(host, "Q");
+		host.Frames(30);
+		Assert.Equal(PS_GalleryMng.E_TAB.FURNITURE, Get(mng, "currentTab"));
+		PS_DetailFurniture detail = (PS_DetailFurniture)Get(Get(mng, "furniturePage"), "detail");
+		Keys(host, "L");
+		host.Frames(30);
+		Assert.True(detail.IsOpen);
+		Image notHas = (Image)Get(detail, "imgNotHas");
+		Assert.False(notHas.gameObject.activeSelf);
+		// right: the second colour, not owned; left twice wraps to the last colour
+		Keys(host, "D");
+		Assert.Equal(FurnitureSaveData.E_COLOR.RIN, Get(detail, "currentColor"));
+		Assert.True(notHas.gameObject.activeSelf);
+		Keys(host, "A", "A");
+		Assert.Equal(FurnitureSaveData.E_COLOR.BLACK, Get(detail, "currentColor"));
+		Keys(host, "K");
+		host.Frames(30);
+		Assert.False(detail.IsOpen);
+		Keys(host, "K");
+		Until(host, "DataMenu");
+		NoException(host);
+	}
+
+	/// <summary>The keys to a cell not owned; A there plays cancel and opens no detail.</summary>
+	static void ANotOwnedCellOnlyPlaysCancel(GameHost host, PS_GalleryMng mng, string page, params string[] keys)
+	{
+		Keys(host, keys);
+		PS_NavOptimizeButton cell = ((Button)Get(Get(mng, page), "btnSelect")).GetComponent<PS_NavOptimizeButton>();
+		Assert.True(((Image)Get(cell, "imgNotHave")).enabled);
+		Keys(host, "L");
+		host.Frames(30);
+		Assert.Equal("SE_Cancel", LastSe());
+		Assert.False(mng.IsDisplayDetail);
+	}
+
+	[Fact]
+	public void ACostumeOrAFurnitureNotOwnedOnlyPlaysCancel()
+	{
+		PS_GalleryMng mng = ToGallery(out GameHost host);
+		// R2: the body costumes; the second row's first costume after the six characters' own and the first outfit
+		Keys(host, "O");
+		host.Frames(30);
+		ANotOwnedCellOnlyPlaysCancel(host, mng, "bodyPage", "D", "D", "D", "D", "S");
+		// L2 twice: the furniture, the owned ones (one per part) first; R1 twice: the first not owned
+		Keys(host, "Q");
+		host.Frames(30);
+		Keys(host, "Q");
+		host.Frames(30);
+		Assert.Equal(PS_GalleryMng.E_TAB.FURNITURE, Get(mng, "currentTab"));
+		ANotOwnedCellOnlyPlaysCancel(host, mng, "furniturePage", "U", "U");
+	}
+
+	[Fact]
+	public void BackFromAFurnitureDetailShowsThePageOfTheFurnitureLastViewed()
+	{
+		PS_GalleryMng mng = ToGallery(out GameHost host);
+		PS_GalleryFurniturePage page = (PS_GalleryFurniturePage)Get(mng, "furniturePage");
+		// L2 from the first tab wraps to the furniture tab; the first cell's detail, then R1 through twelve owned designs
+		Keys(host, "Q");
+		host.Frames(30);
+		Keys(host, "L");
+		host.Frames(30);
+		Assert.True(mng.IsDisplayDetail);
+		for (int i = 0; i < 12; i++) Keys(host, "U");
+		// the detail's Back button
+		host.Execute("call PS_GalleryFurniturePage.onClick Back");
+		host.Frames(10);
+		Assert.False(mng.IsDisplayDetail);
+		Assert.Equal(1, ((PS_PageScrollLoop)Get(page, "scroll")).CurrentPage);
+	}
+
+	// ---------------------------------------------------------------- house and poster
+
+	static int Desk(HouseSaveData.E_DATA_NO set) { return Data.HouseData.getHouseData((int)set).getType(PS_RoomParts.E_PARTS.DESK); }
+
+	[Fact]
+	public void AFurnitureTypePlacedAndAFavouriteLayoutLoadBackAndAreKeptAfterARestart()
+	{
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
+		// a desk design won in a puzzle
+		Data.FurnitureData.setGetFlag("Furniture_01_02");
+		ToScene(host, 5, "ItemMenu");
+		Keys(host, "L");
+		Until(host, "PreviewHouse");
+		// A on the first slot (the desk), then right to its second type and A
+		Keys(host, "L");
+		host.Frames(30);
+		Keys(host, "D", "L");
+		host.Frames(30);
+		Assert.Equal(2, Desk(HouseSaveData.E_DATA_NO.THIS));
+		// START: the favourites; X stores the layout in set 1
+		Keys(host, "Enter");
+		host.Frames(30);
+		Keys(host, "I");
+		Assert.Equal(2, Desk(HouseSaveData.E_DATA_NO.SET_1));
+		Keys(host, "K");
+		host.Frames(30);
+		// the first desk again, then A on set 1 brings the stored layout back
+		Keys(host, "L");
+		host.Frames(30);
+		Keys(host, "A", "L");
+		host.Frames(30);
+		Assert.Equal(1, Desk(HouseSaveData.E_DATA_NO.THIS));
+		Keys(host, "Enter");
+		host.Frames(30);
+		Keys(host, "L");
+		host.Frames(30);
+		Assert.Equal(2, Desk(HouseSaveData.E_DATA_NO.THIS));
+		// loading closed the favourites
+		Keys(host, "K");
+		Until(host, "ItemMenu");
+		Keys(host, "K");
+		TestHost.FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null && Object.FindObjectOfType<MainMenu>().IS_PLAY, 600);
+		PS_RoomParts desk = Object.FindObjectOfType<PS_Room>().GetComponentsInChildren<PS_RoomParts>().First(p => p.Parts == PS_RoomParts.E_PARTS.DESK);
+		Assert.Equal(2, desk.Type);
+		NoException(host);
+
+		Restart(host);
+		Assert.Equal(2, Desk(HouseSaveData.E_DATA_NO.THIS));
+		Assert.Equal(2, Desk(HouseSaveData.E_DATA_NO.SET_1));
+	}
+
+	[Fact]
+	public void AChosenPosterHangsInTheRoomAndIsKeptAfterARestart()
+	{
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
+		// an illustration won in a puzzle
+		Data.IllustSaveData.setIsGet("Illust_Title_2");
+		ToScene(host, 5, "ItemMenu");
+		Keys(host, "D", "L");
+		Until(host, "Poster");
+		// right to the second picture, A
+		Keys(host, "D", "L");
+		host.Frames(30);
+		Assert.Equal("Illust_Title_2", Data.HouseData.getHouseData(0).getPosterType());
+		Keys(host, "K");
+		Until(host, "ItemMenu");
+		Keys(host, "K");
+		TestHost.FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null && Object.FindObjectOfType<MainMenu>().IS_PLAY, 600);
+		PS_MainMenuPoster poster = Object.FindObjectOfType<PS_Room>().GetComponentInChildren<PS_MainMenuPoster>();
+		Assert.EndsWith("Illust_Title_2", ((Image)Get(poster, "imgPoster")).sprite.name);
+		NoException(host);
+
+		Restart(host);
+		Assert.Equal("Illust_Title_2", Data.HouseData.getHouseData(0).getPosterType());
+	}
 }
