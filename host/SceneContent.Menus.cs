@@ -19,6 +19,22 @@ public static partial class SceneContent
 		return parts;
 	}
 
+	/// <summary>Parts of its own (on children) for a repeated item whose blank parts would be shared with the first item's.</summary>
+	static void OwnParts(Component item)
+	{
+		for (Type t = item.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+				GameObject part = f.GetValue(item) is Component c && c ? c.gameObject : f.GetValue(item) as GameObject;
+				Transform up = part ? part.transform : null;
+				while (up != null && up != item.transform) up = up.parent;
+				if (!part || up != null) continue;
+				if (f.FieldType == typeof(GameObject)) { GameObject go = new GameObject(f.Name); go.transform.SetParent(item.transform, false); f.SetValue(item, go); }
+				else Own(item, f.Name);
+			}
+	}
+
 	static string CharaName(GameDef.E_CHARA c) { return c.ToString().Substring(0, 1) + c.ToString().Substring(1).ToLower(); }
 
 	/// <summary>The character menu: a button per character (wired to CharaMenu.onClick), a stand per character, the spotlight's colours.</summary>
@@ -60,8 +76,7 @@ public static partial class SceneContent
 		for (int i = 0; i < sets.Length; i++)
 		{
 			Set(sets[i], "setId", FavoriteCosData.E_COSTUME_SET.SET_1 + i);
-			foreach (string part in new[] { "txtTitle", "iconBody", "iconHead" })
-				if (Get<Component>(sets[i], part).transform.parent != sets[i].transform) Own(sets[i], part);
+			OwnParts(sets[i]);
 		}
 		Parts<PS_TabIcon>(Get<PS_TabController>(scene, "tabController"), "tabIcons", new[] { "Tab_Body", "Tab_Head" });
 		PS_ChangeCharaIcon icon = Get<PS_ChangeCharaIcon>(scene, "changeCharaIcon");
@@ -122,8 +137,7 @@ public static partial class SceneContent
 		for (int i = 0; i < rows.Length; i++)
 		{
 			Set(rows[i], "stageType", groups[i]);
-			foreach (string part in new[] { "txtQuestion", "txtMission" })
-				if (Get<Component>(rows[i], part).transform.parent != rows[i].transform) Own(rows[i], part);
+			OwnParts(rows[i]);
 		}
 	}
 
@@ -167,6 +181,7 @@ public static partial class SceneContent
 		for (int i = 0; i < slots.Count; i++)
 		{
 			Set(slots[i], "parts", (PS_RoomParts.E_PARTS)(i + 1));
+			OwnParts(slots[i]);
 			Wire(slots[i].GetComponent<Button>(), slots[i], "onButton");
 		}
 		Set(scene.posMenu, "furnitureBtns", slots);
@@ -175,7 +190,11 @@ public static partial class SceneContent
 		Transform typePage = scene.typeMenu.transform.Find("Pages/Page");
 		Set(scene.typeMenu, "typeBtns", null);
 		List<PS_BtnFurnitureType> types = Enumerable.Range(1, 48).Select(i => Add<PS_BtnFurnitureType>(typePage, "Btn_Type_" + i)).ToList();
-		foreach (PS_BtnFurnitureType type in types) Wire(type.GetComponent<Button>(), type, "onButton");
+		foreach (PS_BtnFurnitureType type in types)
+		{
+			OwnParts(type);
+			Wire(type.GetComponent<Button>(), type, "onButton");
+		}
 		Set(scene.typeMenu, "typeBtns", types);
 		PS_FavoriteFurnitureMenu favorite = Get<PS_FavoriteFurnitureMenu>(scene, "menuFavorite");
 		Own(favorite, "drawStyle");
