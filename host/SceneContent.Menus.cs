@@ -201,4 +201,11 @@ public static partial class SceneContent
 		Button[] sets = Parts<Button>(favorite, "slotBtns", Enumerable.Range(1, 6).Select(i => "Slot_" + i));
 		Set(favorite, "goEmptyIcons", sets.Select(b => Add<Transform>(b.transform, "EmptyIcon").gameObject).ToArray());
 	}
+
+	/// <summary>The poster menu: the poster hung now shown with a text of its own, beside the preview's.</summary>
+	[Prefab("Scene/Poster")]
+	static void PosterScene(GameObject prefab)
+	{
+		OwnParts(Get<PS_SettingPosterData>(prefab.GetComponent<Poster>(), "settingData"));
+	}
 }

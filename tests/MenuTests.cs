@@ -337,6 +337,8 @@ public class MenuTests
 		Keys(host, "D", "L");
 		host.Frames(30);
 		Assert.Equal("Illust_Title_2", Data.HouseData.getHouseData(0).getPosterType());
+		// the poster hung now is credited beside the preview
+		Assert.Equal(Data.IllustTable.getWritter("Illust_Title_2"), Text(Get(Object.FindObjectOfType<Poster>(), "settingData"), "txtWritter"));
 		Keys(host, "K");
 		Until(host, "ItemMenu");
 		Keys(host, "K");
