@@ -169,15 +169,16 @@ public static partial class SceneContent
 		Wire(prefab.GetComponent<Button>(), cell, "onButton");
 	}
 
-	/// <summary>The house: 24 slot buttons (12 a page) and 48 type buttons, each wired to its onButton; the favourite menu's six slots.</summary>
+	/// <summary>The house: 24 slot buttons on two pages of 12 and 48 type buttons on three pages of 16, each wired to its onButton;
+	/// the favourite menu's six slots.</summary>
 	[Prefab("Scene/PreviewHouse")]
 	static void PreviewHouseScene(GameObject prefab)
 	{
 		PreviewHouse scene = prefab.GetComponent<PreviewHouse>();
 		foreach (string f in new[] { "drawStyle", "scroll", "arrow" }) { Own(scene.posMenu, f); Own(scene.typeMenu, f); }
-		Transform posPage = scene.posMenu.transform.Find("Pages/Page");
+		PS_LoopScrollItem[] posPages = Parts<PS_LoopScrollItem>(scene.posMenu, "scrollPages", new[] { "Page_1", "Page_2" });
 		Set(scene.posMenu, "furnitureBtns", null);
-		List<PS_BtnFurniturePos> slots = Enumerable.Range(1, 24).Select(i => Add<PS_BtnFurniturePos>(posPage, "Btn_Pos_" + i)).ToList();
+		List<PS_BtnFurniturePos> slots = Enumerable.Range(0, 24).Select(i => Add<PS_BtnFurniturePos>(posPages[i / 12].transform, "Btn_Pos_" + (i + 1))).ToList();
 		for (int i = 0; i < slots.Count; i++)
 		{
 			Set(slots[i], "parts", (PS_RoomParts.E_PARTS)(i + 1));
@@ -187,9 +188,9 @@ public static partial class SceneContent
 		Set(scene.posMenu, "furnitureBtns", slots);
 		Set(scene.posMenu, "btnSelect", slots[0].GetComponent<Button>());
 		Set(scene.posMenu, "maxInPageButton", 12);
-		Transform typePage = scene.typeMenu.transform.Find("Pages/Page");
+		PS_LoopScrollItem[] typePages = Parts<PS_LoopScrollItem>(scene.typeMenu, "items", new[] { "Page_1", "Page_2", "Page_3" });
 		Set(scene.typeMenu, "typeBtns", null);
-		List<PS_BtnFurnitureType> types = Enumerable.Range(1, 48).Select(i => Add<PS_BtnFurnitureType>(typePage, "Btn_Type_" + i)).ToList();
+		List<PS_BtnFurnitureType> types = Enumerable.Range(0, 48).Select(i => Add<PS_BtnFurnitureType>(typePages[i / 16].transform, "Btn_Type_" + (i + 1))).ToList();
 		foreach (PS_BtnFurnitureType type in types)
 		{
 			OwnParts(type);

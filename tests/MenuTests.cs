@@ -350,4 +350,31 @@ public class MenuTests
 		Restart(host);
 		Assert.Equal("Illust_Title_2", Data.HouseData.getHouseData(0).getPosterType());
 	}
+
+	[Fact]
+	public void ALockedSlotAndATypeNotOwnedAreRefused()
+	{
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
+		ToScene(host, 5, "ItemMenu");
+		Keys(host, "L");
+		Until(host, "PreviewHouse");
+		PreviewHouse scene = Object.FindObjectOfType<PreviewHouse>();
+		// the desk's second type, not owned
+		Keys(host, "L");
+		host.Frames(30);
+		Assert.True(scene.typeMenu.IsOpen);
+		Keys(host, "D", "L");
+		Assert.Equal("SE_Cancel", LastSe());
+		Assert.Equal(1, Desk(HouseSaveData.E_DATA_NO.THIS));
+		Keys(host, "K");
+		host.Frames(30);
+		// R1: the next page's first slot, the 13th, opened only at house level 1
+		Keys(host, "U");
+		host.Frames(30);
+		Keys(host, "L");
+		host.Frames(30);
+		Assert.Equal("SE_Cancel", LastSe());
+		Assert.False(scene.typeMenu.IsOpen);
+		NoException(host);
+	}
 }
