@@ -142,7 +142,7 @@ public static partial class SceneContent
 	}
 
 	/// <summary>The gallery: its manager with four tabs, the details' own animations, a tab per character on the costume detail,
-	/// a furniture detail per part with a colour icon per colour.</summary>
+	/// a furniture detail per part with an icon per colour.</summary>
 	[Prefab("Scene/Gallery")]
 	static void GalleryScene(GameObject prefab)
 	{
@@ -158,7 +158,8 @@ public static partial class SceneContent
 		PS_DetailFurniture detail = Get<PS_DetailFurniture>(furniture, "detail");
 		Own(detail, "drawStyle");
 		Set(detail, "settingDetail", Enumerable.Range(0, (int)PS_RoomParts.E_PARTS.MAX + 1).Select(i => new PS_DetailFurniture.SettingFurnitureDetail()).ToArray());
-		Parts<PS_FurnitureColorIcon>(detail, "colorIcons", Enumerable.Range(1, 8).Select(i => "IconPaint_" + i));
+		PS_FurnitureColorIcon[] colors = Parts<PS_FurnitureColorIcon>(detail, "colorIcons", Enumerable.Range(1, 8).Select(i => "IconPaint_" + i));
+		for (int i = 0; i < colors.Length; i++) Set(colors[i], "color", FurnitureSaveData.E_COLOR.MIKU + i);
 	}
 
 	/// <summary>The gallery's and the poster menu's cells: each one's onClick opens it.</summary>

@@ -215,6 +215,8 @@ public class MenuTests
 		Keys(host, "D");
 		Assert.Equal(FurnitureSaveData.E_COLOR.RIN, Get(detail, "currentColor"));
 		Assert.True(notHas.gameObject.activeSelf);
+		PS_FurnitureColorIcon[] icons = (PS_FurnitureColorIcon[])Get(detail, "colorIcons");
+		Assert.Equal(new[] { false, true }, icons.Take(2).Select(i => ((GameObject)Get(i, "iconOn")).activeSelf));
 		Keys(host, "A", "A");
 		Assert.Equal(FurnitureSaveData.E_COLOR.BLACK, Get(detail, "currentColor"));
 		Keys(host, "K");
