@@ -96,6 +96,7 @@ public class MenuTests
 		Assert.Equal("Body_000", Data.CharaData.getCharaData(GameDef.E_CHARA.MIKU).BODY_ID);
 		Keys(host, "D", "L");
 		Assert.Equal("Body_001", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+		// the harmless mistake: a check sound, nothing worn
 		Assert.Equal("SE_Check", LastSe());
 		Assert.Equal("Body_000", Data.CharaData.getCharaData(GameDef.E_CHARA.MIKU).BODY_ID);
 		// R2: the head tab
@@ -169,8 +170,6 @@ public class MenuTests
 		Until(host, "Gallery");
 		return Object.FindObjectOfType<PS_GalleryMng>();
 	}
-
-	static string Selected() { return UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name; }
 
 	[Fact]
 	public void TheGalleryShowsAnIllustrationACostumeTurnedBothWaysAndAFurnitureInItsColours()
