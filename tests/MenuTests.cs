@@ -136,6 +136,27 @@ public class MenuTests
 		Assert.Equal("Head_000", Data.FavoriteCosData.getFavoriteData(FavoriteCosData.E_COSTUME_SET.SET_1).HEAD_ID);
 	}
 
+	[Fact]
+	public void XDressesEveryCharacterAlikeOnlyAfterYes()
+	{
+		GameHost host = TestHost.ToMainMenu(out StringWriter log);
+		ToScene(host, 3, "CharaMenu");
+		Keys(host, "I");
+		Until(host, "Costume");
+		Keys(host, "D", "L");
+		// X: the confirm window; cancel leaves the others as they are
+		Keys(host, "I");
+		Assert.Contains("[window] Win_Confirm opened", log.ToString());
+		Keys(host, "K");
+		host.Frames(30);
+		Assert.Equal(GameDef.getDefaultBodyId(GameDef.E_CHARA.KAITO), Data.CharaData.getCharaData(GameDef.E_CHARA.KAITO).BODY_ID);
+		Keys(host, "I", "L");
+		host.Frames(30);
+		foreach (GameDef.E_CHARA c in new[] { GameDef.E_CHARA.MIKU, GameDef.E_CHARA.RIN, GameDef.E_CHARA.LEN, GameDef.E_CHARA.LUKA, GameDef.E_CHARA.MEIKO, GameDef.E_CHARA.KAITO })
+			Assert.Equal("Body_000", Data.CharaData.getCharaData(c).BODY_ID);
+		NoException(host);
+	}
+
 	// ---------------------------------------------------------------- data menu, play data, gallery
 
 	[Fact]
