@@ -275,7 +275,7 @@ public class SettingsTests
 	static string ShownPage(PS_HowToSlides set) { return ((TextMeshProUGUI)Get(Get(set, "pageNum"), "txtCurrentPage")).text; }
 
 	[Fact]
-	public void HowToChangesTabAndPageByKeysAndItsTutorialReplays()
+	public void HowToChangesTabAndPageByKeysAndItsTutorialReplaysAndComesBack()
 	{
 		GameHost host = ToPage(out StringWriter log, 4);
 		Settings settings = Live<Settings>();
@@ -327,6 +327,16 @@ public class SettingsTests
 		Assert.True(TestHost.SceneIs("Puzzle"));
 		Assert.True(Singleton<GameData>.Instance.IsRePlayTutorial);
 		Assert.Equal("Q0_001", Singleton<GameData>.Instance.CommonData.getLastPlay());
+		// played through, the result page's button leads back to the how-to page
+		StageTests.ClearTheTutorialPuzzle(host);
+		host.Frames(240);
+		host.Execute("call PS_ClearAnim.playResultSe");
+		host.Execute("call PS_ClearAnim.onAnimFinish");
+		host.Frames(120);
+		host.Press("L");
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("Settings"), 600);
+		host.Frames(5);
+		Assert.NotNull(Live<Settings_HowTo>());
 	}
 
 	[Fact]

@@ -131,6 +131,32 @@ public class StageTests
 		host.Frames(200);
 	}
 
+	/// <summary>The tutorial puzzle (Q0_001) played through its steps: text steps go on with L, then the bottom row is painted,
+	/// the row above crossed, and the rest of the picture painted.</summary>
+	internal static void ClearTheTutorialPuzzle(GameHost host)
+	{
+		TestHost.FramesUntil(host, () => SingletonMono<PS_GameMng>.Instance != null && SingletonMono<PS_GameMng>.Instance.IsStartGame, 900);
+		Assert.True(SingletonMono<PS_GameMng>.Instance.IsTutorial);
+		PS_PuzzleTutorial tutorial = SingletonMono<PS_GameMng>.Instance.tutorial;
+		host.Frames(60);
+		// text steps go on with L; the first paint step paints the bottom row
+		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
+		Assert.Equal("Step_2", tutorial.getCurrentStep().name);
+		foreach (string key in new[] { "L", "D", "L", "D", "L", "D", "L", "D", "L" }) { host.Press(key); host.Frame(); }
+		host.Frames(40);
+		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
+		// the cross step: the two blanks of the row above
+		Assert.Equal("Step_4", tutorial.getCurrentStep().name);
+		foreach (string key in new[] { "D", "D", "K", "D", "K" }) { host.Press(key); host.Frame(); }
+		host.Frames(40);
+		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
+		Assert.Equal("Step_6", tutorial.getCurrentStep().name);
+		// the last step starts on row 3: up to the top, then the rest of the picture
+		foreach (string key in new[] { "W", "W", "W" }) { host.Press(key); host.Frame(); }
+		int[][] board = Board("Q0_001");
+		Stroke(host, board, (r, c) => board[r][c] == 1 && Cell(r, c).State != PS_BlockData.E_STATE.PAINT, "L");
+	}
+
 	[Fact]
 	public void StageSelectMovesTurnsPagesSwitchesTabsShowsTheStageAndGoesBack()
 	{
@@ -402,26 +428,7 @@ public class StageTests
 		for (int n = 0; n < 40 && !log.ToString().Contains("[scene] Puzzle"); n++) { host.Press("L"); host.Frames(60); }
 		Assert.Contains("[scene] StageSelect", log.ToString());
 		Assert.Equal("Q0_001", Singleton<GameData>.Instance.CommonData.getLastPlay());
-		TestHost.FramesUntil(host, () => SingletonMono<PS_GameMng>.Instance != null && SingletonMono<PS_GameMng>.Instance.IsStartGame, 900);
-		Assert.True(SingletonMono<PS_GameMng>.Instance.IsTutorial);
-		PS_PuzzleTutorial tutorial = SingletonMono<PS_GameMng>.Instance.tutorial;
-		host.Frames(60);
-		// text steps go on with L; the first paint step paints the bottom row
-		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
-		Assert.Equal("Step_2", tutorial.getCurrentStep().name);
-		foreach (string key in new[] { "L", "D", "L", "D", "L", "D", "L", "D", "L" }) { host.Press(key); host.Frame(); }
-		host.Frames(40);
-		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
-		// the cross step: the two blanks of the row above
-		Assert.Equal("Step_4", tutorial.getCurrentStep().name);
-		foreach (string key in new[] { "D", "D", "K", "D", "K" }) { host.Press(key); host.Frame(); }
-		host.Frames(40);
-		for (int n = 0; n < 5 && tutorial.getCurrentStep().Type == PS_PuzzleTutorialStep.E_TUTORIAL_TYPE.TEXT_ONLY; n++) { host.Press("L"); host.Frames(40); }
-		Assert.Equal("Step_6", tutorial.getCurrentStep().name);
-		// the last step starts on row 3: up to the top, then the rest of the picture
-		foreach (string key in new[] { "W", "W", "W" }) { host.Press(key); host.Frame(); }
-		int[][] board = Board("Q0_001");
-		Stroke(host, board, (r, c) => board[r][c] == 1 && Cell(r, c).State != PS_BlockData.E_STATE.PAINT, "L");
+		ClearTheTutorialPuzzle(host);
 		Assert.True(SingletonMono<PS_GameMng>.Instance.IsClear);
 		Assert.Equal(1, SingletonMono<PS_GameMng>.Instance.CurrentScore.IS_CLEAR);
 
