@@ -158,6 +158,7 @@ public class GameHost
 		sb.Append(new string(' ', depth * 2)).Append(t.name);
 		if (!string.IsNullOrEmpty(text)) sb.Append(": \"").Append(text.Replace("\n", "\\n")).Append('"');
 		else if (t.TryGetComponent(out UnityEngine.UI.Image image) && image.enabled && image.sprite != null && image.sprite.name != "") sb.Append(" [").Append(image.sprite.name).Append(']');
+		else if (t.TryGetComponent(out SpriteRenderer sprite) && sprite.enabled && sprite.sprite != null && sprite.sprite.name != "") sb.Append(" [").Append(sprite.sprite.name).Append(']');
 		sb.AppendLine();
 		foreach (Transform child in t) ShowTree(child, depth + 1, sb);
 	}
