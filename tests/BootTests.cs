@@ -17,6 +17,17 @@ public static class TestHost
 		return GameHost.Start(new HostOptions { InstallFolder = install, Language = language }, log);
 	}
 
+	/// <summary>A serialized or private field's value (what the screen holds), read by reflection.</summary>
+	public static object Get(object o, string field)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(o);
+		}
+		throw new MissingFieldException(o.GetType().Name, field);
+	}
+
 	public static bool SceneIs(string name) { return EngineLoop.GetRoots(EngineLoop.ActiveSceneHandle).Any(r => r.name == name && r.activeSelf); }
 
 	public static void FramesUntil(GameHost host, Func<bool> done, int max = 900)
@@ -26,9 +37,9 @@ public static class TestHost
 
 	/// <summary>Boot -> Title -> main menu as typed (wait, the logo's clip event, L). The save state is a player's who
 	/// has seen the tutorial (unless endTutorial is false), with the given stages cleared.</summary>
-	public static GameHost ToMainMenu(out StringWriter log, bool endTutorial = true, string[] clears = null, string install = null, bool allClear = false)
+	public static GameHost ToMainMenu(out StringWriter log, bool endTutorial = true, string[] clears = null, string install = null, bool allClear = false, string language = "english")
 	{
-		GameHost host = install == null ? Start(out log) : GameHost.Start(new HostOptions { InstallFolder = install }, log = new StringWriter());
+		GameHost host = install == null ? Start(out log, language) : GameHost.Start(new HostOptions { InstallFolder = install, Language = language }, log = new StringWriter());
 		host.Frames(400);
 		host.Execute("call Title.execute Logo");
 		if (endTutorial) Singleton<GameData>.Instance.CommonData.setEndTutorial(true);

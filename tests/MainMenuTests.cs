@@ -2,22 +2,11 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class MainMenuTests
 {
-	static object Get(object o, string field)
-	{
-		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(o);
-		}
-		throw new System.MissingFieldException(o.GetType().Name, field);
-	}
-
 	[Fact]
 	public void TheMainMenuShowsTheSixRoomButtonsAndTheSelectedOnesGuide()
 	{
@@ -66,7 +55,7 @@ public class MainMenuTests
 		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		MainMenu menu = Object.FindObjectOfType<MainMenu>();
 		host.Press("Tab");
-		Assert.Equal("HIDE_UI", Get(menu, "ePhase").ToString());
+		Assert.Equal("HIDE_UI", TestHost.Get(menu, "ePhase").ToString());
 		// the hide animation's event
 		host.Execute("call MainMenu.execute Hide");
 		host.Press("L");
@@ -107,7 +96,7 @@ public class MainMenuTests
 		// the stamp animation's "Finish" event, then the opening furniture's end
 		host.Execute("call RewardIcon_0.PS_RewardIcon.execute Finish");
 		host.Frames(2);
-		Assert.Equal("LEVEL_UP", Get(menu, "ePhase").ToString());
+		Assert.Equal("LEVEL_UP", TestHost.Get(menu, "ePhase").ToString());
 		Assert.Contains("Furniture_13", host.Show());
 		host.Execute("call Furniture_13.PS_RoomParts.onEndOpenAnim");
 		host.Frames(2);
@@ -132,7 +121,7 @@ public class MainMenuTests
 		TestHost.FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null && Object.FindObjectOfType<MainMenu>().IS_PLAY, 600);
 		Assert.False(Singleton<GameData>.Instance.CommonData.isEndTutorial());
 		host.Frames(2);
-		Assert.Equal(PS_MainMenuTutorial.E_STEP.CLOSING_TEXT_1, Get(Object.FindObjectOfType<PS_MainMenuTutorial>(), "step"));
+		Assert.Equal(PS_MainMenuTutorial.E_STEP.CLOSING_TEXT_1, TestHost.Get(Object.FindObjectOfType<PS_MainMenuTutorial>(), "step"));
 		for (int i = 0; i < 20 && !Singleton<GameData>.Instance.CommonData.isEndTutorial(); i++) { host.Press("L"); host.Frames(60); }
 		Assert.True(Singleton<GameData>.Instance.CommonData.isEndTutorial());
 
@@ -152,8 +141,8 @@ public class MainMenuTests
 	public void TheRoomShowsTheCompanionFirstAndEachOtherCharacterOnce()
 	{
 		GameHost host = TestHost.ToMainMenu(out StringWriter log);
-		List<PS_WalkChara> walkers = (List<PS_WalkChara>)Get(Object.FindObjectOfType<PS_RoomCharaArrangement>(), "charaList");
-		GameDef.E_CHARA[] shown = walkers.Select(w => (GameDef.E_CHARA)Get(w, "charaType")).ToArray();
+		List<PS_WalkChara> walkers = (List<PS_WalkChara>)TestHost.Get(Object.FindObjectOfType<PS_RoomCharaArrangement>(), "charaList");
+		GameDef.E_CHARA[] shown = walkers.Select(w => (GameDef.E_CHARA)TestHost.Get(w, "charaType")).ToArray();
 		Assert.Equal(Singleton<GameData>.Instance.CommonData.getSelectCharacter(), shown[0]);
 		Assert.Equal(6, shown.Distinct().Count());
 	}
@@ -163,7 +152,7 @@ public class MainMenuTests
 	{
 		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		host.Call("MainMenu.changeScene", "SETTING_MENU_STEAMDECK", "false");
-		Assert.Equal("FADE_OUT", Get(Object.FindObjectOfType<MainMenu>(), "ePhase").ToString());
+		Assert.Equal("FADE_OUT", TestHost.Get(Object.FindObjectOfType<MainMenu>(), "ePhase").ToString());
 		TestHost.FramesUntil(host, () => Singleton<GS_SceneMng>.Instance.getActiveSceneName() == "Scene/SettingMenuSteamDeck", 600);
 		host.Frames(5);
 		Assert.True(TestHost.SceneIs("SettingMenu"));

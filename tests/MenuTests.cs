@@ -4,24 +4,13 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class MenuTests
 {
-	static object Get(object o, string field)
-	{
-		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(o);
-		}
-		throw new System.MissingFieldException(o.GetType().Name, field);
-	}
-
-	static string Text(object o, string field) { return ((TMPro.TextMeshProUGUI)Get(o, field)).text; }
+	static string Text(object o, string field) { return ((TMPro.TextMeshProUGUI)TestHost.Get(o, field)).text; }
 
 	static GameData Data { get { return Singleton<GameData>.Instance; } }
 
@@ -76,8 +65,8 @@ public class MenuTests
 		host.Execute("call PS_SpotLight.onEndAnim");
 		Keys(host, "K");
 		TestHost.FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null && Object.FindObjectOfType<MainMenu>().IS_PLAY, 600);
-		List<PS_WalkChara> walkers = (List<PS_WalkChara>)Get(Object.FindObjectOfType<PS_RoomCharaArrangement>(), "charaList");
-		Assert.Equal(GameDef.E_CHARA.RIN, Get(walkers[0], "charaType"));
+		List<PS_WalkChara> walkers = (List<PS_WalkChara>)TestHost.Get(Object.FindObjectOfType<PS_RoomCharaArrangement>(), "charaList");
+		Assert.Equal(GameDef.E_CHARA.RIN, TestHost.Get(walkers[0], "charaType"));
 		NoException(host);
 
 		Restart(host);
@@ -171,7 +160,7 @@ public class MenuTests
 		Keys(host, "S", "L");
 		Until(host, "PlayData");
 		PlayData_Data page = Object.FindObjectOfType<PlayData_Data>();
-		PS_PuzzlePlayData[] rows = (PS_PuzzlePlayData[])Get(page, "stageData");
+		PS_PuzzlePlayData[] rows = (PS_PuzzlePlayData[])TestHost.Get(page, "stageData");
 		Assert.Equal(7, rows.Length);
 		Assert.Equal("2/60", Text(rows[0], "txtQuestion"));
 		Assert.Equal("3/180", Text(rows[0], "txtMission"));
@@ -206,16 +195,16 @@ public class MenuTests
 		// R2: the body costumes; the first cell's detail turns right, then left past the first character
 		Keys(host, "O");
 		host.Frames(30);
-		Assert.Equal(PS_GalleryMng.E_TAB.BODY_COSTUME, Get(mng, "currentTab"));
-		PS_DetailCostume cos = (PS_DetailCostume)Get(Get(mng, "bodyPage"), "detail");
+		Assert.Equal(PS_GalleryMng.E_TAB.BODY_COSTUME, TestHost.Get(mng, "currentTab"));
+		PS_DetailCostume cos = (PS_DetailCostume)TestHost.Get(TestHost.Get(mng, "bodyPage"), "detail");
 		Keys(host, "L");
 		host.Frames(30);
 		Assert.True(cos.IsOpen);
-		Assert.Equal(GameDef.E_CHARA.MIKU, Get(cos, "currentChara"));
+		Assert.Equal(GameDef.E_CHARA.MIKU, TestHost.Get(cos, "currentChara"));
 		Keys(host, "D");
-		Assert.Equal(GameDef.E_CHARA.RIN, Get(cos, "currentChara"));
+		Assert.Equal(GameDef.E_CHARA.RIN, TestHost.Get(cos, "currentChara"));
 		Keys(host, "A", "A");
-		Assert.Equal(GameDef.E_CHARA.KAITO, Get(cos, "currentChara"));
+		Assert.Equal(GameDef.E_CHARA.KAITO, TestHost.Get(cos, "currentChara"));
 		Keys(host, "K");
 		host.Frames(30);
 		Assert.False(cos.IsOpen);
@@ -224,21 +213,21 @@ public class MenuTests
 		host.Frames(30);
 		Keys(host, "Q");
 		host.Frames(30);
-		Assert.Equal(PS_GalleryMng.E_TAB.FURNITURE, Get(mng, "currentTab"));
-		PS_DetailFurniture detail = (PS_DetailFurniture)Get(Get(mng, "furniturePage"), "detail");
+		Assert.Equal(PS_GalleryMng.E_TAB.FURNITURE, TestHost.Get(mng, "currentTab"));
+		PS_DetailFurniture detail = (PS_DetailFurniture)TestHost.Get(TestHost.Get(mng, "furniturePage"), "detail");
 		Keys(host, "L");
 		host.Frames(30);
 		Assert.True(detail.IsOpen);
-		Image notHas = (Image)Get(detail, "imgNotHas");
+		Image notHas = (Image)TestHost.Get(detail, "imgNotHas");
 		Assert.False(notHas.gameObject.activeSelf);
 		// right: the second colour, not owned; left twice wraps to the last colour
 		Keys(host, "D");
-		Assert.Equal(FurnitureSaveData.E_COLOR.RIN, Get(detail, "currentColor"));
+		Assert.Equal(FurnitureSaveData.E_COLOR.RIN, TestHost.Get(detail, "currentColor"));
 		Assert.True(notHas.gameObject.activeSelf);
-		PS_FurnitureColorIcon[] icons = (PS_FurnitureColorIcon[])Get(detail, "colorIcons");
-		Assert.Equal(new[] { false, true }, icons.Take(2).Select(i => ((GameObject)Get(i, "iconOn")).activeSelf));
+		PS_FurnitureColorIcon[] icons = (PS_FurnitureColorIcon[])TestHost.Get(detail, "colorIcons");
+		Assert.Equal(new[] { false, true }, icons.Take(2).Select(i => ((GameObject)TestHost.Get(i, "iconOn")).activeSelf));
 		Keys(host, "A", "A");
-		Assert.Equal(FurnitureSaveData.E_COLOR.BLACK, Get(detail, "currentColor"));
+		Assert.Equal(FurnitureSaveData.E_COLOR.BLACK, TestHost.Get(detail, "currentColor"));
 		Keys(host, "K");
 		host.Frames(30);
 		Assert.False(detail.IsOpen);
@@ -251,8 +240,8 @@ public class MenuTests
 	static void ANotOwnedCellOnlyPlaysCancel(GameHost host, PS_GalleryMng mng, string page, params string[] keys)
 	{
 		Keys(host, keys);
-		PS_NavOptimizeButton cell = ((Button)Get(Get(mng, page), "btnSelect")).GetComponent<PS_NavOptimizeButton>();
-		Assert.True(((Image)Get(cell, "imgNotHave")).enabled);
+		PS_NavOptimizeButton cell = ((Button)TestHost.Get(TestHost.Get(mng, page), "btnSelect")).GetComponent<PS_NavOptimizeButton>();
+		Assert.True(((Image)TestHost.Get(cell, "imgNotHave")).enabled);
 		Keys(host, "L");
 		host.Frames(30);
 		Assert.Equal("SE_Cancel", LastSe());
@@ -272,7 +261,7 @@ public class MenuTests
 		host.Frames(30);
 		Keys(host, "Q");
 		host.Frames(30);
-		Assert.Equal(PS_GalleryMng.E_TAB.FURNITURE, Get(mng, "currentTab"));
+		Assert.Equal(PS_GalleryMng.E_TAB.FURNITURE, TestHost.Get(mng, "currentTab"));
 		ANotOwnedCellOnlyPlaysCancel(host, mng, "furniturePage", "U", "U");
 	}
 
@@ -280,7 +269,7 @@ public class MenuTests
 	public void BackFromAFurnitureDetailShowsThePageOfTheFurnitureLastViewed()
 	{
 		PS_GalleryMng mng = ToGallery(out GameHost host);
-		PS_GalleryFurniturePage page = (PS_GalleryFurniturePage)Get(mng, "furniturePage");
+		PS_GalleryFurniturePage page = (PS_GalleryFurniturePage)TestHost.Get(mng, "furniturePage");
 		// L2 from the first tab wraps to the furniture tab; the first cell's detail, then R1 through twelve owned designs
 		Keys(host, "Q");
 		host.Frames(30);
@@ -292,7 +281,7 @@ public class MenuTests
 		host.Execute("call PS_GalleryFurniturePage.onClick Back");
 		host.Frames(10);
 		Assert.False(mng.IsDisplayDetail);
-		Assert.Equal(1, ((PS_PageScrollLoop)Get(page, "scroll")).CurrentPage);
+		Assert.Equal(1, ((PS_PageScrollLoop)TestHost.Get(page, "scroll")).CurrentPage);
 	}
 
 	// ---------------------------------------------------------------- house and poster
@@ -360,13 +349,13 @@ public class MenuTests
 		host.Frames(30);
 		Assert.Equal("Illust_Title_2", Data.HouseData.getHouseData(0).getPosterType());
 		// the poster hung now is credited beside the preview
-		Assert.Equal(Data.IllustTable.getWritter("Illust_Title_2"), Text(Get(Object.FindObjectOfType<Poster>(), "settingData"), "txtWritter"));
+		Assert.Equal(Data.IllustTable.getWritter("Illust_Title_2"), Text(TestHost.Get(Object.FindObjectOfType<Poster>(), "settingData"), "txtWritter"));
 		Keys(host, "K");
 		Until(host, "ItemMenu");
 		Keys(host, "K");
 		TestHost.FramesUntil(host, () => Object.FindObjectOfType<MainMenu>() != null && Object.FindObjectOfType<MainMenu>().IS_PLAY, 600);
 		PS_MainMenuPoster poster = Object.FindObjectOfType<PS_Room>().GetComponentInChildren<PS_MainMenuPoster>();
-		Assert.EndsWith("Illust_Title_2", ((Image)Get(poster, "imgPoster")).sprite.name);
+		Assert.EndsWith("Illust_Title_2", ((Image)TestHost.Get(poster, "imgPoster")).sprite.name);
 		NoException(host);
 
 		Restart(host);

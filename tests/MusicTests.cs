@@ -2,7 +2,6 @@
 // host applies. Audio is blank, so the player's state, the BGM source's clip and the save show the result.
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Steamworks;
 using TMPro;
 using UnityEngine;
@@ -11,16 +10,6 @@ using Xunit;
 
 public class MusicTests
 {
-	static object Get(object o, string field)
-	{
-		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(o);
-		}
-		throw new System.MissingFieldException(o.GetType().Name, field);
-	}
-
 	static AudioSource Bgm { get { return Singleton<GS_AudioMng>.Instance.audioBGM; } }
 	static GameData Data { get { return Singleton<GameData>.Instance; } }
 
@@ -44,7 +33,7 @@ public class MusicTests
 		return Object.FindObjectOfType<Music>();
 	}
 
-	static string Text(object o, string field) { return ((TextMeshProUGUI)Get(o, field)).text; }
+	static string Text(object o, string field) { return ((TextMeshProUGUI)TestHost.Get(o, field)).text; }
 
 	/// <summary>Three stars: one puzzle cleared with no hints and no misses.</summary>
 	static void ThreeStars()
@@ -56,8 +45,8 @@ public class MusicTests
 	public void PlayPauseVocalAndPlayModes()
 	{
 		Music music = ToMusic(out GameHost host, out StringWriter log);
-		MusicPlayerModel player = (MusicPlayerModel)Get(music, "musicPlayer");
-		AudioSource sub = (AudioSource)Get(Get(music, "subBgm"), "audioSource");
+		MusicPlayerModel player = (MusicPlayerModel)TestHost.Get(music, "musicPlayer");
+		AudioSource sub = (AudioSource)TestHost.Get(TestHost.Get(music, "subBgm"), "audioSource");
 		Assert.Contains("txtTitle: \"Sakura Road\"", host.Show());
 		Tap(host, "L");
 		Assert.True(player.IsPlaying);
@@ -67,7 +56,7 @@ public class MusicTests
 		Assert.False(Bgm.isPlaying);
 		Assert.True(sub.isPlaying);
 		// paused, the spectrum hands the bars a fresh flat spectrum on each fixed step
-		PS_Spectrum spectrum = (PS_Spectrum)Get(music, "spectrum");
+		PS_Spectrum spectrum = (PS_Spectrum)TestHost.Get(music, "spectrum");
 		float[] flat = spectrum.SpectrumData;
 		host.Frames(3);
 		Assert.NotSame(flat, spectrum.SpectrumData);
@@ -78,7 +67,7 @@ public class MusicTests
 		Bgm.clip.length = 200f;
 		Bgm.time = 65f;
 		host.Frame();
-		Assert.Equal("01:05", Text(Get(music, "songInfo"), "txtPlayTime"));
+		Assert.Equal("01:05", Text(TestHost.Get(music, "songInfo"), "txtPlayTime"));
 		Tap(host, "J");
 		Assert.Equal(MusicPlayerModel.E_MUSIC_TYPE.OFF_VOCAL, player.MusicType);
 		Assert.Equal("1_Sakura_offVo", Bgm.clip.name);
@@ -103,7 +92,7 @@ public class MusicTests
 		Bgm.Stop();
 		host.Frames(40);
 		Assert.Equal("3_Umi_onVo", Bgm.clip.name);
-		Assert.Equal(3, ((PS_SongList)Get(music, "songList")).getCurrentPlayId());
+		Assert.Equal(3, ((PS_SongList)TestHost.Get(music, "songList")).getCurrentPlayId());
 		Tap(host, "I");
 		Bgm.Stop();
 		host.Frames(40);
@@ -117,7 +106,7 @@ public class MusicTests
 	{
 		Music music = ToMusic(out GameHost host, out StringWriter log, ThreeStars);
 		Tap(host, "S");
-		Assert.Equal(2, ((PS_SongList)Get(music, "songList")).getCurrentSelectId());
+		Assert.Equal(2, ((PS_SongList)TestHost.Get(music, "songList")).getCurrentSelectId());
 		Assert.Equal("Unlock", Text(music, "txtGuideBtnA"));
 		Tap(host, "L", 30);
 		Assert.Contains("[window] Win_CheckOpenMusic opened", log.ToString());
@@ -126,7 +115,7 @@ public class MusicTests
 		Assert.True(Data.MusicSaveData.isOpen("2"));
 		Assert.Equal(2, Data.MusicSaveData.MusicLv);
 		Assert.Equal("Play", Text(music, "txtGuideBtnA"));
-		Assert.Equal("6", ((TextMeshProUGUI[])Get(((PS_SongList)Get(music, "songList")).getCurrentSelect(), "txtCost"))[0].text);
+		Assert.Equal("6", ((TextMeshProUGUI[])TestHost.Get(((PS_SongList)TestHost.Get(music, "songList")).getCurrentSelect(), "txtCost"))[0].text);
 		Assert.True(SteamStandIn.Achievements["MUSIC_FAN"]);
 		// the next song costs 6: too few stars, and the notice closes on its one button
 		Tap(host, "S");
@@ -161,7 +150,7 @@ public class MusicTests
 	{
 		GameHost host = TestHost.ToMainMenu(out StringWriter log);
 		PS_BgmSettingMenu menu = ToBgmSettings(host);
-		PS_BgmList list = (PS_BgmList)Get(menu, "bgmList");
+		PS_BgmList list = (PS_BgmList)TestHost.Get(menu, "bgmList");
 		// the main menu's slot is the eighth; A opens its list on the shuffle row, which previews a loop
 		for (int i = 0; i < 7; i++) Tap(host, "S");
 		Tap(host, "L", 30);

@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Steamworks;
 using TMPro;
 using UnityEngine;
@@ -14,16 +13,6 @@ using Xunit;
 
 public class SettingsTests
 {
-	static object Get(object target, string field)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(target);
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
-	}
-
 	/// <summary>The live copy of a scene or page script, active or hidden.</summary>
 	static T Live<T>() where T : Component
 	{
@@ -69,7 +58,7 @@ public class SettingsTests
 
 	static float Mixer(string name)
 	{
-		AudioMixer mixer = (AudioMixer)Get(Singleton<GS_AudioMng>.Instance, "mixer");
+		AudioMixer mixer = (AudioMixer)TestHost.Get(Singleton<GS_AudioMng>.Instance, "mixer");
 		mixer.GetFloat(name, out float value);
 		return value;
 	}
@@ -86,7 +75,7 @@ public class SettingsTests
 		Assert.NotNull(Live<Settings_Window>());
 		Back(host);
 		// the menu comes back on the entry of the page it opened
-		Assert.Equal("Btn_MenuWindow", ((Button)Get(Live<SettingMenu>(), "selectBtn")).name);
+		Assert.Equal("Btn_MenuWindow", ((Button)TestHost.Get(Live<SettingMenu>(), "selectBtn")).name);
 		host.Press("K");
 		TestHost.FramesUntil(host, () => TestHost.SceneIs("MainMenu"));
 		Assert.True(TestHost.SceneIs("MainMenu"));
@@ -136,7 +125,7 @@ public class SettingsTests
 		Assert.Equal(!full, Screen.fullScreen);
 	}
 
-	static PS_Keyconfig LiveBasicList() { return (PS_Keyconfig)Get(Live<Settings_Keyconfig>(), "basic"); }
+	static PS_Keyconfig LiveBasicList() { return (PS_Keyconfig)TestHost.Get(Live<Settings_Keyconfig>(), "basic"); }
 
 	[Fact]
 	public void KeyboardRebindMakesTheNewKeyConfirmSwapsOnCollisionIsSavedAndResets()
@@ -225,8 +214,8 @@ public class SettingsTests
 
 	static string KeyIcon(Settings_Controller page, SettingSaveData.E_KEY_ACTION action)
 	{
-		PS_BtnChangeKey btn = ((PS_BtnChangeKey[])Get(page, "btnKeySetting"))[(int)action];
-		return ((Image)Get(Get(btn, "iconKey"), "imgKey")).sprite.name;
+		PS_BtnChangeKey btn = ((PS_BtnChangeKey[])TestHost.Get(page, "btnKeySetting"))[(int)action];
+		return ((Image)TestHost.Get(TestHost.Get(btn, "iconKey"), "imgKey")).sprite.name;
 	}
 
 	[Fact]
@@ -272,7 +261,7 @@ public class SettingsTests
 		Assert.Equal("keyA", KeyIcon(page, SettingSaveData.E_KEY_ACTION.PAINT));
 	}
 
-	static string ShownPage(PS_HowToSlides set) { return ((TextMeshProUGUI)Get(Get(set, "pageNum"), "txtCurrentPage")).text; }
+	static string ShownPage(PS_HowToSlides set) { return ((TextMeshProUGUI)TestHost.Get(TestHost.Get(set, "pageNum"), "txtCurrentPage")).text; }
 
 	[Fact]
 	public void HowToChangesTabAndPageByKeysAndItsTutorialReplaysAndComesBack()
@@ -280,7 +269,7 @@ public class SettingsTests
 		GameHost host = ToPage(out StringWriter log, 4);
 		Settings settings = Live<Settings>();
 		Settings_HowTo page = Live<Settings_HowTo>();
-		PS_HowToSlides[] sets = (PS_HowToSlides[])Get(page, "items");
+		PS_HowToSlides[] sets = (PS_HowToSlides[])TestHost.Get(page, "items");
 		GameObject tutorial = settings.transform.Find("goTutorial").gameObject;
 		Assert.True(sets[0].IsOpen);
 		Assert.True(tutorial.activeSelf);
@@ -298,13 +287,13 @@ public class SettingsTests
 		host.Press("U");
 		host.Frames(70);
 		Assert.Equal("1", ShownPage(sets[0]));
-		PS_PageScroll scroll = (PS_PageScroll)Get(sets[0], "pageScroll");
-		Assert.True(((GameObject)Get(scroll, "arrowR")).activeSelf);
-		Assert.False(((GameObject)Get(scroll, "arrowL")).activeSelf);
+		PS_PageScroll scroll = (PS_PageScroll)TestHost.Get(sets[0], "pageScroll");
+		Assert.True(((GameObject)TestHost.Get(scroll, "arrowR")).activeSelf);
+		Assert.False(((GameObject)TestHost.Get(scroll, "arrowL")).activeSelf);
 		// R2 opens the second set; only the first shows the tutorial, and X does nothing here
 		host.Press("O");
 		host.Frames(5);
-		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_2, Get(page, "currentTab"));
+		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_2, TestHost.Get(page, "currentTab"));
 		Assert.True(sets[1].IsOpen);
 		Assert.False(sets[0].IsOpen);
 		Assert.False(tutorial.activeSelf);
@@ -317,10 +306,10 @@ public class SettingsTests
 		Assert.True(tutorial.activeSelf);
 		host.Press("Q");
 		host.Frames(5);
-		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_3, Get(page, "currentTab"));
+		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_3, TestHost.Get(page, "currentTab"));
 		host.Press("O");
 		host.Frames(5);
-		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_1, Get(page, "currentTab"));
+		Assert.Equal(Settings_HowTo.E_SLIDE_TYPE.SLIDE_1, TestHost.Get(page, "currentTab"));
 		// X on the first set opens the tutorial puzzle
 		host.Press("I");
 		TestHost.FramesUntil(host, () => TestHost.SceneIs("Puzzle"), 120);
@@ -352,7 +341,7 @@ public class SettingsTests
 		host.Press("K");
 		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"));
 		host.Frames(30);
-		Assert.Equal("Btn_MenuCredit", ((Button)Get(Live<SettingMenu>(), "selectBtn")).name);
+		Assert.Equal("Btn_MenuCredit", ((Button)TestHost.Get(Live<SettingMenu>(), "selectBtn")).name);
 	}
 
 	[Fact]
@@ -364,10 +353,10 @@ public class SettingsTests
 		Singleton<GameData>.Instance.unlockAchievement(Conf_Platform.E_ACHIEVEMENT.WELCOME);
 		Assert.True(SteamStandIn.StoredAchievements["WELCOME"]);
 		Assert.Equal(1, Singleton<GameData>.Instance.dicAchievement[((int)Conf_Platform.E_ACHIEVEMENT.WELCOME).ToString()].UNLOCK);
-		Assert.Equal(1, (int)Get(steam, "nConnectCounter"));
+		Assert.Equal(1, (int)TestHost.Get(steam, "nConnectCounter"));
 		// the stored callbacks arrive on the next frame and close the pending request
 		host.Frames(1);
-		Assert.Equal(0, (int)Get(steam, "nConnectCounter"));
+		Assert.Equal(0, (int)TestHost.Get(steam, "nConnectCounter"));
 		Assert.True(steam.isAchivement((int)Conf_Platform.E_ACHIEVEMENT.WELCOME));
 	}
 }

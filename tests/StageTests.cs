@@ -1,12 +1,3 @@
-// Stage select and puzzle play: from the stage select to a saved clear.
-using System;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using UnityEngine;
-using UnityEngine.UI;
-using Xunit;
-
 // Stage select and puzzle play: from the main menu's room buttons to a saved clear, through the scene and prefab
 // content the host applies.
 using System;

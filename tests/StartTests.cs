@@ -1,7 +1,6 @@
 // The start: Boot -> Splash -> Title -> main menu, the quit window, texts and the error overlay.
 using System.IO;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -55,21 +54,15 @@ public class StartTests
 		Assert.Contains("[window] Win_AppShutdown closed", log.ToString());
 		host.Press("Escape");
 		host.Frames(30);
-		host.Call("Win_AppShutdown.onClickShutdown");
+		host.Press("L");
 		Assert.True(Application.isQuitRequested);
 	}
 
 	[Fact]
 	public void LabelsComeFromTheLanguageTableInTheChosenLanguage()
 	{
-		const string expected = "ミク";
-		GameHost host = TestHost.Start(out StringWriter log, "japanese");
-		host.Frames(120);
-		GameObject label = new GameObject("Label");
-		label.AddComponent<CP_LanguageText>().Label = "NAME_MIKU";
-		host.Frame();
-		Assert.Equal(expected, label.GetComponent<TextMeshProUGUI>().text);
-		Assert.Contains("Label: \"" + expected + "\"", host.Show());
+		GameHost host = TestHost.ToMainMenu(out StringWriter log, language: "japanese");
+		Assert.Contains("txtTitle: \"パズル\"", host.Show());
 	}
 
 	[Fact]
