@@ -305,20 +305,4 @@ namespace UnityEngine.InputSystem
 			return m_Name;
 		}
 	}
-
-	public static class InputActionSetupExtensions
-	{
-		public struct BindingSyntax
-		{
-			internal BindingSyntax(InputAction action)
-			{
-			}
-		}
-
-		public static BindingSyntax AddBinding(this InputAction action, string path, string interactions = null, string processors = null, string groups = null)
-		{
-			action.AddBindingPath(path, interactions, processors, groups);
-			return new BindingSyntax(action);
-		}
-	}
 }
