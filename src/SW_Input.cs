@@ -1258,6 +1258,7 @@ public class SW_Input : SingletonMono<SW_Input> {
 				listInput[i].listKey[j].Trigger = false;
 				listInput[i].listKey[j].Cancel  = false;
 				listInput[i].listKey[j].OriginalTrigger = false;
+				listInput[i].listKey[j].Press           = false;
 				listInput[i].listKey[j].IS_Repeat       = false;
 				listInput[i].listKey[j].RepeatPress     = false;
 				listInput[i].listKey[j].RepeatCount     = 0;

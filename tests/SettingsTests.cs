@@ -150,11 +150,11 @@ public class SettingsTests
 		host.Frames(2);
 		Assert.Equal((int)Key.K, keys.A);
 		Assert.Equal((int)Key.P, keys.B);
-		// P now cancels (saving), and K confirms in the settings menu; the first P only ends the press that K
-		// began for cancel, since K's release is looked for on P after the swap
-		Type(host, "P");
+		// P now cancels at its first press (saving), and K confirms in the settings menu
+		host.Frames(2);
 		host.Press("P");
-		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"));
+		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"), 120);
+		Assert.True(TestHost.SceneIs("SettingMenu"));
 		host.Frames(30);
 		host.Press("K");
 		TestHost.FramesUntil(host, () => TestHost.SceneIs("Settings"));
