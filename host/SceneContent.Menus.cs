@@ -22,17 +22,13 @@ public static partial class SceneContent
 	/// <summary>Parts of its own (on children) for a repeated item whose blank parts would be shared with the first item's.</summary>
 	static void OwnParts(Component item)
 	{
-		for (Type t = item.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
-				GameObject part = f.GetValue(item) is Component c && c ? c.gameObject : f.GetValue(item) as GameObject;
-				Transform up = part ? part.transform : null;
-				while (up != null && up != item.transform) up = up.parent;
-				if (!part || up != null) continue;
-				if (f.FieldType == typeof(GameObject)) { GameObject go = new GameObject(f.Name); go.transform.SetParent(item.transform, false); f.SetValue(item, go); }
-				else Own(item, f.Name);
-			}
+		foreach (FieldInfo f in EngineLoop.SerializedFields(item.GetType()))
+		{
+			GameObject part = f.GetValue(item) is Component c && c ? c.gameObject : f.GetValue(item) as GameObject;
+			Transform up = part ? part.transform : null;
+			while (up != null && up != item.transform) up = up.parent;
+			if (part && up == null) Own(item, f.Name);
+		}
 	}
 
 	static string CharaName(GameDef.E_CHARA c) { return c.ToString().Substring(0, 1) + c.ToString().Substring(1).ToLower(); }
