@@ -47,7 +47,7 @@ public static partial class SceneContent
 		PS_MaskOpenFurniture.MaskParam[] masks = new PS_MaskOpenFurniture.MaskParam[parts];
 		for (int i = 0; i < parts; i++)
 		{
-			furniture[i] = Apart<PS_RoomParts>(prefab.transform, "Furniture_" + (i + 1));
+			furniture[i] = Add<PS_RoomParts>(prefab.transform, "Furniture_" + (i + 1));
 			Set(furniture[i], "parts", (PS_RoomParts.E_PARTS)(i + 1));
 			// the parts a house level has not opened yet are hidden
 			furniture[i].gameObject.SetActive(i < 12);

@@ -19,18 +19,6 @@ public static partial class SceneContent
 		return parts;
 	}
 
-	/// <summary>Parts of its own (on children) for a repeated item whose blank parts would be shared with the first item's.</summary>
-	static void OwnParts(Component item)
-	{
-		foreach (FieldInfo f in EngineLoop.SerializedFields(item.GetType()))
-		{
-			GameObject part = f.GetValue(item) is Component c && c ? c.gameObject : f.GetValue(item) as GameObject;
-			Transform up = part ? part.transform : null;
-			while (up != null && up != item.transform) up = up.parent;
-			if (part && up == null) Own(item, f.Name);
-		}
-	}
-
 	static string CharaName(GameDef.E_CHARA c) { return c.ToString().Substring(0, 1) + c.ToString().Substring(1).ToLower(); }
 
 	/// <summary>The character menu: a button per character (wired to CharaMenu.onClick), a stand per character, the spotlight's colours.</summary>
@@ -66,14 +54,12 @@ public static partial class SceneContent
 		head.name = "menuHead";
 		Set(head, "menuType", PS_CostumeMenu.E_COS_MENU_TYPE.HEAD);
 		Set(scene, "menuHead", head);
+		// the current costume's icons that the scene refreshes (on a menu's start, a character change, a favourite loaded) are the menus' own
+		Set(scene, "iconSetBody", Get<PS_IconCostume>(body, "currentCosIcon"));
+		Set(scene, "iconSetHead", Get<PS_IconCostume>(head, "currentCosIcon"));
 		PS_FavoriteMenu favorite = Get<PS_FavoriteMenu>(scene, "menuFavorite");
-		Own(favorite, "drawStyle");
 		PS_BtnFavorite[] sets = Parts<PS_BtnFavorite>(favorite, "favoriteBtns", Enumerable.Range(1, 6).Select(i => "Btn_Favorite_" + i));
-		for (int i = 0; i < sets.Length; i++)
-		{
-			Set(sets[i], "setId", FavoriteCosData.E_COSTUME_SET.SET_1 + i);
-			OwnParts(sets[i]);
-		}
+		for (int i = 0; i < sets.Length; i++) Set(sets[i], "setId", FavoriteCosData.E_COSTUME_SET.SET_1 + i);
 		Parts<PS_TabIcon>(Get<PS_TabController>(scene, "tabController"), "tabIcons", new[] { "Tab_Body", "Tab_Head" });
 		PS_ChangeCharaIcon icon = Get<PS_ChangeCharaIcon>(scene, "changeCharaIcon");
 		Set(icon, "goChangeCharaIcons", Charas.Select(c => icon.transform.Find("Icon_" + c).gameObject).ToArray());
@@ -97,7 +83,6 @@ public static partial class SceneContent
 	/// <summary>A two-button menu (data menu, item menu): each button with a look per character and its onClick wired; the first is selected.</summary>
 	static void SelectMenu(SceneBase scene, string first, string second)
 	{
-		Own(scene, second);
 		Type setting = typeof(PS_SelectMenuButton).GetNestedType("SelectMenuBtnSetting", BindingFlags.NonPublic);
 		foreach (string name in new[] { first, second })
 		{
@@ -130,11 +115,7 @@ public static partial class SceneContent
 	{
 		GameDef.E_STAGE[] groups = { GameDef.E_STAGE.MIKU, GameDef.E_STAGE.RIN, GameDef.E_STAGE.LEN, GameDef.E_STAGE.LUKA, GameDef.E_STAGE.MEIKO, GameDef.E_STAGE.KAITO, GameDef.E_STAGE.SP };
 		PS_PuzzlePlayData[] rows = Parts<PS_PuzzlePlayData>(prefab.GetComponent<PlayData_Data>(), "stageData", groups.Select(g => "StageData_" + g));
-		for (int i = 0; i < rows.Length; i++)
-		{
-			Set(rows[i], "stageType", groups[i]);
-			OwnParts(rows[i]);
-		}
+		for (int i = 0; i < rows.Length; i++) Set(rows[i], "stageType", groups[i]);
 	}
 
 	/// <summary>The gallery: its manager with four tabs, the details' own animations, a tab per character on the costume detail,
@@ -144,15 +125,10 @@ public static partial class SceneContent
 	{
 		PS_GalleryMng mng = Add<PS_GalleryMng>(prefab.transform, "GalleryMng");
 		Parts<PS_GalleryTabIcon>(Get<PS_GalleryTabController>(mng, "tabController"), "tabIcons", Enumerable.Range(1, 4).Select(i => "Tab_" + i));
-		Own(Get<PS_DetailIllust>(Get<PS_GalleryIllustPage>(mng, "illustPage"), "detail"), "drawStyle");
 		PS_DetailCostume cosDetail = Get<PS_DetailCostume>(Get<PS_GalleryBodyCostumePage>(mng, "bodyPage"), "detail");
-		Own(cosDetail, "drawStyle");
 		Parts<PS_TabIcon>(Get<Component>(cosDetail, "tabController"), "tabIcons", Charas.Select(c => "TabIcon_" + c));
 		PS_GalleryFurniturePage furniture = Get<PS_GalleryFurniturePage>(mng, "furniturePage");
-		Own(furniture, "scroll");
-		Own(furniture, "drawStyle");
 		PS_DetailFurniture detail = Get<PS_DetailFurniture>(furniture, "detail");
-		Own(detail, "drawStyle");
 		Set(detail, "settingDetail", Enumerable.Range(0, (int)PS_RoomParts.E_PARTS.MAX + 1).Select(i => new PS_DetailFurniture.SettingFurnitureDetail()).ToArray());
 		PS_FurnitureColorIcon[] colors = Parts<PS_FurnitureColorIcon>(detail, "colorIcons", Enumerable.Range(1, 8).Select(i => "IconPaint_" + i));
 		for (int i = 0; i < colors.Length; i++) Set(colors[i], "color", FurnitureSaveData.E_COLOR.MIKU + i);
@@ -172,14 +148,12 @@ public static partial class SceneContent
 	static void PreviewHouseScene(GameObject prefab)
 	{
 		PreviewHouse scene = prefab.GetComponent<PreviewHouse>();
-		foreach (string f in new[] { "drawStyle", "scroll", "arrow" }) { Own(scene.posMenu, f); Own(scene.typeMenu, f); }
 		PS_LoopScrollItem[] posPages = Parts<PS_LoopScrollItem>(scene.posMenu, "scrollPages", new[] { "Page_1", "Page_2" });
 		Set(scene.posMenu, "furnitureBtns", null);
 		List<PS_BtnFurniturePos> slots = Enumerable.Range(0, 24).Select(i => Add<PS_BtnFurniturePos>(posPages[i / 12].transform, "Btn_Pos_" + (i + 1))).ToList();
 		for (int i = 0; i < slots.Count; i++)
 		{
 			Set(slots[i], "parts", (PS_RoomParts.E_PARTS)(i + 1));
-			OwnParts(slots[i]);
 			Wire(slots[i].GetComponent<Button>(), slots[i], "onButton");
 		}
 		Set(scene.posMenu, "furnitureBtns", slots);
@@ -188,22 +162,10 @@ public static partial class SceneContent
 		PS_LoopScrollItem[] typePages = Parts<PS_LoopScrollItem>(scene.typeMenu, "items", new[] { "Page_1", "Page_2", "Page_3" });
 		Set(scene.typeMenu, "typeBtns", null);
 		List<PS_BtnFurnitureType> types = Enumerable.Range(0, 48).Select(i => Add<PS_BtnFurnitureType>(typePages[i / 16].transform, "Btn_Type_" + (i + 1))).ToList();
-		foreach (PS_BtnFurnitureType type in types)
-		{
-			OwnParts(type);
-			Wire(type.GetComponent<Button>(), type, "onButton");
-		}
+		foreach (PS_BtnFurnitureType type in types) Wire(type.GetComponent<Button>(), type, "onButton");
 		Set(scene.typeMenu, "typeBtns", types);
 		PS_FavoriteFurnitureMenu favorite = Get<PS_FavoriteFurnitureMenu>(scene, "menuFavorite");
-		Own(favorite, "drawStyle");
 		Button[] sets = Parts<Button>(favorite, "slotBtns", Enumerable.Range(1, 6).Select(i => "Slot_" + i));
 		Set(favorite, "goEmptyIcons", sets.Select(b => Add<Transform>(b.transform, "EmptyIcon").gameObject).ToArray());
-	}
-
-	/// <summary>The poster menu: the poster hung now shown with a text of its own, beside the preview's.</summary>
-	[Prefab("Scene/Poster")]
-	static void PosterScene(GameObject prefab)
-	{
-		OwnParts(Get<PS_SettingPosterData>(prefab.GetComponent<Poster>(), "settingData"));
 	}
 }

@@ -62,21 +62,19 @@ public static partial class SceneContent
 		PS_TabController tab = Get<PS_TabController>(page, "tab");
 		Set(tab, "tabIcons", new[] { Add<PS_TabIcon>(tab.transform, "Tab_Volume"), Add<PS_TabIcon>(tab.transform, "Tab_Bgm") });
 		PS_VolumeMenu volume = Get<PS_VolumeMenu>(page, "volMenu");
-		PS_VolumeSetting bgm = Apart<PS_VolumeSetting>(volume.transform, "BGM");
-		PS_VolumeSetting se = Apart<PS_VolumeSetting>(volume.transform, "SE");
+		PS_VolumeSetting bgm = Add<PS_VolumeSetting>(volume.transform, "BGM");
+		PS_VolumeSetting se = Add<PS_VolumeSetting>(volume.transform, "SE");
 		Set(se, "itemType", SettingSaveData.E_VOLUME.SE_VOL);
 		Set(volume, "items", new PS_BaseSettingMenuItem[] { bgm, se });
 		Set(volume, "volume", new[] { bgm, se });
 		PS_BgmSettingMenu menu = Get<PS_BgmSettingMenu>(page, "bgmMenu");
 		PS_BgmList list = Get<PS_BgmList>(menu, "bgmList");
 		list.transform.SetParent(menu.transform, false); // not under the blank slot that the slots below replace
-		Own(menu, "drawStyle");
-		Own(list, "drawStyle");
 		System.Collections.Generic.List<PS_BtnSettingBgm> items = new System.Collections.Generic.List<PS_BtnSettingBgm>();
 		for (int i = 0; i < (int)SettingSaveData.E_BGM_SETTING.MAX + 2; i++)
 		{
 			SettingSaveData.E_BGM_SETTING slot = (SettingSaveData.E_BGM_SETTING)System.Math.Min(i, (int)SettingSaveData.E_BGM_SETTING.MAX);
-			PS_BtnSettingBgm item = Apart<PS_BtnSettingBgm>(menu.transform, "Item_" + i);
+			PS_BtnSettingBgm item = Add<PS_BtnSettingBgm>(menu.transform, "Item_" + i);
 			Set(item, "itemType", slot);
 			Set(item, "bgmList", list);
 			if (slot == SettingSaveData.E_BGM_SETTING.MAX) Set(item, "resetType", PS_BtnSettingBgm.E_RESET_TYPE.E_PUZZLE + (i - (int)slot));
@@ -105,7 +103,8 @@ public static partial class SceneContent
 		Wire(apply, page, "onClick", apply.gameObject);
 	}
 
-	/// <summary>A key page's BASIC list: its first row is the confirm (A) row, below it the reset row; both wired to the list.</summary>
+	/// <summary>A key page's BASIC list: its first row is the confirm (A) row, below it the reset row; both wired to the list.
+	/// The PUZZLE list's one page.</summary>
 	[Prefab("Settings_ConfigKeyboard"), Prefab("Settings_ConfigController")]
 	static void KeyPage(GameObject prefab)
 	{
@@ -121,6 +120,7 @@ public static partial class SceneContent
 		Wire(row, basic, "onClick", row.gameObject);
 		Wire(reset, basic, "onClick", reset.gameObject);
 		Set(basic, "goInitBtn", new[] { row.gameObject });
+		Add<RectTransform>(Get<Transform>(Get<PS_PageScroll>(Get<PS_Keyconfig>(prefab.GetComponent<Settings_Keyconfig>(), "puzzle"), "page"), "scrollTarget"), "Page_0");
 	}
 
 	/// <summary>The how-to page: a slide set per tab, each with its own scroller of three slides, page number and arrows.</summary>
@@ -130,7 +130,7 @@ public static partial class SceneContent
 		PS_HowToSlides[] sets = new PS_HowToSlides[(int)Settings_HowTo.E_SLIDE_TYPE.MAX];
 		for (int i = 0; i < sets.Length; i++)
 		{
-			sets[i] = Apart<PS_HowToSlides>(prefab.transform, "Slides_" + i);
+			sets[i] = Add<PS_HowToSlides>(prefab.transform, "Slides_" + i);
 			Set(sets[i], "slideType", (Settings_HowTo.E_SLIDE_TYPE)i);
 			Transform slides = Get<Transform>(Get<PS_PageScroll>(sets[i], "pageScroll"), "scrollTarget");
 			for (int n = 1; n <= 3; n++) Add<RectTransform>(slides, "Slide_" + n);
@@ -148,7 +148,7 @@ public static partial class SceneContent
 		PS_BtnChangeKey[] btns = new PS_BtnChangeKey[(int)SettingSaveData.E_KEY_ACTION.MAX + 1];
 		for (int i = 0; i < btns.Length; i++)
 		{
-			btns[i] = Apart<PS_BtnChangeKey>(list, "Key_" + (SettingSaveData.E_KEY_ACTION)i);
+			btns[i] = Add<PS_BtnChangeKey>(list, "Key_" + (SettingSaveData.E_KEY_ACTION)i);
 			Set(btns[i], "actionType", (SettingSaveData.E_KEY_ACTION)i);
 			btns[i].gameObject.AddComponent<Button>();
 		}

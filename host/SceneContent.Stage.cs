@@ -14,7 +14,7 @@ public static partial class SceneContent
 		PS_StageList[] lists = new PS_StageList[6];
 		for (int i = 0; i < lists.Length; i++)
 		{
-			lists[i] = Apart<PS_StageList>(prefab.transform, "StageList_" + (i + 1));
+			lists[i] = Add<PS_StageList>(prefab.transform, "StageList_" + (i + 1));
 			Set(lists[i], "charaType", (GameDef.E_STAGE)(i + 1));
 			Set(lists[i], "rowCount", 3);
 		}
@@ -47,7 +47,7 @@ public static partial class SceneContent
 		PS_StageListSp[] tabs = new PS_StageListSp[7];
 		for (int i = 0; i < tabs.Length; i++)
 		{
-			tabs[i] = Apart<PS_StageListSp>(prefab.transform, "StageListSp_" + (i + 1));
+			tabs[i] = Add<PS_StageListSp>(prefab.transform, "StageListSp_" + (i + 1));
 			Set(tabs[i], "charaType", (GameDef.E_CHARA)(i + 1));
 			Set(tabs[i], "prefPage", page);
 		}
@@ -109,7 +109,7 @@ public static partial class SceneContent
 	static PS_PuzzleTutorialStep TutorialStep(GameObject prefab, int n, PS_PuzzleTutorialStep.E_TUTORIAL_TYPE type, int x = 0, int y = 0,
 		PS_PuzzleTutorialStep.E_CURSOR_MOVE move = PS_PuzzleTutorialStep.E_CURSOR_MOVE.NONE, Vector2Int min = default, Vector2Int max = default)
 	{
-		PS_PuzzleTutorialStep step = Apart<PS_PuzzleTutorialStep>(prefab.transform, "Step_" + n);
+		PS_PuzzleTutorialStep step = Add<PS_PuzzleTutorialStep>(prefab.transform, "Step_" + n);
 		step.tutorialType = type;
 		Set(step, "startIdxX", x);
 		Set(step, "startIdxY", y);

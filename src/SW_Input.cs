@@ -1243,8 +1243,7 @@ public class SW_Input : SingletonMono<SW_Input> {
 	}
 
 	/// <summary>
-	/// Clears edges and repeat state for every player. Key Press is kept, but mouse Press is
-	/// cleared.
+	/// Clears edges, repeat state and Press of keys and mouse buttons for every player.
 	/// </summary>
 	public void forceResetInput()
 	{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.U2D.Animation;
 using Xunit;
 
 public class MainMenuTests
@@ -112,6 +113,8 @@ public class MainMenuTests
 	{
 		GameHost host = TestHost.ToMainMenu(out StringWriter log, endTutorial: false);
 		Assert.NotNull(Object.FindObjectOfType<PS_MainMenuTutorial>());
+		// the untitled welcome step reads the empty label: an empty title, not a missing label's "[NG]"
+		Assert.DoesNotContain("[NG]", host.Show());
 		host.Frames(10);
 		host.Press("Tab");
 		host.Frames(5);
@@ -145,6 +148,12 @@ public class MainMenuTests
 		GameDef.E_CHARA[] shown = walkers.Select(w => (GameDef.E_CHARA)TestHost.Get(w, "charaType")).ToArray();
 		Assert.Equal(Singleton<GameData>.Instance.CommonData.getSelectCharacter(), shown[0]);
 		Assert.Equal(6, shown.Distinct().Count());
+		// each one dressed in its own head
+		for (int i = 0; i < walkers.Count; i++)
+		{
+			SpriteResolver head = (SpriteResolver)TestHost.Get(TestHost.Get(walkers[i].GetComponent<PS_Costume>(), "headParts"), "resolver");
+			Assert.StartsWith("Head_" + shown[i].ToString().Substring(0, 1) + shown[i].ToString().Substring(1).ToLower(), head.GetComponent<SpriteRenderer>().sprite.name);
+		}
 	}
 
 	[Fact]

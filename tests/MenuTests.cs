@@ -111,8 +111,11 @@ public class MenuTests
 		Assert.Equal(GameDef.getDefaultHeadId(GameDef.E_CHARA.RIN), Data.CharaData.getCharaData(GameDef.E_CHARA.RIN).HEAD_ID);
 		Keys(host, "Enter");
 		host.Frames(30);
+		Image current = (Image)TestHost.Get(TestHost.Get(TestHost.Get(Object.FindObjectOfType<Costume>(), "menuHead"), "currentCosIcon"), "iconCostume");
+		Assert.Equal("Head_Rin", current.sprite.name);
 		Keys(host, "L");
 		Assert.Equal("Head_000", Data.CharaData.getCharaData(GameDef.E_CHARA.RIN).HEAD_ID);
+		Assert.Equal("Head_000", current.sprite.name);
 		host.Frames(30);
 		Keys(host, "K");
 		Until(host, "CharaMenu");
@@ -226,6 +229,8 @@ public class MenuTests
 		Assert.True(notHas.gameObject.activeSelf);
 		PS_FurnitureColorIcon[] icons = (PS_FurnitureColorIcon[])TestHost.Get(detail, "colorIcons");
 		Assert.Equal(new[] { false, true }, icons.Take(2).Select(i => ((GameObject)TestHost.Get(i, "iconOn")).activeSelf));
+		// each colour shows its own picture: the owned first one the furniture's, the others the not-owned one
+		Assert.Equal(new[] { "Furniture_01_01", "spNotHave" }, icons.Take(2).Select(i => ((Image[])TestHost.Get(i, "imgFurnitures"))[0].sprite.name));
 		Keys(host, "A", "A");
 		Assert.Equal(FurnitureSaveData.E_COLOR.BLACK, TestHost.Get(detail, "currentColor"));
 		Keys(host, "K");

@@ -48,6 +48,10 @@ public class MusicTests
 		MusicPlayerModel player = (MusicPlayerModel)TestHost.Get(music, "musicPlayer");
 		AudioSource sub = (AudioSource)TestHost.Get(TestHost.Get(music, "subBgm"), "audioSource");
 		Assert.Contains("txtTitle: \"Sakura Road\"", host.Show());
+		// each song's row shows its own composer; the playing song's panel none yet
+		Transform rows = (Transform)TestHost.Get(TestHost.Get(music, "songList"), "listParent");
+		Assert.Equal(7, rows.Cast<Transform>().Select(r => Text(r.GetComponent<PS_SongListItem>(), "txtComposer")).Distinct().Count());
+		Assert.Equal("", Text(TestHost.Get(music, "songInfo"), "txtComposer"));
 		Tap(host, "L");
 		Assert.True(player.IsPlaying);
 		Assert.Equal("1_Sakura_onVo", Bgm.clip.name);

@@ -112,6 +112,20 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Whether a component sits on or under an object that holds another game script and is not the owner's
+		/// object or one of its parents: a part of that script (another copy's, row's or item's), not one to share.</summary>
+		static bool OthersPart(Component found, Component owner)
+		{
+			for (Transform t = found.transform; t != null; t = t.parent)
+			{
+				for (Transform up = owner.transform; up != null; up = up.parent)
+					if (up == t) return false;
+				foreach (Component c in t.gameObject.m_components)
+					if (c != found && !c.m_destroyed && c.GetType().Assembly != typeof(Object).Assembly) return true;
+			}
+			return false;
+		}
+
 		static object BlankObject(Type type, string name, Component owner, HashSet<object> taken)
 		{
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : EngineAssets.LoadScriptable(type);
@@ -123,9 +137,10 @@ namespace UnityEngine
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (owner == null) return null;
-				// a game script is reused from the same root tree; an engine component gets its own object
+				// a game script is reused from the same root tree, and an engine component of the field's name, unless it is
+				// another script's part; else the field gets its own object
 				foreach (Component found in owner.transform.root.gameObject.GetComponentsInChildren<Component>(true))
-					if (found != owner && type.IsInstanceOfType(found) && !taken.Contains(found) && (found.GetType().Assembly != typeof(Object).Assembly || found.name == name)) return found;
+					if (found != owner && type.IsInstanceOfType(found) && !taken.Contains(found) && (found.GetType().Assembly != typeof(Object).Assembly || found.name == name) && !OthersPart(found, owner)) return found;
 				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
 				if (typeof(Transform).IsAssignableFrom(type)) return CreatePath(owner.transform, name);
 				return CreatePath(owner.transform, name).gameObject.AddComponent(type);
