@@ -54,7 +54,7 @@ namespace UnityEngine
 		internal static void Register(GameObject go) { s_objects.Add(go); }
 
 		/// <summary>A prefab asset: kept out of every scene, so its scripts never wake.</summary>
-		public static GameObject CreatePrefab(string name)
+		internal static GameObject CreatePrefab(string name)
 		{
 			GameObject go = new GameObject(name);
 			go.m_sceneHandle = PrefabSceneHandle;
