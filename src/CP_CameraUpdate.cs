@@ -13,6 +13,7 @@ public class CP_CameraUpdate : MonoBehaviour {
         camera          = GetComponent<Camera>();
         vecScreenBuf    = new Vector2((float)Screen.width, (float)Screen.height);
         fAspect         = vecAspect.x / vecAspect.y;
+        _updateCameraSize();
     }
 
     private void OnDestroy() {
@@ -20,9 +21,9 @@ public class CP_CameraUpdate : MonoBehaviour {
 
     // Update is called once per frame
     private void Update () {
-        // Compares the stored width with the screen height and the stored height with the screen
-        // width.
-        if((int)vecScreenBuf.x != Screen.height || (int)vecScreenBuf.y != Screen.width) {
+        // Compares the stored width with the screen width and the stored height with the screen
+        // height.
+        if((int)vecScreenBuf.x != Screen.width || (int)vecScreenBuf.y != Screen.height) {
             _updateCameraSize();
        }
     }
