@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 /// <summary>
 /// Button with click, long press and an animator driven by triggers. Press handling is guarded by
-/// !Interactable, so it only runs while the button is disabled through setEnable.
+/// Interactable, so it only runs while the button is enabled through setEnable.
 /// </summary>
 public class CP_CustomButton : Selectable
 {
@@ -90,7 +90,7 @@ public class CP_CustomButton : Selectable
     {
         base.OnPointerEnter(eventData);
 
-        if (!Interactable)
+        if (Interactable)
         {
             _setAnimState("Highlighted");
         }
@@ -99,7 +99,7 @@ public class CP_CustomButton : Selectable
     public override void OnPointerExit(PointerEventData eventData)
     {
         base.OnPointerExit(eventData);
-        if (!Interactable)
+        if (Interactable)
         {
             if(0.0f != fClickTime)
             {
@@ -112,7 +112,7 @@ public class CP_CustomButton : Selectable
     public override void OnPointerDown(PointerEventData eventData)
     {
         base.OnPointerExit(eventData);
-        if (!Interactable)
+        if (Interactable)
         {
             bPrassButton = true;
             fPrassTimer = 0.0f;
@@ -124,7 +124,7 @@ public class CP_CustomButton : Selectable
     public override void OnPointerUp(PointerEventData eventData)
     {
         base.OnPointerExit(eventData);
-        if (!Interactable)
+        if (Interactable)
         {
             if (bPrassButton)
             {
