@@ -739,10 +739,10 @@ public class CP_DrawStyle : MonoBehaviour
     // Preset animation if you want to activate it manually.
     public void setup(float fAnimTime, E_ANIM_TYPE eAnimType, E_INTER_TYPE eInterType = E_INTER_TYPE.LINEAR, float fDilay = 0.0f, float fInter = 0.2f, E_ANIM_MOVE_DIR eMoveDir = E_ANIM_MOVE_DIR.UP)
     {
-        // The OUT side reuses the IN settings, with delay 1 - fDilay and curve control 1 - fInter.
-        // For example, fDilay 0.2 and fInter 0.2 give an OUT delay of 0.8 and a control point of
+        // The OUT side reuses the IN settings, with the same delay and curve control 1 - fInter.
+        // For example, fDilay 0.2 and fInter 0.2 give an OUT delay of 0.2 and a control point of
         // 0.8.
-        setup(fAnimTime, eAnimType, eMoveDir, eInterType, fDilay, fInter, eAnimType, eMoveDir, eInterType, 1.0f - fDilay, 1.0f - fInter);
+        setup(fAnimTime, eAnimType, eMoveDir, eInterType, fDilay, fInter, eAnimType, eMoveDir, eInterType, fDilay, 1.0f - fInter);
     }
 
     // Preset animation if you want to activate it manually.
