@@ -19,6 +19,7 @@ public class CP_LanguageFont : MonoBehaviour
     {
 
         Conf_Platform.E_LANGUAGE index = GameMaster.LANGUAGE_IDX;
+        if (Conf_Platform.E_LANGUAGE.MAX == eFixed) eFixed = eFixedLanguage;
 
         if (Conf_Platform.E_LANGUAGE.MAX != eFixed)
         {
