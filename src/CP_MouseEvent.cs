@@ -53,7 +53,7 @@ public class CP_MouseEvent : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
         // The long tap fires while the pointer is still down, once the hold exceeds fLongTapTime;
         // clearing fTapTime stops a second long tap and the release tap.
-        if (fLongTapTime < Time.time - _fTapTime)
+        if (null != onLongTap && fLongTapTime < Time.time - _fTapTime)
         {
             // Without a long-tap listener the press stays tracked, so the release is still
             // reported as a tap or swipe.
