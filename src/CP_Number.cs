@@ -321,9 +321,8 @@ public class CP_Number : MonoBehaviour
 
         if(null == spriteAtlas)
         {
-            // No atlas available: TEXT is past DRAW by enum order, so later draws would still try
-            // to use the sprites.
-            ePhase = E_STATE.TEXT; 
+            // No atlas available: LOAD is before DRAW by enum order, so later draws are skipped.
+            ePhase = E_STATE.LOAD; 
             return;
         }
 
@@ -368,8 +367,8 @@ public class CP_Number : MonoBehaviour
         this.fAnimTime = fAnimTime;
         fAnimStartTime = Time.time;
 
-        // Both values must parse as plain integers; comma-formatted or decimal text throws here.
-        nStartNum = string.IsNullOrEmpty(this.sNum) ? 0 : int.Parse(this.sNum);
+        // Both values must parse as integers; the current value may carry group separators.
+        nStartNum = string.IsNullOrEmpty(this.sNum) ? 0 : int.Parse(this.sNum, System.Globalization.NumberStyles.Number);
         nEndNum = int.Parse(sNum);
 
         // Starts only from DRAW; a call while already animating updates the range and timing of
