@@ -156,11 +156,11 @@ public class CP_ScrollRect_stick : ScrollRect
         int nTempH = 0;
         int nTempV = 0;
 
-        if (0.0f < fPageSizeH && 1 < nPageMaxH)
+        if (0.0f < fPageSizeH && 0 < nPageMaxH)
         {
             // Minimum move counted as a page flip; a higher sensitivity makes it smaller, e.g.
             // 0.99 with a maximum of 5 needs 0.0025.
-            float fDiff = (1f / (nPageMaxH - 1)) * (1f - sensitivity);
+            float fDiff = (1f / Mathf.Max(1, nPageMaxH - 1)) * (1f - sensitivity);
             float fMove = normalizedPosition.x - beginNormalizedPos.x;
 
             // Page currently under the content offset; if the drag crossed pages, snap there
@@ -174,8 +174,8 @@ public class CP_ScrollRect_stick : ScrollRect
                 else
                     nPageH = nTempH;
 
-                // Clamped to nPageMaxH - 1, a different range from the one used in drawPage.
-                nPageH = Mathf.Clamp(nPageH, 0, nPageMaxH - 1);
+                // Clamped to the same range that drawPage accepts.
+                nPageH = Mathf.Clamp(nPageH, 0, nPageMaxH);
             }
             else if (fMove < -fDiff)
             {
@@ -184,14 +184,14 @@ public class CP_ScrollRect_stick : ScrollRect
                 else
                     nPageH = nTempH;
 
-                nPageH = Mathf.Clamp(nPageH, 0, nPageMaxH - 1);
+                nPageH = Mathf.Clamp(nPageH, 0, nPageMaxH);
             }
             else
-                nPageH = Mathf.Clamp(nPageH, 0, nPageMaxH - 1);
+                nPageH = Mathf.Clamp(nPageH, 0, nPageMaxH);
         }
-        if (0.0f < fPageSizeV && 1 < nPageMaxV)
+        if (0.0f < fPageSizeV && 0 < nPageMaxV)
         {
-            float fDiff = (1f / (nPageMaxV - 1)) * (1f - sensitivity);
+            float fDiff = (1f / Mathf.Max(1, nPageMaxV - 1)) * (1f - sensitivity);
             // Reversed against horizontal since dragging to later pages lowers the vertical
             // normalized value.
             float fMove = beginNormalizedPos.y - normalizedPosition.y;
@@ -205,7 +205,7 @@ public class CP_ScrollRect_stick : ScrollRect
                 else
                     nPageV = nTempV;
 
-                nPageV = Mathf.Clamp(nPageV, 0, nPageMaxV - 1);
+                nPageV = Mathf.Clamp(nPageV, 0, nPageMaxV);
             }
             else if (fMove < -fDiff)
             {
@@ -214,10 +214,10 @@ public class CP_ScrollRect_stick : ScrollRect
                 else
                     nPageV = nTempV;
 
-                nPageV = Mathf.Clamp(nPageV, 0, nPageMaxV - 1);
+                nPageV = Mathf.Clamp(nPageV, 0, nPageMaxV);
             }
             else
-                nPageV = Mathf.Clamp(nPageV, 0, nPageMaxV - 1);
+                nPageV = Mathf.Clamp(nPageV, 0, nPageMaxV);
         }
 
         gotoPage(nPageH, nPageV);
