@@ -54,10 +54,10 @@ public class CP_ShakeObject : MonoBehaviour
                     switch (eShakeType)
                     {
                         case E_SHAKE_TYPE.Vertical:
-                            vecCamPos.y = 0;
+                            vecCamPos.y = vecOriginPos.y;
                             break;
                         case E_SHAKE_TYPE.Horizontal:
-                            vecCamPos.x = 0;
+                            vecCamPos.x = vecOriginPos.x;
                             break;
                     }
                     // Once t reaches zero the position snaps back to the origin and the shake ends
@@ -110,6 +110,8 @@ public class CP_ShakeObject : MonoBehaviour
     public void stop()
     {
         eState = E_ACT_STATE.WAIT;
+        vecCamPosPrev = vecCamPos = vecOriginPos;
+        transform.localPosition = vecCamPos;
     }
 
     /// <summary>
