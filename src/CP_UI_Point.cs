@@ -71,7 +71,8 @@ public class CP_UI_Point : MonoBehaviour
         listPoint[nPointIdx].SetActive(true);
 
         // Restarts the animation so the timer for the next automatic change begins again.
-        GetComponent<Animator>().playbackTime = 0.0f;
+        Animator animator = GetComponent<Animator>();
+        animator.Play(animator.GetCurrentAnimatorStateInfo(0).fullPathHash, 0, 0.0f);
     }
 
     public void unsetGoPoint()
@@ -83,6 +84,11 @@ public class CP_UI_Point : MonoBehaviour
 
     public void resetAnimation()
     {
+        if (0 < listPoint.Count)
+        {
+            listPoint[nPointIdx].SetActive(false);
+            listPoint[0].SetActive(true);
+        }
         nPointIdx = 0;
         GetComponent<Animator>().speed = 0.0f;
         // Toggling the object off and on restarts its Animator from the default state.

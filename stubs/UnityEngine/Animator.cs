@@ -49,8 +49,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float playbackTime { get; set; }
-
 		/// <summary>The same hash for the same name on every run (CRC-32 of the UTF-8 name, as Unity).</summary>
 		public static int StringToHash(string name)
 		{
@@ -120,6 +118,10 @@ namespace UnityEngine
 			if (hash != 0)
 			{
 				string name = _nameOf(hash);
+				if (name.StartsWith(BASE_LAYER))
+				{
+					name = name.Substring(BASE_LAYER.Length);
+				}
 				if (name != m_StateName && float.IsNegativeInfinity(normalizedTime))
 				{
 					normalizedTime = 0f;
@@ -175,6 +177,7 @@ namespace UnityEngine
 		}
 
 		public int shortNameHash { get { return m_Name; } }
+		public int fullPathHash { get { return m_Path; } }
 		public float normalizedTime { get { return m_NormalizedTime; } }
 	}
 
