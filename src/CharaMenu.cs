@@ -823,8 +823,9 @@ public class CharaMenu : SceneBase, IGetChildEvent
     if (pointerEnter == null) return;
 
     // Releasing over the button that was pressed is left to the normal click; releasing over a
-    // different button only moves the selection to it.
+    // different character button only moves the selection to it.
     if (go == pointerEnter) return;
+    if (pointerEnter.GetComponent<PS_BtnChangeChara>() == null) return;
 
     //ボタンを移動したとき
     _setSelectChara(pointerEnter);
