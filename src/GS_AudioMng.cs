@@ -84,6 +84,7 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 				{
 					eBgmState = E_STATE.LOOP_OUT;
 					fFadeStartTime = Time.time;
+					fLoopFadeTime = audioBGM.clip.length * LOOP_FADE_TIME;
 				}
 				break;
 		}
@@ -149,29 +150,31 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 		float fRate;
 
 		fRate = (Time.time - fFadeStartTime) / fFadeTime;
-		if (1.0f < fRate)
+		if (1.0f < fRate || fFadeTime <= 0.0f)
 		{
 			eBgmState = E_STATE.WAIT;
-			fRate = fSetVolume;
+			fVolumeBGM = fSetVolume;
+			fRate = 1.0f;
 		}
 
 		// フェードイン中
-		mixer.SetFloat("BGMVolume", Mathf.Lerp(-80f, 0f, fRate * fVolumeBGM));
+		mixer.SetFloat("BGMVolume", Mathf.Lerp(-80f, 0f, Mathf.Lerp(fVolumeBGM, fSetVolume, fRate)));
 	}
 
 	private void _updateFadeOut()
 	{
 		float fRate;
 
-		fRate = (fFadeTime - (Time.time - fFadeStartTime)) / fLoopFadeTime;
-		if (fRate <= 0.0f || fLoopFadeTime <= 0.0f)
+		fRate = (fFadeTime - (Time.time - fFadeStartTime)) / fFadeTime;
+		if (fRate <= 0.0f || fFadeTime <= 0.0f)
 		{
 			eBgmState = E_STATE.WAIT;
-			fRate = fSetVolume;
+			fVolumeBGM = fSetVolume;
+			fRate = 0.0f;
 		}
 
 		// フェード中
-		mixer.SetFloat("BGMVolume", Mathf.Lerp(-80f, 0f, fRate * fVolumeBGM));
+		mixer.SetFloat("BGMVolume", Mathf.Lerp(-80f, 0f, Mathf.Lerp(fSetVolume, fVolumeBGM, fRate)));
 	}
 
 	private void _updateLoopIn()
@@ -201,6 +204,7 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 			if (eLoopMode == E_BGM_LOOP_MODE.FADE_IN || eLoopMode == E_BGM_LOOP_MODE.FADE_INOUT)
 			{
 				eBgmState = E_STATE.LOOP_IN;
+				fFadeStartTime = Time.time;
 			}
 			else
 			{
@@ -297,7 +301,10 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 
 			if(SingletonMono<GS_AddressablesMng>.Instance.isDone(sTemp))
 			{
-				audioClips[listRequest[i].sName].clip = (AudioClip)(SingletonMono<GS_AddressablesMng>.Instance.getData(sTemp));
+				if (audioClips.ContainsKey(sTemp))
+				{
+					audioClips[listRequest[i].sName].clip = (AudioClip)(SingletonMono<GS_AddressablesMng>.Instance.getData(sTemp));
+				}
 				// At most one finished request is handled per frame. Breaking right after RemoveAt
 				// keeps the loop from skipping the item that shifts into index i.
 				listRequest.RemoveAt(i);
@@ -382,7 +389,10 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 				if( bForcing || E_LOAD_TYPE.SYS != info.Value.eLoadType )
 				{
                     // Releases by the clip's name, which must match the key it was loaded under.
-                    SingletonMono<GS_AddressablesMng>.Instance.release(info.Value.clip.name);
+                    if (null != info.Value.clip)
+                    {
+                        SingletonMono<GS_AddressablesMng>.Instance.release(info.Value.clip.name);
+                    }
                     info.Value.clip = null;
 					audioClips.Remove( info.Key );
 					bFind = true;
@@ -517,13 +527,13 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 		audioBGM.clip = audioClips[sKey].clip;
 		// The start time is in the future. The DELEY state waits until Time.time passes it.
 		fFadeStartTime = Time.time + fTime;
+		this.fFadeTime = fFadeTime;
 
 		if (0.0f < fFadeTime)
 		{
 			// This sets the AudioSource's own volume, not the mixer parameter used by the other
 			// fades.
 			audioBGM.volume = 0.0f;
-			this.fFadeTime = fFadeTime;
 		}
 		eBgmState = E_STATE.DELEY;
 	}
