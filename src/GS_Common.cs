@@ -118,7 +118,7 @@ public static class GS_FileMng
     {
 		List<T> listData = new List<T>();
 		listData.Add( data );
-        return GS_FileMng.saveData_local( listData, "" );
+        return GS_FileMng.saveData_local( listData, prefix );
     }
     public static bool saveData_local<T>( List<T> listData, string prefix = "" ) where T : new()
     {
@@ -196,7 +196,7 @@ public static class GS_FileMng
 
         //  Output file
         using ( StreamWriter sw = new StreamWriter(
-                _getLocalFilePath( sPath, sName, "" ),   //  File path
+                _getLocalFilePath( sPath, sName, prefix ),   //  File path
                 false,                                  //  Append flag
 				GS_FileMng.FILE_ENCODE								//  Character code
             ))     
@@ -215,6 +215,7 @@ public static class GS_FileMng
             catch ( System.Exception _ex )
             {
                 Debug.Log( "ローカルデータ保存エラー : " + _ex.Message );
+                return false;
             }
         }
         
@@ -301,7 +302,7 @@ public static class GS_FileMng
 
         //  Output file
         using ( StreamWriter sw = new StreamWriter(
-                _getLocalFilePath( sPath, sName, "" ),   //  File path
+                _getLocalFilePath( sPath, sName, prefix ),   //  File path
                 false,                                  //  Append flag
                 GS_FileMng.FILE_ENCODE								//  Character code
             ))     
@@ -320,6 +321,7 @@ public static class GS_FileMng
             catch ( System.Exception _ex )
             {
                 Debug.Log( "ローカルデータ保存エラー : " + _ex.Message );
+                return false;
             }
         }
         
@@ -357,7 +359,7 @@ public static class GS_FileMng
 
         //  Output file
         using ( StreamWriter sw = new StreamWriter(
-                _getLocalFilePath( sPath, sName, "" ),   //  File path
+                _getLocalFilePath( sPath, sName, prefix ),   //  File path
                 false,                                  //  Append flag
 				GS_FileMng.FILE_ENCODE								//  Character code
             ))     
@@ -376,6 +378,7 @@ public static class GS_FileMng
             catch ( System.Exception _ex )
             {
                 Debug.Log( "ローカルデータ保存エラー : " + _ex.Message );
+                return false;
             }
         }
         
@@ -582,7 +585,7 @@ public static class GS_FileMng
 	}
 	public static Dictionary<string, T> loadData_dic<T>( string sKeyParam, string sName, string prefix = "", Dictionary<string, object> dicCondition = null, E_CONDITION eCondition = E_CONDITION.AND ) where T : new()
 	{
-        return GS_FileMng.loadData_dic<T>( sKeyParam, Application.dataPath, sName, prefix, dicCondition, eCondition );
+        return GS_FileMng.loadData_dic<T>( sKeyParam, GS_Def.LOCAL_SAVEPOINT_DIR, sName, prefix, dicCondition, eCondition );
 	}
 	public static Dictionary<string, T> loadData_dic<T>( string sKeyParam, string sPath, string sName, string prefix = "", Dictionary<string, object> dicCondition = null, E_CONDITION eCondition = E_CONDITION.AND ) where T : new()
 	{
@@ -839,7 +842,7 @@ public static class GS_FileMng
 
 	public static	bool	saveData_binary( byte[] sData, string sName, string prefix = "" )
 	{
-		File.WriteAllBytes( _getLocalFilePath( GS_Def.LOCAL_SAVEPOINT_DIR, sName, "" ), sData );
+		File.WriteAllBytes( _getLocalFilePath( GS_Def.LOCAL_SAVEPOINT_DIR, sName, prefix ), sData );
 		return true;
 	}
 	public static	byte[]	loadData_binary( string sName, string prefix = "" )
