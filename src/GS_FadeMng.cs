@@ -77,12 +77,13 @@ public class GS_FadeMng : SingletonMono<GS_FadeMng>
 
 	private void Update()
 	{
+		_updateLoading();
 	}
 
 	private void _updateLoading()
 	{
 		// The gauge only advances while the bar is visible.
-		if( !goProgressBar.activeInHierarchy )
+		if( !goProgressBar || !goProgressBar.activeInHierarchy )
 		{
 			return;
 		}
@@ -345,6 +346,10 @@ public class GS_FadeMng : SingletonMono<GS_FadeMng>
 		if (0 == nFadeMode)
 		{
 			return drawStyle.isDrawAnim();
+		}
+		else if (listFade.Count < nFadeMode)
+		{
+			return false;
 		}
 		else if(1 == nFadeMode)
 		{
