@@ -29,13 +29,14 @@ public class GS_ObjectPool : SingletonMono<GS_ObjectPool>
 			{
 				go.transform.position = position;
 				go.transform.rotation = rotation;
+				go.transform.SetParent( null );
 				go.SetActive( true );
 				return go;
 			}
 		}
 		//	無い場合は新しく作る（プーリング）
 		go = GameObject.Instantiate( prefab, position, rotation );
-		go.transform.parent = this.transform;
+		go.transform.parent = null;
 		pool.Add( go );
 		return go;
 	}
@@ -45,6 +46,7 @@ public class GS_ObjectPool : SingletonMono<GS_ObjectPool>
 	{
 		go.transform.SetParent( this.transform );
 		go.transform.localPosition = Vector3.zero;
+		go.SetActive( false );
 	}
 
 	//	プーリングリセット
@@ -61,10 +63,16 @@ public class GS_ObjectPool : SingletonMono<GS_ObjectPool>
 	//	事前にリソースマネージャーからリソースを生成してプーリングを作っておく
 	public void	createPoolingObjects( int count, string resourceName )
 	{
+		//	全部取り出してから返却する（取り出すたびに返却すると同じ1つが使い回される）
+		List<GameObject> listPooling = new List<GameObject>();
 		for ( int i = 0; i < count; i++ )
 		{
 			GameObject resPrefab = (GameObject)(object)SingletonMono<GS_AddressablesMng>.Instance.getData( resourceName );
 			GameObject go = getGameObject( resPrefab );
+			listPooling.Add( go );
+		}
+		foreach ( GameObject go in listPooling )
+		{
 			releaseGameObject( go );
 		}
 	}

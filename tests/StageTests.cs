@@ -164,6 +164,10 @@ public class StageTests
 		host.Press("K");
 		TestHost.FramesUntil(host, () => TestHost.SceneIs("MainMenu"), 600);
 		Assert.True(TestHost.SceneIs("MainMenu"));
+		// the stage select's character went back to the pool (on Boot), hidden
+		Transform[] pooled = SingletonMono<GS_ObjectPool>.Instance.transform.Cast<Transform>().Where(t => t.name.StartsWith("Chara_")).ToArray();
+		Assert.NotEmpty(pooled);
+		Assert.All(pooled, t => Assert.False(t.gameObject.activeSelf));
 	}
 
 	[Fact]
