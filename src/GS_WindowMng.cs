@@ -325,8 +325,8 @@ public class GS_WindowMng : Singleton<GS_WindowMng>
             else if (E_ADD_MODE.ADD == eMode)
             {
                 GameObject goNext = dicWindow[nNextWindow];
+                _setButtonEnable(dicWindow[nCurrentWindow], false);
                 goNext.GetComponent<GS_WindowBase>().drawStart();
-                _setButtonEnable(goNext, false);
                 nCurrentWindow = nNextWindow;
             }
         }
@@ -338,6 +338,8 @@ public class GS_WindowMng : Singleton<GS_WindowMng>
 
         if (1 >= dicWindow.Count)
         {
+            ePreset_Prev = GameInput.getKeyPreset();
+
             goFilter.GetComponent<CP_DrawStyle>().startActIn();
         }
         goFilter.transform.SetSiblingIndex(dicWindow.Count - 1);
@@ -556,7 +558,7 @@ public class GS_WindowMng : Singleton<GS_WindowMng>
     {
         if (!dicWindow.ContainsKey(id))
         {
-            return dicWindow[dicWindow.Count - 1];
+            return null;
         }
 
         return dicWindow[id];
