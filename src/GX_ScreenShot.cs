@@ -111,12 +111,14 @@ public class GX_ScreenShot : SingletonMono<GX_ScreenShot>
     {
         yield return new WaitForEndOfFrame();
 
-        var currentRT = RenderTexture.GetTemporary(w, h, 0);
+        var prevRT = RenderTexture.active;
+        var currentRT = RenderTexture.GetTemporary(x + w, y + h, 0);
         Graphics.Blit(null, currentRT);
         RenderTexture.active = currentRT;
         
         tex.ReadPixels(new Rect(x, y, w, h), 0, 0, false);
         tex.Apply();
+        RenderTexture.active = prevRT;
         RenderTexture.ReleaseTemporary(currentRT);
     }
 }
