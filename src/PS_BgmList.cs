@@ -281,6 +281,7 @@ public class PS_BgmList : MonoBehaviour {
     }
 
     public void stop() {
+        if (currentPlayIdx < 0) { return; }
         items.Where((x) => x.MusicId == currentPlayIdx).FirstOrDefault().stop();
     }
 
