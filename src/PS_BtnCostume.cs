@@ -72,6 +72,9 @@ public class PS_BtnCostume : PS_NavOptimizeButton, UnityEngine.EventSystems.ISel
 	public void initEmpty()
 	{
 		this.IsEmpty = true;
+		this.CosId = null;
+		this.hasCostume = false;
+		this.isDefault = false;
 		base.name = "Empty";
 		var nav = this.Btn.navigation;
 		// Empty slots are left out of navigation so keyboard and gamepad focus skips them.
