@@ -197,6 +197,11 @@ public class PS_DetailFurniture : MonoBehaviour
 
 			currentColor = FurnitureSaveData.E_COLOR.MIKU;
 		}
+
+		if( null == detailImgKeyList )
+		{
+			detailImgKeyList = new List<string>();
+		}
 	}
 
 
