@@ -201,7 +201,7 @@ public class PS_KeyconfigController : MonoBehaviour {
             if (GameInput.getKeyDown(GS_Input.E_KEY.A, inputType)) {
                 // Rebinding is keyboard-only: confirming with a pad or other device just plays the
                 // cancel sound.
-                if (GameInput.KEY_TYPE != GS_Input.E_KEY_TYPE.Keyboard) {
+                if (GameInput.KEY_TYPE == GS_Input.E_KEY_TYPE.Keyboard) {
                     Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, isJudgePlay: true);
                     btnSelect.onClick.Invoke();
                     // Set after the click so that the back action cannot leave the scene while a
