@@ -39,14 +39,14 @@ public class PS_Line : MonoBehaviour
             }
             else
             {
-                // A non-paintable block ends the current run; the clue is named by the index of
-                // that block.
+                // A non-paintable block ends the current run; the clue is indexed by the clue
+                // count so far.
                 if(sequenceBlocks.Count>0)
                 {
                     var go = Instantiate(HintNumPref);
                     PS_HintNum comp = go.GetComponent<PS_HintNum>();
 
-                    comp.init(i, sequenceBlocks.Count, settings, sequenceBlocks.ToArray(), transform);
+                    comp.init(hintNums.Count, sequenceBlocks.Count, settings, sequenceBlocks.ToArray(), transform);
 
                     hintNums.Add(comp);                       
                 }
