@@ -44,7 +44,7 @@ public class PS_LoopScrollItem : MonoBehaviour
             return;
         }
 
-        Vector3 distance = parent.position - rect.localPosition;
+        Vector3 distance = rect.parent.InverseTransformPoint(parent.position) - rect.localPosition;
 
         float allWidth = contentWidth * scroll.MaxPage;
         // For example, 4 items of width 100 give allWidth 400; past 200 away, the item jumps 400

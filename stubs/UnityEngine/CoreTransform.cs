@@ -21,6 +21,7 @@ namespace UnityEngine
 			set { localPosition = m_parent == null ? value : value - m_parent.position; }
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
+		public Vector3 InverseTransformPoint(Vector3 point) { return point - position; }
 
 		public Transform parent
 		{
