@@ -705,8 +705,11 @@ public class Poster : SceneBase
 
         var setBtn = this.buttons.Where(x => x.IllustId == _posterId).FirstOrDefault();
 
-        // Expects the saved poster id to match a button. With no match, setBtn is null.
-        this.settingData.setData(_posterId, setBtn.IllustIcon);
+        // Expects the saved poster id to match a button. With no match, setBtn is null and no data is set.
+        if (setBtn != null)
+        {
+            this.settingData.setData(_posterId, setBtn.IllustIcon);
+        }
     }
 
     /// <summary>
@@ -787,7 +790,7 @@ public class Poster : SceneBase
         string _currentPoster = Singleton<GameData>.Instance.HouseData.getHouseData(0).getPosterType();
 
         // Clears the "set" mark from the button of the poster that was chosen before.
-        this.buttons.Where(x => x.IllustId == _currentPoster).FirstOrDefault().hiddenSettingUi();
+        this.buttons.Where(x => x.IllustId == _currentPoster).FirstOrDefault()?.hiddenSettingUi();
 
         // Keeps the previous poster id so its loaded asset can be released after the new id is
         // saved.
