@@ -1107,7 +1107,7 @@ public class SW_Input : SingletonMono<SW_Input> {
 	public void sendVib(GS_Input.E_TYPE eType, ushort usLeftSpeed, ushort usRightSpeed, float fTimer)
 	{
 		// A timer of 0 or less starts no motors. The coroutine then ends at once and sends a stop.
-		if (0 < fTimer)
+		if (bVibEnable && 0 < fTimer)
 			SteamInput.TriggerVibration (hControllers [(int)eType], usLeftSpeed, usRightSpeed);
 		if (0 < listInput[(int)eType].fVibTimer)
 		{
