@@ -252,6 +252,7 @@ public class SW_Mng : SingletonMono<SW_Mng>	// SteamWorks Manager
 		// m_nGameID against it.
 		sUserName	= SteamFriends.GetPersonaName();
 		steamId		= SteamUser.GetSteamID();
+		nAppStartTime	= SteamUtils.GetServerRealTime();
 		Debug.Log(gameID.ToString() + " : " + sUserName + " : " + steamId);
 
 		// ランキング生成 / Ranking generation
@@ -662,7 +663,14 @@ public class SW_Mng : SingletonMono<SW_Mng>	// SteamWorks Manager
 
 		if (null == m_LeaderboardScoresDownloaded[(int)eBoard])
 		{
-			m_LeaderboardScoresDownloaded[(int)eBoard] = CallResult<LeaderboardScoresDownloaded_t>.Create(OnLeaderboardScoresDownloaded);
+			m_LeaderboardScoresDownloaded[(int)eBoard] = CallResult<LeaderboardScoresDownloaded_t>.Create(delegate (LeaderboardScoresDownloaded_t pCallback, bool bIOFailure) {
+				if ((0 == pCallback.m_hSteamLeaderboard.m_SteamLeaderboard) || bIOFailure)
+				{
+					if (null != dicBoard[eBoard.ToString()].onScoresDownloaded) dicBoard[eBoard.ToString()].onScoresDownloaded(true, eBoard);
+					return;
+				}
+				OnLeaderboardScoresDownloaded(pCallback, bIOFailure);
+			});
 		}
 		m_LeaderboardScoresDownloaded[(int)eBoard].Set(hSteamAPICall);
 	}
@@ -719,8 +727,11 @@ public class SW_Mng : SingletonMono<SW_Mng>	// SteamWorks Manager
 			_drawLog("<<<<<< getUserIcon");
 
 			// Runs on the avatar-loaded event and retries the lookup for this steamId once.
-			Callback<AvatarImageLoaded_t>.Create(delegate (AvatarImageLoaded_t param) {
-				getUserIcon(steamId, go, false);
+			Callback<AvatarImageLoaded_t> cbAvatarLoaded = null;
+			cbAvatarLoaded = Callback<AvatarImageLoaded_t>.Create(delegate (AvatarImageLoaded_t param) {
+				if (param.m_steamID != steamId) return;
+				cbAvatarLoaded.Dispose();
+				if (null != go) getUserIcon(steamId, go, false);
 				_setConnectCounter(-1);
 				_drawLog("getUserIcon >>>>>>");
 			});

@@ -348,5 +348,6 @@ namespace Steamworks
 
 	public struct AvatarImageLoaded_t
 	{
+		public CSteamID m_steamID;
 	}
 }
