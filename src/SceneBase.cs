@@ -28,7 +28,7 @@ public class SceneBase : MonoBehaviour
         }
         // The background camera is turned on only when this scene has a BG_Canvas and turned off
         // otherwise; the ?. skips this when no Boot camera exists.
-        GameObject.Find("Boot/Camera/BG_Camera")?.SetActive(goCanvasBG);
+        GameObject.Find("Boot")?.transform.Find("Camera/BG_Camera")?.gameObject.SetActive(goCanvasBG);
 
 
         goCanvasUI = transform.Find("UI_Canvas")?.gameObject;
