@@ -335,8 +335,8 @@ public class StageSelectSp : SceneBase
 	}
 
 	/// <summary>
-	/// Starts the next waiting coroutine, which is still in the queue because the running one was
-	/// removed from it.
+	/// Removes the finished coroutine from the head of the queue and starts the next waiting one,
+	/// which stays at the head while it runs.
 	/// </summary>
 	public void dequeueSetIconCoroutine()
 	{
@@ -344,8 +344,12 @@ public class StageSelectSp : SceneBase
 		{
 			// Nothing is started when the queue is empty; one enqueued afterwards sees Count 1 and
 			// starts at once.
-			System.Func<System.Collections.IEnumerator> func = setIconCoroutineQueue.Dequeue();
-			StartCoroutine(func());
+			setIconCoroutineQueue.Dequeue();
+			if (setIconCoroutineQueue.Count != 0)
+			{
+				System.Func<System.Collections.IEnumerator> func = setIconCoroutineQueue.Peek();
+				StartCoroutine(func());
+			}
 		}
 	}
 
