@@ -31,7 +31,7 @@ public static class TextReader
         }
        
         // CSVはカンマ区切りで改行単位で分割する
-        string[] _line = _data.text.Split('\n');
+        string[] _line = _data.text.TrimEnd('\r', '\n').Split('\n');
         // 返却用の変数を初期化
         string[][] _result = new string[_line.Length][];
   
@@ -91,6 +91,10 @@ public static class TextReader
             {
                 // 行頭に\rが残っている事があるので、消す
                 string[] _Val = _line[nLoopCount].Replace("\r", "").Split(',');
+                if (_Val.Length == 1 && _Val[0].Length == 0)
+                {
+                    continue;
+                }
                 var Row = new Dictionary<string, object>();
 
                 for (int i = 0; i < _Key.Length; i++)
@@ -163,6 +167,10 @@ public static class TextReader
             {
                 // 行頭に\rが残っている事があるので、消す
                 string[] _Val = _line[nLoopCount].Replace("\r", "").Split('\t');
+                if (_Val.Length == 1 && _Val[0].Length == 0)
+                {
+                    continue;
+                }
                 var Row = new Dictionary<string, object>();
 
                 for (int i = 0; i < _Key.Length; i++)

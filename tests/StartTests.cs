@@ -34,6 +34,33 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TablesAndBoardsEndingInANewlineLoad()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"), "data");
+		foreach (string file in Directory.GetFiles(new HostOptions().DataFolder, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(data, Path.GetRelativePath(new HostOptions().DataFolder, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		File.AppendAllText(Path.Combine(data, "MusicTable.csv"), "\n");
+		File.AppendAllText(Path.Combine(data, "Language.tsv"), "\n");
+		File.AppendAllText(Path.Combine(data, "Q1_001.txt"), "\n");
+		StringWriter log = new StringWriter();
+		GameHost host = GameHost.Start(new HostOptions { DataFolder = data, InstallFolder = Path.Combine(data, "..", "steam") }, log);
+		host.Frames(400);
+		Assert.True(Singleton<GameData>.Instance.IS_PLAY);
+		Singleton<GameData>.Instance.CommonData.setEndTutorial(true);
+		host.Execute("call Title.execute Logo");
+		host.Press("L");
+		TestHost.FramesUntil(host, () => UnityEngine.Object.FindObjectOfType<MainMenu>() != null && UnityEngine.Object.FindObjectOfType<MainMenu>().IS_PLAY);
+		host.Press("L"); host.Frames(200);
+		host.Press("L"); host.Frames(400);
+		Assert.True(SceneIs("Puzzle"));
+		Assert.False(host.BootObject.transform.Find("Common_Canvas/Log").gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void ConfirmOnTheTitleFadesToTheMainMenu()
 	{
 		GameHost host = ToTitleLoop(out StringWriter log);
