@@ -81,11 +81,14 @@ public class Win_AppShutdown : GS_WindowBase
         if (btnSelect == btn)
             return;
 
-        // goCursor is used without a check here, so this dialog needs a cursor assigned.
-        vecStartPos = goCursor.transform.localPosition;
-        vecEndPos = btn.transform.localPosition;
-        fAnimStartTime = Time.time;
-        bMove = true;
+        // The cursor glide runs only when a cursor object is assigned, as in Start and update.
+        if (goCursor)
+        {
+            vecStartPos = goCursor.transform.localPosition;
+            vecEndPos = btn.transform.localPosition;
+            fAnimStartTime = Time.time;
+            bMove = true;
+        }
 
         btnSelect = btn;
         btnSelect.Select();

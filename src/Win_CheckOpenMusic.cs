@@ -84,12 +84,14 @@ public class Win_CheckOpenMusic : GS_WindowBase
 		// position.
 		if ( btnSelect == btn ) return;
 
-		// goCursor is dereferenced without a check here, unlike in update(), so pointer navigation
-		// requires a cursor to be assigned.
-		vecStartPos 	= goCursor.transform.localPosition;
-		vecEndPos		= btn.transform.localPosition;
-		fAnimStartTime 	= Time.time;
-		bMove			= true;
+		// The cursor glide runs only when a cursor object is assigned, as in update().
+		if ( goCursor )
+		{
+			vecStartPos 	= goCursor.transform.localPosition;
+			vecEndPos		= btn.transform.localPosition;
+			fAnimStartTime 	= Time.time;
+			bMove			= true;
+		}
 		btnSelect 		= btn;
 		btnSelect.Select();
 	}

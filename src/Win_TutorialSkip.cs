@@ -76,12 +76,14 @@ public class Win_TutorialSkip : GS_WindowBase
         {
             return;
         }
-        // goCursor is used here without a null check, unlike in Start and update, so this path
-        // expects a cursor object to be assigned.
-        vecStartPos = goCursor.transform.localPosition;
-        vecEndPos = btn.transform.localPosition;
-        fAnimStartTime = Time.time;
-        bMove = true;
+        // The cursor glide runs only when a cursor object is assigned, as in Start and update.
+        if (goCursor)
+        {
+            vecStartPos = goCursor.transform.localPosition;
+            vecEndPos = btn.transform.localPosition;
+            fAnimStartTime = Time.time;
+            bMove = true;
+        }
         btnSelect = btn;
         btnSelect.Select();
     }
