@@ -275,15 +275,15 @@ public class StageSelect : SceneBase
 		{
 			GameDef.E_CHARA selectCharacter = Singleton<GameData>.Instance.CommonData.getSelectCharacter();
 			string charaPrefabKey = GameDef.getCharaPrefabKey(selectCharacter);
-			GameObject data = SingletonMono<GS_AddressablesMng>.Instance.getData(charaPrefabKey) as GameObject;
-			GameObject gameObject = SingletonMono<GS_ObjectPool>.Instance.getGameObject(data);
-			gameObject.transform.SetParent(charaPos, worldPositionStays: false);
-			chara = gameObject.AddComponent<PS_StageSelectChara>();
+			GameObject goPrefab = SingletonMono<GS_AddressablesMng>.Instance.getData(charaPrefabKey) as GameObject;
+			GameObject goChara = SingletonMono<GS_ObjectPool>.Instance.getGameObject(goPrefab);
+			goChara.transform.SetParent(charaPos, worldPositionStays: false);
+			chara = goChara.AddComponent<PS_StageSelectChara>();
 			chara.init(selectCharacter);
 			// The scale and UI layer 5 are applied so the character model renders on the UI
 			// canvas; _releaseChara resets the layer to 0 before pooling.
 			chara.transform.localScale = Vector3.one * 60f;
-			gameObject.SetLayerRecursively(5);
+			goChara.SetLayerRecursively(5);
 		}
 	}
 
@@ -462,10 +462,10 @@ public class StageSelect : SceneBase
 	private void _releaseChara()
 	{
 		chara.release();
-		GameObject gameObject = chara.gameObject;
-		gameObject.SetLayerRecursively(0);
+		GameObject goChara = chara.gameObject;
+		goChara.SetLayerRecursively(0);
 		Object.Destroy(chara);
-		SingletonMono<GS_ObjectPool>.Instance.releaseGameObject(gameObject);
+		SingletonMono<GS_ObjectPool>.Instance.releaseGameObject(goChara);
 	}
 
 	public void pause()

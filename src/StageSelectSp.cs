@@ -219,16 +219,16 @@ public class StageSelectSp : SceneBase
 
 	private void _generateChara()
 	{
-		E_CHARA t = Singleton<GameData>.Instance.CommonData.getSelectCharacter();
-		string charaPrefabKey = GameDef.getCharaPrefabKey(t);
-		GameObject gameObject = SingletonMono<GS_AddressablesMng>.Instance.getData(charaPrefabKey) as GameObject;
-		GameObject gameObject2 = SingletonMono<GS_ObjectPool>.Instance.getGameObject(gameObject);
-		gameObject2.transform.SetParent(charaPos, false);
-		chara = gameObject2.AddComponent<PS_StageSelectChara>();
-		chara.init(t);
+		E_CHARA eChara = Singleton<GameData>.Instance.CommonData.getSelectCharacter();
+		string charaPrefabKey = GameDef.getCharaPrefabKey(eChara);
+		GameObject goPrefab = SingletonMono<GS_AddressablesMng>.Instance.getData(charaPrefabKey) as GameObject;
+		GameObject goChara = SingletonMono<GS_ObjectPool>.Instance.getGameObject(goPrefab);
+		goChara.transform.SetParent(charaPos, false);
+		chara = goChara.AddComponent<PS_StageSelectChara>();
+		chara.init(eChara);
 		// The character is scaled by 60 and put on layer 5 so it draws with the UI.
 		chara.transform.localScale = Vector3.one * 60f;
-		gameObject2.SetLayerRecursively(5);
+		goChara.SetLayerRecursively(5);
 	}
 
 	/// <summary>
@@ -255,8 +255,7 @@ public class StageSelectSp : SceneBase
 		{
 			Singleton<GS_AudioMng>.Instance.playSE("SE_ChangeTab");
 			stageTabs[CurrentTab].hide();
-			int num = CurrentTab + 1;
-			CurrentTab = num;
+			CurrentTab++;
 			// Wraps forward: with 7 tabs, going past 6 returns to 0.
 			if (CurrentTab > stageTabs.Length - 1)
 			{
@@ -276,8 +275,7 @@ public class StageSelectSp : SceneBase
 		{
 			Singleton<GS_AudioMng>.Instance.playSE("SE_ChangeTab");
 			stageTabs[CurrentTab].hide();
-			int num = CurrentTab - 1;
-			CurrentTab = num;
+			CurrentTab--;
 			// Wraps backward: from 0 to the last tab.
 			if (CurrentTab < 0)
 			{
@@ -317,10 +315,10 @@ public class StageSelectSp : SceneBase
 		// The layer is set back to 0 and the added component destroyed before the object goes back
 		// to the pool, undoing _generateChara.
 		chara.release();
-		GameObject gameObject = chara.gameObject;
-		gameObject.SetLayerRecursively(0);
+		GameObject goChara = chara.gameObject;
+		goChara.SetLayerRecursively(0);
 		UnityEngine.Object.Destroy(chara);
-		SingletonMono<GS_ObjectPool>.Instance.releaseGameObject(gameObject);
+		SingletonMono<GS_ObjectPool>.Instance.releaseGameObject(goChara);
 	}
 
 	public void enqueueSetIconCoroutine(System.Func<System.Collections.IEnumerator> setIconCoroutine)
