@@ -13,58 +13,58 @@ public class GX_ugUtility
 	/// </summary>
 	public static GameObject createGo(string sName = "", GameObject goParent = null)
 	{
-		GameObject gameObject = new GameObject(sName);
+		GameObject goObj = new GameObject(sName);
 		if (null != goParent)
 		{
 			// worldPositionStays is true, but the local position, rotation and scale are reset
 			// below, so the object still lands at the parent's origin.
-			gameObject.transform.SetParent(goParent.transform, true);
+			goObj.transform.SetParent(goParent.transform, true);
 			if (goParent.GetComponent<RectTransform>())
 			{
-				gameObject.AddComponent<RectTransform>();
-				gameObject.GetComponent<RectTransform>().sizeDelta = Vector2.zero;
+				goObj.AddComponent<RectTransform>();
+				goObj.GetComponent<RectTransform>().sizeDelta = Vector2.zero;
 			}
 		}
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localRotation = Quaternion.identity;
-		gameObject.transform.localScale = Vector3.one;
-		return gameObject;
+		goObj.transform.localPosition = Vector3.zero;
+		goObj.transform.localRotation = Quaternion.identity;
+		goObj.transform.localScale = Vector3.one;
+		return goObj;
 	}
 
 	public static GameObject createImage(string sName, GameObject goParent, Sprite sp)
 	{
-		GameObject gameObject = GX_ugUtility.createGo(sName, goParent);
-		GX_ugUtility.addImage(gameObject, sp, true, null, Image.Type.Simple);
-		return gameObject;
+		GameObject goObj = GX_ugUtility.createGo(sName, goParent);
+		GX_ugUtility.addImage(goObj, sp, true, null, Image.Type.Simple);
+		return goObj;
 	}
 
 	public static GameObject createText(string sName, GameObject goParent, Font font, string sText, int nSize, Color color, FontStyle eStyle = FontStyle.Normal, float fLineSpace = 0.5f, TextAnchor eTextAnchor = TextAnchor.MiddleCenter, Material mtl = null, bool bRay = true)
 	{
-		GameObject gameObject = GX_ugUtility.createGo(sName, goParent);
-		GX_ugUtility.addText(gameObject, font, sText, nSize, color, eStyle, fLineSpace, eTextAnchor, mtl, bRay);
-		return gameObject;
+		GameObject goObj = GX_ugUtility.createGo(sName, goParent);
+		GX_ugUtility.addText(goObj, font, sText, nSize, color, eStyle, fLineSpace, eTextAnchor, mtl, bRay);
+		return goObj;
 	}
 
 	public static GameObject createScrollView(string sName, GameObject goParent, bool bHorizontal, bool bVertical, int nMarginW, int nMarginH)
 	{
-		GameObject gameObject = GX_ugUtility.createGo(sName, goParent);
-		GX_ugUtility.addScrollView(gameObject, bHorizontal, bVertical, nMarginW, nMarginH);
-		return gameObject;
+		GameObject goObj = GX_ugUtility.createGo(sName, goParent);
+		GX_ugUtility.addScrollView(goObj, bHorizontal, bVertical, nMarginW, nMarginH);
+		return goObj;
 	}
 
 	public static GameObject createGrid(string sName, GameObject goParent, Vector2 vecCell, Vector2 vecSpace, GridLayoutGroup.Axis eAxis, TextAnchor eTextAnchor, GridLayoutGroup.Constraint eConstraint, int nConstCnt = 1)
 	{
-		GameObject gameObject = GX_ugUtility.createGo(sName, goParent);
-		GX_ugUtility.addGrid(gameObject, vecCell, vecSpace, eAxis, eTextAnchor, eConstraint, nConstCnt);
-		return gameObject;
+		GameObject goObj = GX_ugUtility.createGo(sName, goParent);
+		GX_ugUtility.addGrid(goObj, vecCell, vecSpace, eAxis, eTextAnchor, eConstraint, nConstCnt);
+		return goObj;
 	}
 
 	public static GameObject createButton_none(string sName, GameObject goParent, Sprite sp, UnityAction<GameObject> act)
 	{
-		GameObject gameObject = GX_ugUtility.createGo(sName, goParent);
-		GX_ugUtility.addImage(gameObject, sp, true, null, Image.Type.Simple);
-		GX_ugUtility.addButton_None(gameObject, act);
-		return gameObject;
+		GameObject goObj = GX_ugUtility.createGo(sName, goParent);
+		GX_ugUtility.addImage(goObj, sp, true, null, Image.Type.Simple);
+		GX_ugUtility.addButton_None(goObj, act);
+		return goObj;
 	}
 
 	/// <summary>
@@ -74,39 +74,39 @@ public class GX_ugUtility
 	/// </summary>
 	public static GameObject createSlider(string sName, GameObject goParent, GameObject goBg, GameObject goFill, GameObject goSlide, int nMinValue, int nMaxValue, UnityAction<GameObject, float> cbAction, int nW, int nMarginS = 0, int nMarginE = 0, bool bWhole = false, Slider.Direction eDirection = Slider.Direction.LeftToRight)
 	{
-		GameObject gameObject = GX_ugUtility.createGo(sName, goParent);
+		GameObject goSlider = GX_ugUtility.createGo(sName, goParent);
 		// createGo adds a RectTransform only under a UI parent, so it is forced here because the
 		// sizing below needs one.
-		if (!gameObject.GetComponent<RectTransform>())
+		if (!goSlider.GetComponent<RectTransform>())
 		{
-			gameObject.AddComponent<RectTransform>();
+			goSlider.AddComponent<RectTransform>();
 		}
-		gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2((float)nW, 0f);
+		goSlider.GetComponent<RectTransform>().sizeDelta = new Vector2((float)nW, 0f);
 		if (null != goBg)
 		{
-			goBg.GetComponent<RectTransform>().SetParent(gameObject.transform);
+			goBg.GetComponent<RectTransform>().SetParent(goSlider.transform);
 			// Native size first so the background keeps its sprite height; only the width is then
 			// set to nW.
 			goBg.GetComponent<Image>().SetNativeSize();
 			goBg.GetComponent<RectTransform>().sizeDelta = new Vector2((float)nW, goBg.GetComponent<RectTransform>().rect.height);
 		}
-		GameObject gameObject2 = GX_ugUtility.createGo("Area", gameObject);
-		if (!gameObject2.GetComponent<RectTransform>())
+		GameObject goArea = GX_ugUtility.createGo("Area", goSlider);
+		if (!goArea.GetComponent<RectTransform>())
 		{
-			gameObject2.AddComponent<RectTransform>();
+			goArea.AddComponent<RectTransform>();
 		}
 		// Integer division: margins 10 and 5 give (10-5)/2 = 2, not 2.5, so odd differences lose
 		// half a pixel. The same offset is set as localPosition and anchoredPosition.
-		gameObject2.GetComponent<RectTransform>().localPosition = new Vector2((float)((nMarginS - nMarginE) / 2), 0f);
-		gameObject2.GetComponent<RectTransform>().anchoredPosition = new Vector2((float)((nMarginS - nMarginE) / 2), 0f);
+		goArea.GetComponent<RectTransform>().localPosition = new Vector2((float)((nMarginS - nMarginE) / 2), 0f);
+		goArea.GetComponent<RectTransform>().anchoredPosition = new Vector2((float)((nMarginS - nMarginE) / 2), 0f);
 		// Negative sizeDelta with stretched anchors shrinks the area by both margins, so 300 wide
 		// with margins 10 and 5 gives a 285-wide area for fill and handle.
-		gameObject2.GetComponent<RectTransform>().sizeDelta = new Vector2((float)(-(float)nMarginS - (float)nMarginE), 0f);
-		gameObject2.GetComponent<RectTransform>().anchorMin = new Vector2(0f, 0.5f);
-		gameObject2.GetComponent<RectTransform>().anchorMax = new Vector2(1f, 0.5f);
+		goArea.GetComponent<RectTransform>().sizeDelta = new Vector2((float)(-(float)nMarginS - (float)nMarginE), 0f);
+		goArea.GetComponent<RectTransform>().anchorMin = new Vector2(0f, 0.5f);
+		goArea.GetComponent<RectTransform>().anchorMax = new Vector2(1f, 0.5f);
 		if (null != goFill)
 		{
-			goFill.GetComponent<RectTransform>().SetParent(gameObject2.transform);
+			goFill.GetComponent<RectTransform>().SetParent(goArea.transform);
 			// Width 0 with stretched parent anchors; the Slider drives the fill's anchors, so only
 			// the height kept from the image matters here.
 			goFill.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, goFill.GetComponent<RectTransform>().rect.height);
@@ -114,12 +114,12 @@ public class GX_ugUtility
 		}
 		if (null != goSlide)
 		{
-			goSlide.GetComponent<RectTransform>().SetParent(gameObject2.transform);
+			goSlide.GetComponent<RectTransform>().SetParent(goArea.transform);
 		}
 		// Added last so fillRect and handleRect are already children of Area when the Slider takes
 		// them.
-		GX_ugUtility.addSlider(gameObject, goFill, goSlide, nMinValue, nMaxValue, cbAction, bWhole, eDirection);
-		return gameObject;
+		GX_ugUtility.addSlider(goSlider, goFill, goSlide, nMinValue, nMaxValue, cbAction, bWhole, eDirection);
+		return goSlider;
 	}
 
 	/// <summary>
