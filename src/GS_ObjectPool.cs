@@ -67,7 +67,7 @@ public class GS_ObjectPool : SingletonMono<GS_ObjectPool>
 		List<GameObject> listPooling = new List<GameObject>();
 		for ( int i = 0; i < count; i++ )
 		{
-			GameObject resPrefab = (GameObject)(object)SingletonMono<GS_AddressablesMng>.Instance.getData( resourceName );
+			GameObject resPrefab = (GameObject)SingletonMono<GS_AddressablesMng>.Instance.getData( resourceName );
 			GameObject go = getGameObject( resPrefab );
 			listPooling.Add( go );
 		}

@@ -57,7 +57,7 @@ public class PS_Line : MonoBehaviour
         // A run reaching the end of the line has no closing block, so it is added here.
         if(sequenceBlocks.Count>0)
         {
-            var go = Instantiate((GameObject)HintNumPref);
+            var go = Instantiate(HintNumPref);
             PS_HintNum comp = go.GetComponent<PS_HintNum>();
 
             comp.init(hintNums.Count, sequenceBlocks.Count, settings, sequenceBlocks.ToArray(), transform);
@@ -71,7 +71,7 @@ public class PS_Line : MonoBehaviour
         //모두 비색칠
         if (allPaintBlockCount == 0)
         {
-            var go = Instantiate((GameObject)HintNumPref);
+            var go = Instantiate(HintNumPref);
             PS_HintNum comp = go.GetComponent<PS_HintNum>();
             comp.init(hintNums.Count, sequenceBlocks.Count, settings, sequenceBlocks.ToArray(), transform);
             hintNums.Add(comp);
