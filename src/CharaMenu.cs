@@ -263,9 +263,9 @@ public class CharaMenu : SceneBase, IGetChildEvent
   {
     if (SingletonMono<GS_FadeMng>.Instance.isFade()) return;
 
-    // The BGM starts only when the previous scene equals entry 3 of the scene-name table; after
-    // any other scene it is left as it is.
-    if (Conf_Game.SceneName[3] == Singleton<GS_SceneMng>.Instance.getPrevSceneName())
+    // The BGM starts only when the previous scene is the main menu; after any other scene it is
+    // left as it is.
+    if (Conf_Game.SceneName[(int)Conf_Game.E_SCENE.MAIN_MENU] == Singleton<GS_SceneMng>.Instance.getPrevSceneName())
     {
       Singleton<GS_AudioMng>.Instance.playBGM(bgmKey, true, GS_AudioMng.E_BGM_LOOP_MODE.NONE, 1.0f);
     }

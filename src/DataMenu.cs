@@ -143,9 +143,9 @@ public class DataMenu : SceneBase {
     // 初期選択ボタン
     // このシーンから戻ってきた
     string prevScene = Singleton<GS_SceneMng>.Instance.getPrevSceneName();
-    // Comparing against entry 10 of Conf_Game.SceneName: only on that match does the initial focus
-    // move to the play data button; otherwise the Inspector-assigned selectBtn is kept.
-    if( prevScene == Conf_Game.SceneName[10] ) {
+    // Only when the previous scene is the play data does the initial focus move to the play data
+    // button; otherwise the Inspector-assigned selectBtn is kept.
+    if( prevScene == Conf_Game.SceneName[(int)Conf_Game.E_SCENE.PLAY_DATA] ) {
       selectBtn = playDataBtn.GetComponent<Button>();
     }
     // Focus is set before the fade starts, so a button is already highlighted when the screen
@@ -164,8 +164,8 @@ public class DataMenu : SceneBase {
     // フェード中
     if( SingletonMono<GS_FadeMng>.Instance.isFade() ) return;
     // 前のシーンを条件に再生
-    if( Singleton<GS_SceneMng>.Instance.getPrevSceneName() == Conf_Game.SceneName[3] ) {
-      // BGM is started here only when the previous scene matches entry 3; arriving from any other
+    if( Singleton<GS_SceneMng>.Instance.getPrevSceneName() == Conf_Game.SceneName[(int)Conf_Game.E_SCENE.MAIN_MENU] ) {
+      // BGM is started here only when the previous scene is the main menu; arriving from any other
       // scene makes no playBGM call.
       Singleton<GS_AudioMng>.Instance.playBGM( bgmKey, true, GS_AudioMng.E_BGM_LOOP_MODE.NONE, 1, true );
     }

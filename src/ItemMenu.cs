@@ -130,9 +130,9 @@ public class ItemMenu : SceneBase {
     // 初期選択ボタン
     // このシーンから戻ってきた
     string prevScene = Singleton<GS_SceneMng>.Instance.getPrevSceneName();
-    // Only when the previous scene matches entry 13 does the initial focus move to the poster
+    // Only when the previous scene is the poster does the initial focus move to the poster
     // button; otherwise the Inspector-assigned selectBtn is kept.
-    if( prevScene == Conf_Game.SceneName[13] ) {
+    if( prevScene == Conf_Game.SceneName[(int)Conf_Game.E_SCENE.POSTER] ) {
       selectBtn = posterBtn.GetComponent<Button>();
     }
     selectBtn.Select();
@@ -149,8 +149,8 @@ public class ItemMenu : SceneBase {
     // フェード中
     if( SingletonMono<GS_FadeMng>.Instance.isFade() ) return;
     // 前のシーンを条件に再生
-    if( Singleton<GS_SceneMng>.Instance.getPrevSceneName() == Conf_Game.SceneName[3] ) {
-      // BGM starts here only when the previous scene matches entry 3.
+    if( Singleton<GS_SceneMng>.Instance.getPrevSceneName() == Conf_Game.SceneName[(int)Conf_Game.E_SCENE.MAIN_MENU] ) {
+      // BGM starts here only when the previous scene is the main menu.
       Singleton<GS_AudioMng>.Instance.playBGM( bgmKey, true, GS_AudioMng.E_BGM_LOOP_MODE.NONE, 1, true );
     }
 

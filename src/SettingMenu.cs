@@ -124,8 +124,8 @@ public class SettingMenu : SceneBase
 
         // BGM is started again only when returning from these two scenes. Both of them stop it,
         // while the other settings pages leave it playing.
-        bool bDemoReturn = Singleton<GS_SceneMng>.Instance.getPrevSceneName() == Conf_Game.SceneName[3];
-        bool bTutorialReturn = Singleton<GS_SceneMng>.Instance.getPrevSceneName() == Conf_Game.SceneName[20];
+        bool bDemoReturn = Singleton<GS_SceneMng>.Instance.getPrevSceneName() == Conf_Game.SceneName[(int)Conf_Game.E_SCENE.MAIN_MENU];
+        bool bTutorialReturn = Singleton<GS_SceneMng>.Instance.getPrevSceneName() == Conf_Game.SceneName[(int)Conf_Game.E_SCENE.CREDIT];
         if (bDemoReturn || bTutorialReturn) {
             Singleton<GS_AudioMng>.Instance.playBGM(bgmKey);
         }
