@@ -25,7 +25,6 @@ public class GameHost
 	readonly TextWriter output;
 	readonly List<string> lastRoots = new List<string>();
 	readonly List<string> lastWindows = new List<string>();
-	readonly List<Key> releaseNext = new List<Key>();
 
 	public GameObject BootObject { get; private set; }
 	public string InstallFolder { get; private set; }

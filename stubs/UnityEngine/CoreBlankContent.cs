@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static class BlankContent
 	{
-		/// <summary>Rule 1: the missing objects of a path are created (under `from`, or for GameObject.Find under
+		/// <summary>The missing objects of a path are created (under `from`, or for GameObject.Find under
 		/// the root the path names when it exists, else under the active scene's root).</summary>
 		internal static Transform CreatePath(Transform from, string path)
 		{
@@ -43,7 +43,7 @@ namespace UnityEngine
 			return from;
 		}
 
-		/// <summary>Rule 2: a concrete component type the object lacks is added to it, unless data/catalog.txt
+		/// <summary>A concrete component type the object lacks is added to it, unless data/catalog.txt
 		/// says the prefab's root goes without it ("lacks" lines).</summary>
 		internal static Component AddMissing(GameObject go, Type type)
 		{
@@ -52,7 +52,7 @@ namespace UnityEngine
 			return go.AddComponent(type);
 		}
 
-		/// <summary>Rule 3: before Awake, each serialized field of a game script that is still null is filled.</summary>
+		/// <summary>Before Awake, each serialized field of a game script that is still null is filled.</summary>
 		internal static void FillFields(Component c)
 		{
 			if (c.GetType().Assembly == typeof(Object).Assembly) return;
