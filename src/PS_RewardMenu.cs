@@ -31,50 +31,50 @@ public class PS_RewardMenu : MonoBehaviour
   {
     this.currentClear = Singleton<GameData>.Instance.StageData.getClearCount();
     this.txtCurrentClear.SetText(this.currentClear.ToString());
-    int clearCount = Singleton<GameData>.Instance.StageData.getTotalStageCount();
-    this.txtTotalStage.SetText("/" + clearCount.ToString());
+    int totalStageCount = Singleton<GameData>.Instance.StageData.getTotalStageCount();
+    this.txtTotalStage.SetText("/" + totalStageCount.ToString());
     byte houseLv = (byte)Singleton<GameData>.Instance.CommonData.getHouseLv();
     this.needClear = this.confHouse.getLvUpCost((int) houseLv);
     // A cost of -1 means no further level exists; the button and cursor are hidden and the
     // complete message shown.
-    bool flag = this.needClear == -1;
-    if (flag)
+    bool isMaxLv = this.needClear == -1;
+    if (isMaxLv)
     {
-      ((Component) this.btnLvUp).gameObject.SetActive(false);
-      ((Selectable) this.btnLvUp).interactable = false;
+      this.btnLvUp.gameObject.SetActive(false);
+      this.btnLvUp.interactable = false;
       this.goCursor.SetActive(false);
     }
     // Re-enables the button every time, undoing the disable from close or onButtonLvUp.
     this.canPushBtn = true;
-    ((Behaviour) ((Component) this.btnLvUp).GetComponent<Button>()).enabled = true;
-    this.goCompMsg.SetActive(flag);
-    ((Selectable) this.btnLvUp).Select();
+    this.btnLvUp.GetComponent<Button>().enabled = true;
+    this.goCompMsg.SetActive(isMaxLv);
+    this.btnLvUp.Select();
   }
 
   private void _setupRewardIcon()
   {
-    int num = (int) Singleton<GameData>.Instance.CommonData.getHouseLv();
+    int houseLv = Singleton<GameData>.Instance.CommonData.getHouseLv();
     for (int index = 0; index < this.rewardIcons.Length; ++index)
     {
       // Icon index i shows the cost to level up from level i; icons below the current level are
       // already stamped.
       int needStar = this.confHouse.getLvUpCost(index);
       bool canOpen = this.currentClear >= needStar;
-      bool isGet = index < num;
+      bool isGet = index < houseLv;
       this.rewardIcons[index].init(this, needStar, canOpen, isGet);
     }
   }
 
   private void _resizeButton()
   {
-    RectTransform component1 = ((Component) ((Component) this.btnLvUp).transform.Find("On")).GetComponent<RectTransform>();
-    RectTransform component2 = ((Component) ((Component) this.btnLvUp).transform.Find("Off")).GetComponent<RectTransform>();
-    component2.sizeDelta = component1.sizeDelta;
+    RectTransform rtOn = this.btnLvUp.transform.Find("On").GetComponent<RectTransform>();
+    RectTransform rtOff = this.btnLvUp.transform.Find("Off").GetComponent<RectTransform>();
+    rtOff.sizeDelta = rtOn.sizeDelta;
   }
 
   private void _onWindowClick(GameObject go, int eType)
   {
-    if (!(((Object) go).name == "Win_NotEnoughClear") || eType != 3)
+    if (!(go.name == "Win_NotEnoughClear") || eType != 3)
       return;
     Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", startForce: true);
     this._checkClearStage();
@@ -89,25 +89,25 @@ public class PS_RewardMenu : MonoBehaviour
     this._checkClearStage();
     this._setupRewardIcon();
     this.drawStyle.hide();
-    this.drawStyle.setEvent((CP_DrawStyle.OnInComplete) (() =>
+    this.drawStyle.setEvent(() =>
     {
-      ((Selectable) this.btnLvUp).Select();
+      this.btnLvUp.Select();
       this._resizeButton();
-    }), (CP_DrawStyle.OnOutComplete) (() => this.IsOpen = false));
+    }, () => this.IsOpen = false);
   }
 
   public void update()
   {
     if (this.drawStyle.getState() != CP_DrawStyle.E_ACT_STATE.PLAY || Singleton<GS_WindowMng>.Instance.isDrawWindow() || !this.canPushBtn)
       return;
-    ((Selectable) this.btnLvUp).Select();
+    this.btnLvUp.Select();
     // Pressing A invokes the button's onClick directly, which leads to onButtonLvUp.
     GS_Input.E_TYPE inputType = GameInput.getInputType(GS_Input.E_TYPE.NO1);
     if (GameInput.getKeyDown(GS_Input.E_KEY.A, inputType))
     {
-      if (!(bool) (Object) this.btnLvUp || !((Selectable) this.btnLvUp).interactable)
+      if (!this.btnLvUp || !this.btnLvUp.interactable)
         return;
-      ((UnityEvent) this.btnLvUp.onClick)?.Invoke();
+      this.btnLvUp.onClick?.Invoke();
     }
     else
     {
@@ -129,7 +129,7 @@ public class PS_RewardMenu : MonoBehaviour
   {
     Singleton<GS_AudioMng>.Instance.playSE("SE_Cancel", startForce: true);
     this.canPushBtn = false;
-    ((Behaviour) ((Component) this.btnLvUp).GetComponent<Button>()).enabled = false;
+    this.btnLvUp.GetComponent<Button>().enabled = false;
     this.scene.closeRewardMenu();
     Singleton<GS_AudioMng>.Instance.unloadAudioClip("SE_Stamp");
     this.drawStyle.startActOut();
@@ -144,29 +144,29 @@ public class PS_RewardMenu : MonoBehaviour
 
   public void onButtonLvUp()
   {
-    if (this.drawStyle.getState() != CP_DrawStyle.E_ACT_STATE.PLAY || !(bool) (Object) this.btnLvUp || !this.canPushBtn)
+    if (this.drawStyle.getState() != CP_DrawStyle.E_ACT_STATE.PLAY || !this.btnLvUp || !this.canPushBtn)
       return;
     Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", startForce: true);
     // needClear is -1 at max level, so this passes; the clamp to MaxLv keeps the level from going
     // past it.
-    bool flag = this.currentClear >= this.needClear;
+    bool canLvUp = this.currentClear >= this.needClear;
     this.canPushBtn = false;
-    ((Behaviour) ((Component) this.btnLvUp).GetComponent<Button>()).enabled = false;
-    if (flag)
+    this.btnLvUp.GetComponent<Button>().enabled = false;
+    if (canLvUp)
     {
       byte houseLv = (byte)Singleton<GameData>.Instance.CommonData.getHouseLv();
-      byte num = (byte) Mathf.Clamp((int) houseLv + 1, 0, this.confHouse.MaxLv);
-      Singleton<GameData>.Instance.CommonData.setHouseLv(num);
-      // The icon for the new level is num - 1, for example going from 2 to 3 stamps icon 2; its
+      byte newLv = (byte) Mathf.Clamp((int) houseLv + 1, 0, this.confHouse.MaxLv);
+      Singleton<GameData>.Instance.CommonData.setHouseLv(newLv);
+      // The icon for the new level is newLv - 1, for example going from 2 to 3 stamps icon 2; its
       // "Finish" event then calls closeLvUp.
-      this.rewardIcons[(int) num - 1].getReward();
+      this.rewardIcons[(int) newLv - 1].getReward();
       Singleton<GameData>.Instance.saveData(GameData.E_DATA.U_COMMON);
     }
     else
     {
       // The shortage window reopens input through _onWindowClick, which runs _checkClearStage
       // again.
-      Singleton<GS_WindowMng>.Instance.addLoadPrefab(GS_WindowMng.E_ADD_MODE.ADD, "Win_NotEnoughClear", null, (GS_WindowMng.OnButtonClick) ((go, eType) => this._onWindowClick(go, eType)));
+      Singleton<GS_WindowMng>.Instance.addLoadPrefab(GS_WindowMng.E_ADD_MODE.ADD, "Win_NotEnoughClear", null, this._onWindowClick);
       this.goCursor.SetActive(false);
     }
   }

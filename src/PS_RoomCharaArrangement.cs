@@ -18,14 +18,14 @@ public class PS_RoomCharaArrangement : MonoBehaviour
     List<GameDef.E_CHARA> collection = new List<GameDef.E_CHARA>();
     for (int index = 1; index < 7; ++index)
       collection.Add((GameDef.E_CHARA) index);
-    collection = ((IEnumerable<GameDef.E_CHARA>) collection).OrderBy<GameDef.E_CHARA, Guid>((Func<GameDef.E_CHARA, Guid>) (x => Guid.NewGuid())).ToList<GameDef.E_CHARA>();
+    collection = collection.OrderBy<GameDef.E_CHARA, Guid>(x => Guid.NewGuid()).ToList<GameDef.E_CHARA>();
     return collection;
   }
 
   private void _changeLayer(GameObject goChara, string layerName)
   {
-    foreach (SpriteRenderer componentsInChild in goChara.GetComponentsInChildren<SpriteRenderer>(true))
-      componentsInChild.sortingLayerName = layerName;
+    foreach (SpriteRenderer sr in goChara.GetComponentsInChildren<SpriteRenderer>(true))
+      sr.sortingLayerName = layerName;
   }
 
   public void init()
@@ -41,36 +41,36 @@ public class PS_RoomCharaArrangement : MonoBehaviour
     {
       // Characters go to positions in the order given by getNotConflictRandom, so which transform
       // a character stands on is shuffled separately from its type.
-      int index2 = notConflictRandom[index1];
-      Transform position = this.positions[index2];
-      GameDef.E_CHARA key2;
+      int posIndex = notConflictRandom[index1];
+      Transform position = this.positions[posIndex];
+      GameDef.E_CHARA charaType;
       if (index1 == 0)
-        key2 = selectCharacter;
+        charaType = selectCharacter;
       else
-        key2 = charaTypeList[index1 - 1];
-      string charaPrefabKey = GameDef.getCharaPrefabKey(key2);
-      GameObject dataT = SingletonMono<GS_AddressablesMng>.Instance.getData(charaPrefabKey) as GameObject;
-      GameObject gameObject = SingletonMono<GS_ObjectPool>.Instance.getGameObject(dataT);
-      gameObject.transform.SetParent(position, false);
-      gameObject.transform.localPosition = Vector3.zero;
-      gameObject.transform.localScale = Vector3.one * 0.4f;
+        charaType = charaTypeList[index1 - 1];
+      string charaPrefabKey = GameDef.getCharaPrefabKey(charaType);
+      GameObject goPrefab = SingletonMono<GS_AddressablesMng>.Instance.getData(charaPrefabKey) as GameObject;
+      GameObject goChara = SingletonMono<GS_ObjectPool>.Instance.getGameObject(goPrefab);
+      goChara.transform.SetParent(position, false);
+      goChara.transform.localPosition = Vector3.zero;
+      goChara.transform.localScale = Vector3.one * 0.4f;
       // Only the character placed on position 1 draws on the back sorting layer; all others draw
       // in front.
-      if (index2 == 1)
-        this._changeLayer(gameObject, "Back_Chara");
+      if (posIndex == 1)
+        this._changeLayer(goChara, "Back_Chara");
       else
-        this._changeLayer(gameObject, "Front_Chara");
+        this._changeLayer(goChara, "Front_Chara");
       // Passes 0.5 when the chosen position is the one at the loop index, otherwise 1.
-      float num = (UnityEngine.Object) this.positions[index1] == (UnityEngine.Object) position ? 0.5f : 1f;
-      PS_WalkChara component = gameObject.AddComponent<PS_WalkChara>();
+      float moveWidth = this.positions[index1] == position ? 0.5f : 1f;
+      PS_WalkChara walkChara = goChara.AddComponent<PS_WalkChara>();
       // Even loop indices start facing one way and odd ones the other.
-      component.init(key2, index1 % 2 == 0, num, 0.3f);
-      this.charaList.Add(component);
+      walkChara.init(charaType, index1 % 2 == 0, moveWidth, 0.3f);
+      this.charaList.Add(walkChara);
     }
     notConflictRandom.Clear();
-    notConflictRandom = (List<int>) null;
+    notConflictRandom = null;
     charaTypeList.Clear();
-    charaTypeList = (List<GameDef.E_CHARA>) null;
+    charaTypeList = null;
   }
 
   public void update()
@@ -97,9 +97,9 @@ public class PS_RoomCharaArrangement : MonoBehaviour
   {
     // Hides characters by shifting every position 1000 units off on each axis instead of disabling
     // them; calls must alternate true and false, or the offsets add up.
-    float num = isActive ? 1000f : -1000f;
+    float offset = isActive ? 1000f : -1000f;
     for (int index = 0; index < this.positions.Length; ++index)
-      this.positions[index].position += Vector3.one * num;
+      this.positions[index].position += Vector3.one * offset;
     if (!isActive)
       return;
     this.startScene();
@@ -125,7 +125,7 @@ public class PS_RoomCharaArrangement : MonoBehaviour
       // object never carries a stale PS_WalkChara; the component reference is still usable in the
       // same frame because Destroy is deferred.
       this.charaList[index].release();
-      UnityEngine.Object.Destroy((UnityEngine.Object) this.charaList[index]);
+      UnityEngine.Object.Destroy(this.charaList[index]);
       SingletonMono<GS_ObjectPool>.Instance.releaseGameObject(this.charaList[index].gameObject);
     }
     this.charaList.Clear();

@@ -35,9 +35,9 @@ public class PS_RoomParts : MonoBehaviour
   /// </summary>
   private void OnDestroy()
   {
-    if ((UnityEngine.Object) this.material == (UnityEngine.Object) null)
+    if (this.material == null)
       return;
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.material);
+    UnityEngine.Object.Destroy(this.material);
   }
 
   /// <summary>
@@ -45,7 +45,7 @@ public class PS_RoomParts : MonoBehaviour
   /// </summary>
   private void Update()
   {
-    if ((UnityEngine.Object) this.material == (UnityEngine.Object) null)
+    if (this.material == null)
       return;
     this.material.SetVector("_Color", (Vector4) this.matColor);
   }
@@ -55,18 +55,18 @@ public class PS_RoomParts : MonoBehaviour
   /// </summary>
   public void releaseSprite()
   {
-    if ((UnityEngine.Object) this.sr != (UnityEngine.Object) null && (UnityEngine.Object) this.sr.sprite != (UnityEngine.Object) null)
+    if (this.sr != null && this.sr.sprite != null)
     {
       string name = this.sr.sprite.name;
-      this.sr.sprite = (Sprite) null;
+      this.sr.sprite = null;
       SingletonMono<GS_AddressablesMng>.Instance.release(name);
     }
     else
     {
-      if (!((UnityEngine.Object) this.img != (UnityEngine.Object) null) || !((UnityEngine.Object) this.img.sprite != (UnityEngine.Object) null))
+      if (!(this.img != null) || !(this.img.sprite != null))
         return;
       string name = this.img.sprite.name;
-      this.img.sprite = (Sprite) null;
+      this.img.sprite = null;
       SingletonMono<GS_AddressablesMng>.Instance.release(name);
     }
   }
@@ -76,7 +76,7 @@ public class PS_RoomParts : MonoBehaviour
     this.gameObject.SetActive(isActive);
     this.IsDuringOpen = false;
     this.setType(1, false);
-    if ((UnityEngine.Object) this.img == (UnityEngine.Object) null)
+    if (this.img == null)
       return;
     // Clones the material so the tint affects only this piece and not others sharing the Image
     // material.
@@ -98,13 +98,13 @@ public class PS_RoomParts : MonoBehaviour
     this.Type = type;
     // Builds the key from the two-digit part and type, for example DESK type 3 gives
     // "Furniture_01_03".
-    string str = $"Furniture_{(int)this.parts:00}_{this.Type:00}";
-    SingletonMono<GS_AddressablesMng>.Instance.load<Sprite>(str);
-    Sprite dataT = SingletonMono<GS_AddressablesMng>.Instance.getData(str) as Sprite;
-    if ((UnityEngine.Object) this.sr != (UnityEngine.Object) null)
-      this.sr.sprite = dataT;
-    else if ((UnityEngine.Object) this.img != (UnityEngine.Object) null)
-      this.img.sprite = dataT;
+    string sKey = $"Furniture_{(int)this.parts:00}_{this.Type:00}";
+    SingletonMono<GS_AddressablesMng>.Instance.load<Sprite>(sKey);
+    Sprite sprite = SingletonMono<GS_AddressablesMng>.Instance.getData(sKey) as Sprite;
+    if (this.sr != null)
+      this.sr.sprite = sprite;
+    else if (this.img != null)
+      this.img.sprite = sprite;
   }
 
   public void onSelect() => this.animator.SetBool(this.IS_SELECT, true);

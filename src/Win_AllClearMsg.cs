@@ -20,24 +20,24 @@ public class Win_AllClearMsg : GS_WindowBase
 
   private void Start()
   {
-    if (!(bool) (Object) this.btnDefaulltSelect)
+    if (!this.btnDefaulltSelect)
       return;
     this.btnSelect = this.btnDefaulltSelect;
-    ((Selectable) this.btnSelect).Select();
-    ((Selectable) this.btnSelect).animator.Play("Selected", 0, 1f);
-    if (!(bool) (Object) this.goCursor)
+    this.btnSelect.Select();
+    this.btnSelect.animator.Play("Selected", 0, 1f);
+    if (!this.goCursor)
       return;
-    this.goCursor.transform.localPosition = ((Component) this.btnSelect).transform.localPosition;
+    this.goCursor.transform.localPosition = this.btnSelect.transform.localPosition;
   }
 
   private void Update()
   {
-    if (!(bool) (Object) this.goCursor || !this.bMove)
+    if (!this.goCursor || !this.bMove)
       return;
     // The cursor slide takes 0.1 s, and Lerp clamps so it stops at the end point once past it.
-    float num = (Time.time - this.fAnimStartTime) / 0.1f;
-    this.goCursor.transform.localPosition = Vector2.Lerp(this.vecStartPos, this.vecEndPos, num);
-    if ((double) num < 1.0)
+    float fRate = (Time.time - this.fAnimStartTime) / 0.1f;
+    this.goCursor.transform.localPosition = Vector2.Lerp(this.vecStartPos, this.vecEndPos, fRate);
+    if ((double) fRate < 1.0)
       return;
     this.bMove = false;
   }
@@ -84,9 +84,9 @@ public class Win_AllClearMsg : GS_WindowBase
       return;
     GS_Input.E_TYPE inputType = GameInput.getInputType(GS_Input.E_TYPE.NO1);
     // Both A and cancel press the selected button, so the window has one action.
-    if (!GameInput.getKeyDown(GS_Input.E_KEY.A, inputType) && !GameInput.getCancelKey() || !(bool) (Object) this.btnSelect)
+    if (!GameInput.getKeyDown(GS_Input.E_KEY.A, inputType) && !GameInput.getCancelKey() || !this.btnSelect)
       return;
-    ((UnityEvent) this.btnSelect.onClick)?.Invoke();
+    this.btnSelect.onClick?.Invoke();
   }
 
   public override void drawStart() => base.drawStart();
