@@ -36,18 +36,18 @@ public class PS_BgmSettingDetail : MonoBehaviour
     if (musicId == 0)
     {
       this.txtMusicTitleShuffle.SetActive(true);
-      ((Component) this.txtMusicTitle).gameObject.SetActive(false);
+      this.txtMusicTitle.gameObject.SetActive(false);
       composer = "---";
     }
     else
     {
       this.txtMusicTitleShuffle.SetActive(false);
-      ((Component) this.txtMusicTitle).gameObject.SetActive(true);
+      this.txtMusicTitle.gameObject.SetActive(true);
       title = Singleton<GameData>.Instance.MusicTable.getTitle(musicId);
       composer = Singleton<GameData>.Instance.MusicTable.getComposer(musicId);
-      ((TMP_Text) this.txtMusicTitle).SetText(title);
+      this.txtMusicTitle.SetText(title);
     }
-    ((TMP_Text) this.txtMusicComposer).SetText(composer);
+    this.txtMusicComposer.SetText(composer);
   }
 
   private void _setMusicType(SettingSaveData.E_BGM_SETTING settingType)
@@ -66,11 +66,11 @@ public class PS_BgmSettingDetail : MonoBehaviour
   private void _setCharaImage(SettingSaveData.E_BGM_SETTING settingType)
   {
     for (int index = 0; index < this.charaImages.Length; ++index)
-      ((Behaviour) this.charaImages[index]).enabled = false;
+      this.charaImages[index].enabled = false;
     // MAX is the reset row, which has no character image, so every image stays hidden.
     if (settingType == SettingSaveData.E_BGM_SETTING.MAX)
       return;
-    ((Behaviour) this.charaImages[(int) settingType]).enabled = true;
+    this.charaImages[(int) settingType].enabled = true;
   }
 
   public void changeSelect(SettingSaveData.E_BGM_SETTING settingType)
@@ -79,8 +79,8 @@ public class PS_BgmSettingDetail : MonoBehaviour
     // is left as it was.
     if (settingType == SettingSaveData.E_BGM_SETTING.MAX)
     {
-      ((TMP_Text) this.txtMusicTitle).SetText("---");
-      ((TMP_Text) this.txtMusicComposer).SetText("---");
+      this.txtMusicTitle.SetText("---");
+      this.txtMusicComposer.SetText("---");
     }
     else
     {

@@ -41,7 +41,7 @@ public class PS_BgmSettingMenu : MonoBehaviour
   private void _generateMusicList()
   {
     IReadOnlyDictionary<string, IReadOnlyDictionary<string, object>> tableData = Singleton<GameData>.Instance.MusicTable.getTableData();
-    foreach (string key in (IEnumerable<string>) tableData.Keys)
+    foreach (string key in tableData.Keys)
     {
       // Table values are boxed objects; ID is stored as a string and Chara as a byte, so each cast
       // must match that stored type.
@@ -66,7 +66,7 @@ public class PS_BgmSettingMenu : MonoBehaviour
     Singleton<GameData>.Instance.SettingData.setBgmKey(this.currentSelect, key);
     // Finds the button for the slot being edited so only its text and indicator are refreshed; the
     // list closes afterwards.
-    PS_BtnSettingBgm item = this.items.Where<PS_BtnSettingBgm>((System.Func<PS_BtnSettingBgm, bool>) (x => x.ItemType == this.currentSelect)).FirstOrDefault<PS_BtnSettingBgm>();
+    PS_BtnSettingBgm item = this.items.Where(x => x.ItemType == this.currentSelect).FirstOrDefault();
     item.setCurrentData();
     item.close();
     // Flags the scene so the changed BGM is applied.
@@ -104,10 +104,10 @@ public class PS_BgmSettingMenu : MonoBehaviour
     this.bgmList.init();
     // Adding the handler on each init call means repeated inits would call onSetBgm more than once
     // per pick.
-    this.bgmList.onSetBgm += new Action<string>(this.onSetBgm);
+    this.bgmList.onSetBgm += this.onSetBgm;
     this._initMenuItem();
     this._generateMusicList();
-    this.cursor.position = ((Component) this.btnSelect).transform.position;
+    this.cursor.position = this.btnSelect.transform.position;
     this.detail.changeSelect(this.currentSelect);
   }
 
@@ -134,23 +134,23 @@ public class PS_BgmSettingMenu : MonoBehaviour
       {
         Button refButton;
         GameMaster.navigateButtonRepeat(inputType, this.btnSelect, out refButton);
-        if ((UnityEngine.Object) refButton != (UnityEngine.Object) this.btnSelect)
+        if (refButton != this.btnSelect)
         {
           Singleton<GS_AudioMng>.Instance.playSE("SE_Cursor");
           this.btnSelect = refButton;
           // Buttons past index 7 sit in the lower part of the list, so the bar jumps to the
           // bottom; the rest snap to the top.
-          if (this.items.IndexOf(((Component) this.btnSelect).GetComponent<PS_BtnSettingBgm>()) > 7)
+          if (this.items.IndexOf(this.btnSelect.GetComponent<PS_BtnSettingBgm>()) > 7)
             this.scrollBar.value = 0.0f;
           else
             this.scrollBar.value = 1f;
-          this.currentSelect = ((Component) this.btnSelect).GetComponent<PS_BtnSettingBgm>().ItemType;
+          this.currentSelect = this.btnSelect.GetComponent<PS_BtnSettingBgm>().ItemType;
           this.detail.changeSelect(this.currentSelect);
         }
       }
     }
     // The cursor follows the selected button every frame, including after mouse hover.
-    this.cursor.position = ((Component) this.btnSelect).transform.position;
+    this.cursor.position = this.btnSelect.transform.position;
   }
 
   public void show()
@@ -182,11 +182,11 @@ public class PS_BgmSettingMenu : MonoBehaviour
   public void onEnter(GameObject go, PointerEventData pointer)
   {
     // Hovering the already selected button does nothing, so no cursor sound repeats.
-    if ((UnityEngine.Object) this.btnSelect == (UnityEngine.Object) go.GetComponent<Button>())
+    if (this.btnSelect == go.GetComponent<Button>())
       return;
     Singleton<GS_AudioMng>.Instance.playSE("SE_Cursor");
     this.btnSelect = go.GetComponent<Button>();
-    this.currentSelect = ((Component) this.btnSelect).GetComponent<PS_BtnSettingBgm>().ItemType;
+    this.currentSelect = this.btnSelect.GetComponent<PS_BtnSettingBgm>().ItemType;
     this.detail.changeSelect(this.currentSelect);
   }
 }

@@ -64,8 +64,8 @@ public class PS_BtnSettingBgm :
     // of title and composer.
     if (id == 0)
     {
-      ((Component) this.txtTitle).gameObject.SetActive(false);
-      ((Component) this.txtTitle2).gameObject.SetActive(false);
+      this.txtTitle.gameObject.SetActive(false);
+      this.txtTitle2.gameObject.SetActive(false);
       this.goShuffle.SetActive(true);
       this.goShuffle2.SetActive(true);
       string label = Singleton<GameData>.Instance.getLabel("MUSIC_SHUFFLE");
@@ -76,8 +76,8 @@ public class PS_BtnSettingBgm :
     }
     else
     {
-      ((Component) this.txtTitle).gameObject.SetActive(true);
-      ((Component) this.txtTitle2).gameObject.SetActive(true);
+      this.txtTitle.gameObject.SetActive(true);
+      this.txtTitle2.gameObject.SetActive(true);
       this.goShuffle.SetActive(false);
       this.goShuffle2.SetActive(false);
       string title = Singleton<GameData>.Instance.MusicTable.getTitle(id);
@@ -105,7 +105,7 @@ public class PS_BtnSettingBgm :
   private void _onWindowClick(GameObject go, int eType)
   {
     // Only the confirm dialog is handled; 1 confirms the reset and 2 cancels.
-    if (((Object) go).name == "Win_Confirm")
+    if (go.name == "Win_Confirm")
     {
       if (1 == eType)
       {
@@ -144,11 +144,11 @@ public class PS_BtnSettingBgm :
     Singleton<GS_AudioMng>.Instance.playSE("SE_Enter");
     if (isReset)
     {
-      Dictionary<string, string> dictionary = new Dictionary<string, string>();
+      Dictionary<string, string> dicParam = new Dictionary<string, string>();
       string label = Singleton<GameData>.Instance.getLabel("SETTINGS_BGM_RESET_MSG");
-      dictionary.Add(GS_WindowMng.KEY_TITLE, label);
+      dicParam.Add(GS_WindowMng.KEY_TITLE, label);
       Singleton<GS_SceneMng>.Instance.getCurrentScene<Settings>().pause();
-      Singleton<GS_WindowMng>.Instance.addLoadPrefab(GS_WindowMng.E_ADD_MODE.ADD, "Win_Confirm", dictionary, new GS_WindowMng.OnButtonClick(this._onWindowClick));
+      Singleton<GS_WindowMng>.Instance.addLoadPrefab(GS_WindowMng.E_ADD_MODE.ADD, "Win_Confirm", dicParam, this._onWindowClick);
     }
     else
     {

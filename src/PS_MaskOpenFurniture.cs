@@ -34,7 +34,7 @@ public class PS_MaskOpenFurniture : MonoBehaviour
     this.goMask.SetActive(true);
     // Needs a maskData entry for targetParts; without one FirstOrDefault gives null and the next
     // line throws.
-    PS_MaskOpenFurniture.MaskParam maskParam = ((IEnumerable<PS_MaskOpenFurniture.MaskParam>) this.maskData).Where<PS_MaskOpenFurniture.MaskParam>((Func<PS_MaskOpenFurniture.MaskParam, bool>) (x => x.targetParts == targetParts)).FirstOrDefault<PS_MaskOpenFurniture.MaskParam>();
+    PS_MaskOpenFurniture.MaskParam maskParam = this.maskData.Where(x => x.targetParts == targetParts).FirstOrDefault();
     this.maskTransform.position = maskParam.maskPos;
     this.maskTransform.localScale = this.startScale;
     this.endScale = maskParam.maskScale;

@@ -39,7 +39,7 @@ public class PS_VolumeMenu : MonoBehaviour
     this.items[(int) this.currentSelect].close();
     this.currentSelect = eVolume;
     this.items[(int) this.currentSelect].open();
-    this.cursor.position = ((Component) this.items[(int) this.currentSelect]).transform.position;
+    this.cursor.position = this.items[(int) this.currentSelect].transform.position;
   }
 
   public void init()
@@ -51,8 +51,8 @@ public class PS_VolumeMenu : MonoBehaviour
     // currentSelect keeps its value between inits, so the last row chosen stays selected when the
     // menu is set up again.
     this.items[(int) this.currentSelect].open();
-    this.cursor.position = ((Component) this.items[(int) this.currentSelect]).transform.position;
-    this.btnSelect = ((Component) this.items[(int) this.currentSelect]).GetComponent<Button>();
+    this.cursor.position = this.items[(int) this.currentSelect].transform.position;
+    this.btnSelect = this.items[(int) this.currentSelect].GetComponent<Button>();
     this.btnSelect.Select();
   }
 
@@ -68,8 +68,8 @@ public class PS_VolumeMenu : MonoBehaviour
       if (this.currentSelect < SettingSaveData.E_VOLUME.BGM_VOL)
         this.currentSelect = SettingSaveData.E_VOLUME.SE_VOL;
       this.items[(int) this.currentSelect].open();
-      this.cursor.position = ((Component) this.items[(int) this.currentSelect]).transform.position;
-      this.btnSelect = ((Component) this.items[(int) this.currentSelect]).GetComponent<Button>();
+      this.cursor.position = this.items[(int) this.currentSelect].transform.position;
+      this.btnSelect = this.items[(int) this.currentSelect].GetComponent<Button>();
       this.btnSelect.Select();
     }
     else if (GameInput.getKeyRepeat(GS_Input.E_KEY.DOWN, inputType))
@@ -81,8 +81,8 @@ public class PS_VolumeMenu : MonoBehaviour
       if (this.currentSelect > SettingSaveData.E_VOLUME.SE_VOL)
         this.currentSelect = SettingSaveData.E_VOLUME.BGM_VOL;
       this.items[(int) this.currentSelect].open();
-      this.cursor.position = ((Component) this.items[(int) this.currentSelect]).transform.position;
-      this.btnSelect = ((Component) this.items[(int) this.currentSelect]).GetComponent<Button>();
+      this.cursor.position = this.items[(int) this.currentSelect].transform.position;
+      this.btnSelect = this.items[(int) this.currentSelect].GetComponent<Button>();
       this.btnSelect.Select();
     }
     // Only the open row gets the update, and with it left/right and cancel input.
@@ -98,14 +98,14 @@ public class PS_VolumeMenu : MonoBehaviour
   public void onEnter(GameObject go, PointerEventData pointer)
   {
     // Hovering the current button reselects it, so focus goes back to it after mouse use.
-    if ((Object) this.btnSelect == (Object) go.GetComponent<Button>())
+    if (this.btnSelect == go.GetComponent<Button>())
     {
       this.btnSelect.Select();
     }
     else
     {
       // Only objects named Bgm_Vol or Se_Vol change the row; any other name is ignored.
-      switch (((Object) go).name)
+      switch (go.name)
       {
         case "Bgm_Vol":
           this.btnSelect = go.GetComponent<Button>();

@@ -33,7 +33,7 @@ public class PS_VolumeSetting : PS_BaseSettingMenuItem
   private void _setVolume(int vol)
   {
     this.volGuage.setVol(vol);
-    ((TMP_Text) this.txtVol).SetText(vol.ToString());
+    this.txtVol.SetText(vol.ToString());
     Singleton<GameData>.Instance.SettingData.setVolume(this.itemType, vol);
     if (this.itemType == SettingSaveData.E_VOLUME.BGM_VOL)
     {
@@ -53,7 +53,7 @@ public class PS_VolumeSetting : PS_BaseSettingMenuItem
     this._setupMaxVolVariable();
     int vol = this._getVolume();
     this.volGuage.setVol(vol);
-    ((TMP_Text) this.txtVol).SetText(vol.ToString());
+    this.txtVol.SetText(vol.ToString());
   }
 
   public override void update()
@@ -84,7 +84,7 @@ public class PS_VolumeSetting : PS_BaseSettingMenuItem
 
   public void onClock(GameObject go)
   {
-    switch (((Object) go).name)
+    switch (go.name)
     {
       case "Select_Arrow_L":
         this._setVolume(Mathf.Clamp(this.volGuage.CurrentVol - 1, 0, this.maxVol));
@@ -116,6 +116,6 @@ public class PS_VolumeSetting : PS_BaseSettingMenuItem
         break;
     }
     // Selection goes back to this row after a click, so keys and pad still drive it.
-    EventSystem.current.SetSelectedGameObject(((Component) this).gameObject);
+    EventSystem.current.SetSelectedGameObject(this.gameObject);
   }
 }
