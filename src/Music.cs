@@ -781,7 +781,7 @@ public class Music : SceneBase
 				{
 					// A button value of 1 confirms and 2 cancels; any other value only resumes and
 					// closes the window.
-					if(1 == eType)
+					if((int)GS_WindowMng.E_BTN_TYPE.L == eType)
 					{
 						// 決定音
 						Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, isOverlap:true);
@@ -809,7 +809,7 @@ public class Music : SceneBase
 						// 下の決定ボタンのテキストを更新
 						this._checkPlayBtnTxt();
 					}
-					else if(2 == eType)
+					else if((int)GS_WindowMng.E_BTN_TYPE.R == eType)
 					{
 						// キャンセル音
 						Singleton<GS_AudioMng>.Instance.playSE("SE_Cancel", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, isOverlap: true);

@@ -107,12 +107,12 @@ public class PS_BtnSettingBgm :
     // Only the confirm dialog is handled; 1 confirms the reset and 2 cancels.
     if (go.name == "Win_Confirm")
     {
-      if (1 == eType)
+      if ((int)GS_WindowMng.E_BTN_TYPE.L == eType)
       {
         Singleton<GS_AudioMng>.Instance.playSE("SE_Enter");
         this.menu.resetBgmData(this.resetType);
       }
-      else if (2 == eType)
+      else if ((int)GS_WindowMng.E_BTN_TYPE.R == eType)
         Singleton<GS_AudioMng>.Instance.playSE("SE_Cancel");
     }
     // The scene is unpaused and the window closed for every click, whichever button was pressed.

@@ -526,14 +526,14 @@ public class PS_Keyconfig : MonoBehaviour
 	/// </summary>
 	private void _onWindowClick(GameObject go, int eType) {
 		if (go.name == "Win_Confirm") {
-			if (1 == eType) {
+			if ((int)GS_WindowMng.E_BTN_TYPE.L == eType) {
 				Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, true);
 				if (this.eType == E_TYPE.E_KEYBOARD) {
 					_resetKeyboard();
 				} else {
 					_resetController();
 				}
-			} else if (2 == eType) {
+			} else if ((int)GS_WindowMng.E_BTN_TYPE.R == eType) {
 				Singleton<GS_AudioMng>.Instance.playSE("SE_Cancel", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, true);
 			}
 		}

@@ -131,7 +131,7 @@ public class PS_MainMenuTutorial : MonoBehaviour
     {
       // eType 1 confirms the skip: it marks the tutorial finished and reloads the main menu; any
       // other value resumes the paused character and guide.
-      if( 1 == eType )
+      if( (int)GS_WindowMng.E_BTN_TYPE.L == eType )
       {
         Singleton<GS_AudioMng>.Instance.playSE( "SE_Enter" , GS_AudioMng.E_SE_PLAY_TYPE.LARGE , true );
         Singleton<GameData>.Instance.IsFinishMainMenuTutorial   = true;

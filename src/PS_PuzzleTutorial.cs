@@ -146,7 +146,7 @@ public class PS_PuzzleTutorial : MonoBehaviour
         if (go.name == "Win_TutorialSkip")
         {
             // 예지만
-            if (eType == 1)
+            if (eType == (int)GS_WindowMng.E_BTN_TYPE.L)
             {
                 Singleton<GS_AudioMng>.Instance.playSE("SE_Enter");
                 // 튜토리얼 진행 체크

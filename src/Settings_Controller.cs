@@ -262,11 +262,11 @@ public class Settings_Controller : GS_PageBase
         if(go.name == "Win_Confirm") {
             // 1 resets the bindings and redraws the icons, 2 only plays the cancel sound. Either
             // way the window is closed.
-            if(1 == eType) {
+            if((int)GS_WindowMng.E_BTN_TYPE.L == eType) {
                 Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
                 Singleton<GameData>.Instance.SettingData.resetKeySetting();
                 _updateKeySetting();
-            } else if(2 == eType) {
+            } else if((int)GS_WindowMng.E_BTN_TYPE.R == eType) {
                 Singleton<GS_AudioMng>.Instance.playSE("SE_Cancel", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
             }
         }

@@ -169,12 +169,12 @@ public class Settings_Keyconfig : GS_PageBase
         // Other windows skip the reset but still reach the unpause and close below.
         if (go.name == "Win_Confirm")
         {
-            if (1 == eType)
+            if ((int)GS_WindowMng.E_BTN_TYPE.L == eType)
             {
                 Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, true);
                 Singleton<GameData>.Instance.SettingData.resetKeySetting();
             }
-            else if (2 == eType)
+            else if ((int)GS_WindowMng.E_BTN_TYPE.R == eType)
             {
                 Singleton<GS_AudioMng>.Instance.playSE("SE_Cancel", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, true);
             }

@@ -367,7 +367,7 @@ public class StageSelect : SceneBase
 	{
 		// Only event type 3 on the clear message window confirms it. The state moves to ALL_CLEAR
 		// and is saved so the message never repeats.
-		if (go.name == "Win_CharaClearMsg" && 3 == eType)
+		if (go.name == "Win_CharaClearMsg" && (int)GS_WindowMng.E_BTN_TYPE.C == eType)
 		{
 			Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", GS_AudioMng.E_SE_PLAY_TYPE.LARGE);
 			Singleton<GameData>.Instance.CommonData.setCharaClearState(CharaClearStage, CommonSaveData.E_ALL_CLEAR_STATE.ALL_CLEAR);

@@ -206,7 +206,7 @@ public class StageSelectSp : SceneBase
 	{
 		// Only event type 3 from the all-clear window closes it; other clicks leave the scene
 		// paused.
-		if (go.name == "Win_SpAllClearMsg" && 3 == eType)
+		if (go.name == "Win_SpAllClearMsg" && (int)GS_WindowMng.E_BTN_TYPE.C == eType)
 		{
 			Singleton<GS_AudioMng>.Instance.playSE("SE_Enter");
 			Singleton<GameData>.Instance.CommonData.setSpAllClearState(CommonSaveData.E_ALL_CLEAR_STATE.ALL_CLEAR);
