@@ -32,14 +32,13 @@ public class PS_FurnitureTypeMenu : MonoBehaviour
 
     private Button btnSelect = null;
 
-    private void _scrollPage(bool isNext)
+    private void _scrollPage(bool isPrev)
     {
         Singleton<GS_AudioMng>.Instance.playSE("SE_Cursor", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, true);
 
-        if (isNext)
+        if (isPrev)
         {
-            // The arrow and the direction are the reverse of the slot menu: isNext plays the left
-            // arrow and calls movePage(true).
+            // L1, BACK and the left arrow: the left arrow plays and the page moves left.
             arrow.playArrowL();
             scroll.movePage(true);
         }
