@@ -21,7 +21,7 @@ public class PS_BgmList : MonoBehaviour {
     bool canInput = false;
 
     int currentIdx = 0;
-    int currentPlayIdx = -1;
+    int currentPlayId = -1;
 
     public event System.Action<string> onSetBgm;
 
@@ -85,7 +85,7 @@ public class PS_BgmList : MonoBehaviour {
     public void init() {
         items = new List<PS_BgmListItem>();
         currentIdx = 0;
-        currentPlayIdx = -1;
+        currentPlayId = -1;
         canInput = false;
 
         playType = MusicPlayerModel.E_MUSIC_TYPE.LOOP;
@@ -208,13 +208,13 @@ public class PS_BgmList : MonoBehaviour {
         currentIdx += isDown ? -1 : 1;
 
         var maxIdx = items.Count - 1;
-        var isUpperMax = currentIdx < 0;
-        var isLowerMin = currentIdx > maxIdx;
+        var isUnderMin = currentIdx < 0;
+        var isOverMax = currentIdx > maxIdx;
 
-        if (isUpperMax) {
+        if (isUnderMin) {
             currentIdx = maxIdx;
         }
-        else if (isLowerMin) {
+        else if (isOverMax) {
             currentIdx = 0;
         }
 
@@ -243,10 +243,10 @@ public class PS_BgmList : MonoBehaviour {
     }
 
     public int getCurrentPlayId() {
-        // currentPlayIdx holds a music id, not an index; -1 means nothing has played.
-        if (currentPlayIdx < 0) { return -1; }
+        // currentPlayId holds a music id, not an index; -1 means nothing has played.
+        if (currentPlayId < 0) { return -1; }
 
-        return items.Where((x) => x.MusicId == currentPlayIdx).FirstOrDefault().MusicId;
+        return items.Where((x) => x.MusicId == currentPlayId).FirstOrDefault().MusicId;
     }
 
     public PS_BgmListItem getCurrentSelect() {
@@ -260,8 +260,8 @@ public class PS_BgmList : MonoBehaviour {
             return;
         }
 
-        if (currentPlayIdx >= 0) {//直前に再生してた歌の再生をやめる
-            items.Where((x) => x.MusicId == currentPlayIdx).FirstOrDefault().stop();
+        if (currentPlayId >= 0) {//直前に再生してた歌の再生をやめる
+            items.Where((x) => x.MusicId == currentPlayId).FirstOrDefault().stop();
         }
 
         for (int i = 0; i < this.items.Count; i++) {
@@ -276,13 +276,13 @@ public class PS_BgmList : MonoBehaviour {
         }
 
         // Stored as an id; stop and getCurrentPlayId look it up by MusicId.
-        currentPlayIdx = id;
+        currentPlayId = id;
         Debug.Log($"Play ID : {id}");
     }
 
     public void stop() {
-        if (currentPlayIdx < 0) { return; }
-        items.Where((x) => x.MusicId == currentPlayIdx).FirstOrDefault().stop();
+        if (currentPlayId < 0) { return; }
+        items.Where((x) => x.MusicId == currentPlayId).FirstOrDefault().stop();
     }
 
     public void onClick(GameObject go) {

@@ -23,13 +23,13 @@ public class PS_SongList : MonoBehaviour
     /// <summary>
     /// Holds a MusicId, not a list index; -1 means nothing has been played.
     /// </summary>
-    private int currentPlayIdx;
+    private int currentPlayId;
 
     public void init()
     {
         items = new List<PS_SongListItem>();
         currentIdx = 0;
-        currentPlayIdx = -1;
+        currentPlayId = -1;
     }
 
     public void addItem(MusicPlayerModel.MusicData data, int charaId, bool isLock, Music music )
@@ -112,13 +112,13 @@ public class PS_SongList : MonoBehaviour
 
     public int getCurrentPlayId()
     {
-        if (currentPlayIdx < 0)
+        if (currentPlayId < 0)
         {
             return -1;
         }
 
-        // Looks up by MusicId, as currentPlayIdx stores an id.
-        var item = items.Where(x => x.MusicId == currentPlayIdx).FirstOrDefault();
+        // Looks up by MusicId, as currentPlayId stores an id.
+        var item = items.Where(x => x.MusicId == currentPlayId).FirstOrDefault();
 
         return item.MusicId;
     }
@@ -130,7 +130,7 @@ public class PS_SongList : MonoBehaviour
 
     public PS_SongListItem getCurrentPlay()
     {
-        return items.Where(x => x.MusicId == currentPlayIdx).FirstOrDefault();
+        return items.Where(x => x.MusicId == currentPlayId).FirstOrDefault();
     }
 
     /// <summary>
@@ -139,9 +139,9 @@ public class PS_SongList : MonoBehaviour
     /// </summary>
     public void play(int id, MusicPlayerModel.E_MUSIC_TYPE musicType)
     {
-        if (currentPlayIdx >= 0)
+        if (currentPlayId >= 0)
         {
-            var prev = items.Where(x => x.MusicId == currentPlayIdx).FirstOrDefault();
+            var prev = items.Where(x => x.MusicId == currentPlayId).FirstOrDefault();
             prev.stop();
         }
 
@@ -163,19 +163,19 @@ public class PS_SongList : MonoBehaviour
             }
         }
 
-        currentPlayIdx = id;
+        currentPlayId = id;
 
         Debug.Log("Play ID : "+id);
     }
 
     public void stop()
     {
-        if (currentPlayIdx < 0)
+        if (currentPlayId < 0)
         {
             return;
         }
 
-        var prev = items.Where(x => x.MusicId == currentPlayIdx).FirstOrDefault();
+        var prev = items.Where(x => x.MusicId == currentPlayId).FirstOrDefault();
         prev.stop();
     }
 
