@@ -25,13 +25,7 @@ public class GS_AddressablesMng : SingletonMono<GS_AddressablesMng>
 		AsyncOperationHandle _handle = Addressables.InitializeAsync();
 		yield return new WaitUntil(() => _handle.IsDone);
 		this.IsInitialize = true;
-		Action onInitialize = this.onInitialize;
-		if (onInitialize == null)
-		{
-			yield break;
-		}
-		onInitialize();
-		yield break;
+		this.onInitialize?.Invoke();
 	}
 
 	/// <summary>
@@ -42,7 +36,7 @@ public class GS_AddressablesMng : SingletonMono<GS_AddressablesMng>
 	{
 		AsyncOperationHandle<IList<IResourceLocation>> asyncOperationHandle = Addressables.LoadResourceLocationsAsync(key);
 		asyncOperationHandle.WaitForCompletion();
-		return asyncOperationHandle.Status == AsyncOperationStatus.Succeeded && !(asyncOperationHandle.Result == null) && asyncOperationHandle.Result.Count != 0;
+		return asyncOperationHandle.Status == AsyncOperationStatus.Succeeded && asyncOperationHandle.Result != null && asyncOperationHandle.Result.Count != 0;
 	}
 
 	/// <summary>
@@ -150,17 +144,13 @@ public class GS_AddressablesMng : SingletonMono<GS_AddressablesMng>
 		{
 			return;
 		}
-		using (IEnumerator<UnityEngine.Object> enumerator = asyncOperationHandle.Result.GetEnumerator())
+		foreach (UnityEngine.Object item in asyncOperationHandle.Result)
 		{
-			while (enumerator.MoveNext())
+			// Assets are keyed by object name; a name already registered keeps its old entry,
+			// so duplicates in a label are skipped.
+			if (!this.isRegisterdKey(item.name))
 			{
-				UnityEngine.Object item = enumerator.Current;
-				// Assets are keyed by object name; a name already registered keeps its old entry,
-				// so duplicates in a label are skipped.
-				if (!this.isRegisterdKey(item.name))
-				{
-					this.dicResource.Add(item.name, new GS_AddressablesMng.ResourceData(asyncOperationHandle, item, label));
-				}
+				this.dicResource.Add(item.name, new GS_AddressablesMng.ResourceData(asyncOperationHandle, item, label));
 			}
 		}
 	}
@@ -173,15 +163,11 @@ public class GS_AddressablesMng : SingletonMono<GS_AddressablesMng>
 		{
 			return;
 		}
-		using (IEnumerator<T> enumerator = asyncOperationHandle.Result.GetEnumerator())
+		foreach (T asset in asyncOperationHandle.Result)
 		{
-			while (enumerator.MoveNext())
+			if (!this.isRegisterdKey(asset.name))
 			{
-				T t = enumerator.Current;
-				if (!this.isRegisterdKey(t.name))
-				{
-					this.dicResource.Add(t.name, new GS_AddressablesMng.ResourceData(asyncOperationHandle, t, label));
-				}
+				this.dicResource.Add(asset.name, new GS_AddressablesMng.ResourceData(asyncOperationHandle, asset, label));
 			}
 		}
 	}
@@ -199,15 +185,11 @@ public class GS_AddressablesMng : SingletonMono<GS_AddressablesMng>
 		{
 			yield break;
 		}
-		using (IEnumerator<UnityEngine.Object> enumerator = _handle.Result.GetEnumerator())
+		foreach (UnityEngine.Object item in _handle.Result)
 		{
-			while (enumerator.MoveNext())
+			if (!this.isRegisterdKey(item.name))
 			{
-				UnityEngine.Object item = enumerator.Current;
-				if (!this.isRegisterdKey(item.name))
-				{
-					this.dicResource.Add(item.name, new GS_AddressablesMng.ResourceData(_handle, item, label));
-				}
+				this.dicResource.Add(item.name, new GS_AddressablesMng.ResourceData(_handle, item, label));
 			}
 		}
 		yield break;
