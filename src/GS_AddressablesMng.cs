@@ -226,11 +226,11 @@ public class GS_AddressablesMng : SingletonMono<GS_AddressablesMng>
 		}
 		// All entries of a label share the same handle, so it is released once, from the first
 		// match.
-		Addressables.Release(this.dicResource.Where((KeyValuePair<string, GS_AddressablesMng.ResourceData> x) => x.Value.Label == label).FirstOrDefault<KeyValuePair<string, GS_AddressablesMng.ResourceData>>().Value.Handle);
+		Addressables.Release(this.dicResource.Where(x => x.Value.Label == label).FirstOrDefault().Value.Handle);
 		// Keys are copied because entries are removed while iterating.
 		foreach (string key in new List<string>(this.dicResource.Keys))
 		{
-			if (!(this.dicResource[key].Label != label))
+			if (this.dicResource[key].Label == label)
 			{
 				this.dicResource[key].reset();
 				this.dicResource[key] = null;
@@ -246,7 +246,7 @@ public class GS_AddressablesMng : SingletonMono<GS_AddressablesMng>
 
 	public bool isRegisterdLabel(string label)
 	{
-		return this.dicResource.Where((KeyValuePair<string, GS_AddressablesMng.ResourceData> x) => x.Value.Label == label).Count<KeyValuePair<string, GS_AddressablesMng.ResourceData>>() != 0;
+		return this.dicResource.Where(x => x.Value.Label == label).Count() != 0;
 	}
 
 	/// <summary>
@@ -264,7 +264,7 @@ public class GS_AddressablesMng : SingletonMono<GS_AddressablesMng>
 
 	public bool isLoading()
 	{
-		return this.dicResource.Where((KeyValuePair<string, GS_AddressablesMng.ResourceData> x) => !x.Value.IsDone).Count<KeyValuePair<string, GS_AddressablesMng.ResourceData>>() != 0;
+		return this.dicResource.Where(x => !x.Value.IsDone).Count() != 0;
 	}
 
 	public class ResourceData
