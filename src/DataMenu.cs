@@ -223,13 +223,13 @@ public class DataMenu : SceneBase {
     }
     else {
       // 選択ボタン移動
-      Button selectBefore;
+      Button btnNext;
       // navigateButton writes the button that should be selected after this frame's input into
-      // selectBefore; a different value means the cursor moved.
-      GameMaster.navigateButton( eInputType, selectBtn, out selectBefore );
-      if( selectBefore != selectBtn ) {
+      // btnNext; a different value means the cursor moved.
+      GameMaster.navigateButton( eInputType, selectBtn, out btnNext );
+      if( btnNext != selectBtn ) {
 				Singleton<GS_AudioMng>.Instance.playSE( "SE_Cursor", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, true );
-        selectBtn = selectBefore;
+        selectBtn = btnNext;
 
         // キャラタイマーリセット
         chara.resetTimer();

@@ -374,8 +374,8 @@ public class GameData : Singleton<GameData>
         //読み込み開始
         eSaveData = E_SAVEDATA.LOADING;
         string fileDir = SingletonMono<SW_Mng>.Instance.getAppDir();
-        string appName = SingletonMono<SW_Mng>.Instance.getSaveName(SAVEDATA_NAME);
-        this._onSaveData_Load(GS_FileMng.loadData_obj(appName, fileDir), false);
+        string saveName = SingletonMono<SW_Mng>.Instance.getSaveName(SAVEDATA_NAME);
+        this._onSaveData_Load(GS_FileMng.loadData_obj(saveName, fileDir), false);
         MusicSaveData.checkMusicLv();
     }
     /// <summary>
@@ -398,9 +398,9 @@ public class GameData : Singleton<GameData>
         save.favoriteCosData = FavoriteCosData.getData();
         save.musicData = MusicSaveData.getData();
         string fileDir = SingletonMono<SW_Mng>.Instance.getAppDir();
-        string appName = SingletonMono<SW_Mng>.Instance.getSaveName(SAVEDATA_NAME);
+        string saveName = SingletonMono<SW_Mng>.Instance.getSaveName(SAVEDATA_NAME);
 
-        GS_FileMng.saveData_obj(save, appName, fileDir);
+        GS_FileMng.saveData_obj(save, saveName, fileDir);
     }
     /// <summary>
     /// This resets every save category and recreates the per-player controller and keyboard
@@ -788,11 +788,11 @@ public class GameData : Singleton<GameData>
             Debug.Log("unlock Achievement : " + eAchievement.ToString());
         }
         // 全実績解除実績
-        var unlockCount = dicAchievement.Where(x => x.Value.UNLOCK == 0).ToArray();
+        var lockedRecords = dicAchievement.Where(x => x.Value.UNLOCK == 0).ToArray();
         // MEISTER is granted once at most one achievement record is still locked. That remaining
         // record may be MEISTER itself, so the check runs on every call, even when this call
         // unlocked nothing.
-        if (unlockCount.Length <= 1)
+        if (lockedRecords.Length <= 1)
         {
             dicAchievement[((int)Conf_Platform.E_ACHIEVEMENT.MEISTER).ToString()].UNLOCK = (byte)1;
             GamePlatform.unlockAchievement((int)Conf_Platform.E_ACHIEVEMENT.MEISTER);

@@ -202,13 +202,13 @@ public class ItemMenu : SceneBase {
     }
     else {
       // 選択ボタン移動
-      Button selectBefore;
-      // selectBefore receives the button selected after navigation; a change triggers the cursor
+      Button btnNext;
+      // btnNext receives the button selected after navigation; a change triggers the cursor
       // sound and the character timer reset.
-      GameMaster.navigateButton( eInputType, selectBtn, out selectBefore );
-      if( selectBefore != selectBtn ) {
+      GameMaster.navigateButton( eInputType, selectBtn, out btnNext );
+      if( btnNext != selectBtn ) {
         Singleton<GS_AudioMng>.Instance.playSE( "SE_Cursor", GS_AudioMng.E_SE_PLAY_TYPE.LARGE, true );
-        selectBtn = selectBefore;
+        selectBtn = btnNext;
 
         // キャラタイマーリセット
         chara.resetTimer();
