@@ -161,7 +161,7 @@ public static partial class SceneContent
 		Set(scene.posMenu, "maxInPageButton", 12);
 		PS_LoopScrollItem[] typePages = Parts<PS_LoopScrollItem>(scene.typeMenu, "items", new[] { "Page_1", "Page_2", "Page_3" });
 		Set(scene.typeMenu, "typeBtns", null);
-		List<PS_BtnFurnitureType> types = Enumerable.Range(0, 48).Select(i => Add<PS_BtnFurnitureType>(typePages[i / 16].transform, "Btn_Type_" + (i + 1))).ToList();
+		List<PS_BtnFurnitureType> types = Enumerable.Range(0, GameDef.MAX_FURNITURE_TYPE).Select(i => Add<PS_BtnFurnitureType>(typePages[i / GameDef.MAX_IN_PAGE_FURNITURE_TYPE].transform, "Btn_Type_" + (i + 1))).ToList();
 		foreach (PS_BtnFurnitureType type in types) Wire(type.GetComponent<Button>(), type, "onButton");
 		Set(scene.typeMenu, "typeBtns", types);
 		PS_FavoriteFurnitureMenu favorite = Get<PS_FavoriteFurnitureMenu>(scene, "menuFavorite");

@@ -16,7 +16,7 @@ public static partial class SceneContent
 		{
 			lists[i] = Add<PS_StageList>(prefab.transform, "StageList_" + (i + 1));
 			Set(lists[i], "charaType", (GameDef.E_STAGE)(i + 1));
-			Set(lists[i], "rowCount", 3);
+			Set(lists[i], "rowCount", GameDef.IN_PAGE_ROW_COUNT);
 		}
 		Set(scene, "stageLists", lists);
 		PS_StageTabController tab = Get<PS_StageTabController>(scene, "tab");
@@ -28,7 +28,7 @@ public static partial class SceneContent
 	[Prefab("StageSelect_Page")]
 	static void StageSelectPage(GameObject prefab)
 	{
-		prefab.GetComponent<GridLayoutGroup>().constraintCount = 5;
+		prefab.GetComponent<GridLayoutGroup>().constraintCount = GameDef.IN_PAGE_COL_COUNT;
 	}
 
 	/// <summary>The stage select's tutorial: a character pose per step.</summary>
