@@ -440,14 +440,9 @@ public class SW_Mng : SingletonMono<SW_Mng>	// SteamWorks Manager
 
 		int ii;
 		LeaderboardEntry_t itEntry;
+		// A zero handle or an IO failure never reaches here: the CallResult set in
+		// reqLeaderboardEntries reports it as bError true for its board.
 		string strBoardName = SteamUserStats.GetLeaderboardName(pCallback.m_hSteamLeaderboard);
-
-		// A zero handle or an IO failure is reported as bError true.
-		if ((0 == pCallback.m_hSteamLeaderboard.m_SteamLeaderboard) || bIOFailure)
-		{
-			if(null != dicBoard[strBoardName].onScoresDownloaded) dicBoard[strBoardName].onScoresDownloaded(true, dicBoard[strBoardName].eBoard);
-			return;
-		}
 
 		// ユーザー情報をクリア / Clear user information
 		dicBoard[strBoardName].listEntryUser.Clear();
