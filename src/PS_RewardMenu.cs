@@ -74,7 +74,7 @@ public class PS_RewardMenu : MonoBehaviour
 
   private void _onWindowClick(GameObject go, int eType)
   {
-    if (!(go.name == "Win_NotEnoughClear") || eType != (int)GS_WindowMng.E_BTN_TYPE.C)
+    if (go.name != "Win_NotEnoughClear" || eType != (int)GS_WindowMng.E_BTN_TYPE.C)
       return;
     Singleton<GS_AudioMng>.Instance.playSE("SE_Enter", startForce: true);
     this._checkClearStage();

@@ -63,7 +63,7 @@ public class PS_RoomParts : MonoBehaviour
     }
     else
     {
-      if (!(this.img != null) || !(this.img.sprite != null))
+      if (this.img == null || this.img.sprite == null)
         return;
       string name = this.img.sprite.name;
       this.img.sprite = null;
