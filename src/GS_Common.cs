@@ -765,6 +765,33 @@ public static class GS_FileMng
         return dicRetData;
 	}
 
+	/// <summary>
+	/// A save file may name only the types a save holds: this game's own classes and enums, and the
+	/// strings, numbers, arrays and generic lists and dictionaries they sit in. Any other type stops
+	/// the load before it is made.
+	/// </summary>
+	private class SaveDataBinder : System.Runtime.Serialization.SerializationBinder
+	{
+		public override Type BindToType( string assemblyName, string typeName )
+		{
+			Type type = Type.GetType( typeName + ", " + assemblyName, true );
+			if ( _isSaveType( type ) == false )
+			{
+				throw new System.Runtime.Serialization.SerializationException( "Not a save data type : " + type.FullName );
+			}
+			return type;
+		}
+		private static bool _isSaveType( Type type )
+		{
+			if ( type.IsArray ) return _isSaveType( type.GetElementType() );
+			if ( type.IsGenericType )
+			{
+				return type.Namespace == "System.Collections.Generic" && type.GetGenericArguments().All( _isSaveType );
+			}
+			return type.Assembly == typeof(GS_FileMng).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string);
+		}
+	}
+
 	public static object		loadData_obj( string sName )
 	{
 		string GAME_DATA_FILE_PATH = GS_Def.LOCAL_SAVEPOINT_DIR + sName + ".bin";
@@ -776,6 +803,7 @@ public static class GS_FileMng
 
     	FileStream file = new FileStream(GAME_DATA_FILE_PATH, FileMode.Open, FileAccess.Read);
     	BinaryFormatter bf = new BinaryFormatter();
+    	bf.Binder = new SaveDataBinder();
     	object objRetData = bf.Deserialize(file);
 		file.Close();
 		return objRetData;
@@ -791,6 +819,7 @@ public static class GS_FileMng
 
     	FileStream file = new FileStream(GAME_DATA_FILE_PATH, FileMode.Open, FileAccess.Read);
     	BinaryFormatter bf = new BinaryFormatter();
+    	bf.Binder = new SaveDataBinder();
     	object objRetData = bf.Deserialize(file);
 		file.Close();
 		return objRetData;

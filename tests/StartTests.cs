@@ -31,6 +31,9 @@ public class StartTests
 		again.Frames(120);
 		Assert.True(Singleton<GameData>.Instance.IS_PLAY);
 		Assert.Equal(written, File.GetLastWriteTimeUtc(save));
+		// a save file that holds some other type is refused before that type is made
+		using (FileStream file = File.Create(save)) new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(file, new System.Text.StringBuilder("x"));
+		Assert.Throws<System.Runtime.Serialization.SerializationException>(() => GS_FileMng.loadData_obj(Path.GetFileNameWithoutExtension(save), Path.GetDirectoryName(save) + Path.DirectorySeparatorChar));
 	}
 
 	[Fact]
