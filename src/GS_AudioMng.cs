@@ -511,8 +511,9 @@ public class GS_AudioMng : Singleton<GS_AudioMng>
 		}
 		else
 		{
-			// Without a fade, the state is left as it is, so a running fade state keeps writing
-			// BGMVolume.
+			// Without a fade, a running fade (such as stopBGM's fade-out) ends here, so it does not
+			// go on to stop or quiet the new track.
+			eBgmState = E_STATE.WAIT;
 			if (setVolume) mixer.SetFloat("BGMVolume", Mathf.Lerp(-80f, 0f, fVolumeBGM));
 		}
 	}

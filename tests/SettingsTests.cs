@@ -338,6 +338,8 @@ public class SettingsTests
 		host.Frames(60);
 		Transform name = Live<Credit>().transform.Find("goSpecialThanks/Name");
 		Assert.Equal("Player", name.GetComponent<TextMeshProUGUI>().text);
+		// the menu's BGM fade-out, still running when the credits start theirs, does not stop it
+		Assert.True(Singleton<GS_AudioMng>.Instance.isPlayBgm());
 		host.Press("K");
 		TestHost.FramesUntil(host, () => TestHost.SceneIs("SettingMenu"));
 		host.Frames(30);
