@@ -275,7 +275,7 @@ public class MusicPlayerModel : IFormattable
 
     /// <summary>
     /// Only the vocal and instrumental clips are unloaded, matching what
-    /// loadClipFromRegisteredMusic loads. The order list is left as it was.
+    /// loadClipFromRegisteredMusic loads. The order list is emptied with the play list.
     /// </summary>
     public void removeMusicData()
     {
@@ -286,6 +286,7 @@ public class MusicPlayerModel : IFormattable
             _unloadClip(data.getKey(E_MUSIC_TYPE.OFF_VOCAL));
         }
         playList.Clear();
+        orderIdx.Clear();
     }
 
     public void loadClipFromRegisteredMusic()
@@ -365,7 +366,7 @@ public class MusicPlayerModel : IFormattable
 
     /// <summary>
     /// Wraps from the last position to the first and skips locked songs by recursion. If every song
-    /// is locked, the recursion never ends.
+    /// is locked, it stops on the next one without playing.
     /// </summary>
     public void next()
     {
@@ -383,7 +384,7 @@ public class MusicPlayerModel : IFormattable
 
         if (getMusicData(id).IsLock)
         {
-            if (IsPlaying)
+            if (IsPlaying && playList.Exists(x => !x.IsLock))
                 next();
             return;
         }
@@ -406,7 +407,7 @@ public class MusicPlayerModel : IFormattable
 
         if (getMusicData(id).IsLock)
         {
-            if (IsPlaying)
+            if (IsPlaying && playList.Exists(x => !x.IsLock))
                 previous();
             return;
         }
@@ -454,15 +455,15 @@ public class MusicPlayerModel : IFormattable
     }
 
     /// <summary>
-    /// Events are expected in ascending start time. Only the first one enqueued becomes current;
+    /// Events are expected in ascending start time. With none current, the event becomes current;
     /// later ones wait in the queue.
     /// </summary>
     public void registerDuringMusicEvent(DuringSongEvent setEvent)
     {
         duringEventQueue.Enqueue(setEvent);
-        // A count of 1 means the queue was empty, so this event becomes current at once.
-        if (duringEventQueue.Count == 1)
-            currentEvent = setEvent;
+        // With no current event, this one is taken out of the queue at once, so it fires only once.
+        if (currentEvent == null)
+            currentEvent = duringEventQueue.Dequeue();
     }
 
     public void clearDuringMusicEvent()

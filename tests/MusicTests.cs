@@ -106,6 +106,34 @@ public class MusicTests
 	}
 
 	[Fact]
+	public void ATimedEventFiresOnceANewListKeepsItsOrderAndAllLockedSongsEndTheSkip()
+	{
+		Music music = ToMusic(out GameHost host, out StringWriter log);
+		MusicPlayerModel player = (MusicPlayerModel)TestHost.Get(music, "musicPlayer");
+		Tap(host, "L");
+		int fired = 0;
+		player.registerDuringMusicEvent(new MusicPlayerModel.DuringSongEvent { eventStartTime = 0f, eventCallBack = () => fired++ });
+		player.registerDuringMusicEvent(new MusicPlayerModel.DuringSongEvent { eventStartTime = 100f, eventCallBack = () => fired += 10 });
+		host.Frames(3);
+		Assert.Equal(1, fired);
+
+		// the list removed as the scene leaves, then a new one: its order has the new list's one song
+		player.removeMusicData();
+		player.registerMusicData(new MusicPlayerModel.MusicData(3, "", "", false, "3_Umi"));
+		player.play(3);
+		player.previous();
+		Assert.Equal("3_Umi_onVo", Bgm.clip.name);
+		// every song locked: next and previous stop on a locked one and play none
+		player.removeMusicData();
+		player.registerMusicData(new MusicPlayerModel.MusicData(1, "", "", true, "1_Sakura"));
+		player.registerMusicData(new MusicPlayerModel.MusicData(2, "", "", true, "2_Hoshi"));
+		player.play(1);
+		player.next();
+		player.previous();
+		Assert.Equal("1_Sakura_onVo", Bgm.clip.name);
+	}
+
+	[Fact]
 	public void StarsUnlockASongAndTheNextCostsMore()
 	{
 		Music music = ToMusic(out GameHost host, out StringWriter log, ThreeStars);
